@@ -825,7 +825,7 @@ namespace WelviRen
                     i += n;
                     }
                 }
-            catch (System.TimeoutException)
+            catch (Exception e) when (e is TimeoutException || e is System.IO.IOException)   // a TCP read timeout is an IOException
                 {
                 Debug.WriteLine(sPort?.PortName + " Leaving pakRX, timeout");
                 return null;
@@ -991,7 +991,7 @@ namespace WelviRen
                 
                 return ch;
                 }
-            catch (TimeoutException)
+            catch (Exception e) when (e is TimeoutException || e is System.IO.IOException)   // a TCP read timeout is an IOException
                 {
                 EventLogger.Write("getChar: timeout");
                 Debug.WriteLine("getChar: timeout");
