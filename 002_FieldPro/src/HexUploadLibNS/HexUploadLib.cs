@@ -56,6 +56,11 @@ namespace HexUploadLibNS
         public const UInt16 MSGTYPE_LOG    = 0x0002;
         public const UInt16 MSGTYPE_DEBUG  = 0x0004;
 
+        public enum MessageType
+        {
+            Error = 0x0008,
+        }
+
         public const UInt16 FILETYPE_UNKNOWN = 0;
         public const UInt16 FILETYPE_HEXFILE = 1;
         public const UInt16 FILETYPE_SFILE = 2;
@@ -68,6 +73,11 @@ namespace HexUploadLibNS
         public const UInt16 HEXLIB_ERR_VAL_NA = 1;
         public const Byte   LANGUAGE_ENG  = 1;
         public const Byte   LANGUAGE_PTBR = 2;
+
+        public enum PhaseSelect
+        {
+            A = 1,  // also passed as SetUnits' _Scaled (1 = S_SCALED)
+        }
 
         /* Functions imported from the DLL */
         [DllImport(dllPath)]

@@ -1,4 +1,3 @@
-using FieldPro.Models;
 using FieldPro.Properties;
 using GalaSoft.MvvmLight.Messaging;
 

@@ -1,5 +1,4 @@
 using System;
-using FieldPro.Models;
 using FieldPro.Properties;
 using GalaSoft.MvvmLight.Messaging;
 

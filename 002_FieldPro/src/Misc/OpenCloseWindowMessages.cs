@@ -20,4 +20,34 @@ namespace FieldPro.Misc
     {
         public OpenCloseSplashScreenWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
     }
+
+    public class OpenCloseAboutWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseAboutWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseFirmwareUpdateWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseFirmwareUpdateWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseRMSSetupWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseRMSSetupWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseRetrieveSettingsFromStringWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseRetrieveSettingsFromStringWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseTCPSetupWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseTCPSetupWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseV2LogoWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseV2LogoWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
 }

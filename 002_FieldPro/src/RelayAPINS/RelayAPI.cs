@@ -811,6 +811,116 @@ namespace RelayAPINS
         public const byte LOG_NPSTAT_OPEN_FAIL = 3;
         public const byte LOG_NPSTAT_CLOSE_FAIL = 4;
         public const uint BIGBUFSIZE = 1488;
+
+        // GetValue(WHAT), GetUnits() and return-code names
+        public const ushort RCMD_SERIAL_NUMBER = VAL_SERIAL;
+        public const ushort RCMD_RELAY_TYPE = VAL_RELAYTYPE;
+        public const ushort RCMD_READ_VOLTAGE = VAL_VOLTAGE;
+        public const ushort RCMD_CODE_DATE = VAL_CODEDATE;
+        public const ushort RCMD_GET_USER = VAL_NULL;           // only the status is checked
+        public const ushort RCMD_SECONDARY_AMPS = PARM_CTRATIO; // CT ratio, primary amps per 5 A
+        public const byte RCMD_RELAY_MA = U_RELAY;
+        public const byte RCMD_BUS_AMPS = U_PROTECTOR;
+        public const byte RCMD_PERCENT_CT = U_PERCENT;
+        public const byte RESPONSE_OK = 0x00;
+
+        // GetValue(WHAT)
+        public enum RelayAPIValues
+        {
+            IsNotFactoryDefault = VAL_FACDEFAULTS,
+            FWUpgResetReqd = VAL_DNPPROF_RELAYVER,
+            IsActivated = VAL_VERSION,
+            RelayType = VAL_RELAYTYPE,
+            RelayManufacturer = VAL_RELAYTYPE,
+            COName3MfDateHex = VAL_CODEDATE,
+            WindingVoltageLoPart = VALMASK + 233,
+            WindingVoltageHiPart = VALMASK + 234,
+            RelayValidForProgramming = VAL_HASDNPPROFILES,
+            ProfileIsDefault = VAL_DNPPROF_DEFAULTS,
+            ProfModDateTime0 = VAL_DNPPROF_F_HASH_0,
+            ProfModDateTime1 = VAL_DNPPROF_F_HASH_1,
+            ProfBldDateTime0 = VAL_DNPPROF_F_HASH_2,
+            ProfBldDateTime1 = VAL_DNPPROF_F_HASH_3,
+            DevProfModDateTime0 = VAL_DNPPROF_R_HASH_0,
+            DevProfModDateTime1 = VAL_DNPPROF_R_HASH_1,
+            DevProfBldDateTime0 = VAL_DNPPROF_R_HASH_2,
+            DevProfBldDateTime1 = VAL_DNPPROF_R_HASH_3,
+        }
+
+        // return codes
+        public enum ReturnCodes
+        {
+            PortNotConnected = ERR_PORTCLOSED,
+            ObsoleteFirmware = ERR_NO_FIRMWARE,
+            CommFailure = ERR_COMM_FAIL,
+            FutureFirmware = ERR_RELAY_TOO_NEW,
+            IdentMisMatch = ERR_DNPPROF_WRONGVER,
+            FirmwareMisMatch = ERR_INCOMPATABLE,
+            ParameterOutOfRange = ERR_PARMRANGE,
+            FileWriteException = ERR_UNKNOWN,
+        }
+
+        // SetParm(WHAT): tags not tracked by the API
+        public enum RelayAPIParameters
+        {
+            SOTF = 193,
+            CTI = 194,
+            TSRephaseWINDid = 195,
+            TSRephaseWINDth = 196,
+            SEF = 197,
+            HLAbyTOC = 198,
+            NumParms = MAXPARMS,
+        }
+
+        // GetValue(WHAT)
+        public enum RelayParm
+        {
+            iRP_USERAREASTART = VALMASK,
+            iRP_PRODNUM = VAL_SERIAL,
+            iRP_COMPANY = VAL_RELAYTYPE,
+            iRP_SERVICEVOLTS = VAL_VOLTAGE,
+            iRP_CODEDATE = VAL_CODEDATE,
+        }
+
+        public enum Error
+        {
+            APP_SUCCESS = RESPONSE_OK,
+            APP_COMMUNICATION_ERROR = ERR_COMM_FAIL,
+            APP_INSTRUMENT_ERROR = ERR_UNKNOWN,
+        }
+
+        // values of VAL_RELAYTYPE
+        public enum RelayType
+        {
+            T_RXIW2a = TYPE_WH,
+            T_RXIW3 = TYPE_GE,
+        }
+
+        public enum RelayManufacturer
+        {
+            GE = TYPE_GE,
+        }
+
+        // DoIt(WHAT)
+        public enum RelayAPICommands
+        {
+            Unblock = DO_UNBLOCK,
+            Defaults = DO_DEFAULTS,
+            ForceSetDateTime = DO_SETRTC,
+        }
+
+        // SetUnits(UNITS)
+        public enum ParameterUnits
+        {
+            Secdonary = U_RELAY,
+        }
+
+        // GetApiInfo(WHAT)
+        public enum APIInfo
+        {
+            DataSource = INFO_DATAFROMFILE,
+        }
+
         #region relay commands
 
         // calls
@@ -1051,6 +1161,23 @@ namespace RelayAPINS
         #endregion
 
         #region V UTIL METHODS
+
+        public static byte GetValue(int what, out int val)
+            => RelayAPI.GetValue((ushort)what, out val);
+
+        /// <summary>
+        /// ver = -1 reads the version from the relay. The hardware revision (VAL_VERSIONREV) is
+        /// read and appended only when IncludeHardwareRevision is true.
+        /// </summary>
+        public static string FormatRelayVersion(int ver, bool IncludeHardwareRevision)
+        {
+            int rev = 0;
+            if (ver == -1)
+                RelayAPI.GetValue(RelayAPI.VAL_VERSION, out ver);
+            if (IncludeHardwareRevision)
+                RelayAPI.GetValue(RelayAPI.VAL_VERSIONREV, out rev);
+            return RelayAPI.FormatRelayVersion(ver, rev);
+        }
 
         public static string FormatRelayVersion(int ver = -1, int rev = 0)
         {

@@ -1,4 +1,3 @@
-using CircularGauge;
 
 using WelviRen;
 
@@ -19,7 +18,6 @@ using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Media.Animation;
 using System.Windows.Threading;
 

@@ -1,6 +1,5 @@
 using System.Text;
 using System.Windows;
-using ETiLib;
 using GalaSoft.MvvmLight.Command;
 using System.Runtime.CompilerServices;
 using System.Resources;
@@ -130,7 +129,7 @@ namespace FieldPro.ViewModel
                 // Each phase spacing must be 110 to 130 degrees in size, with opposite signs. The
                 // sign of the VN1 to VN2 reading decides which pair must be positive and which
                 // negative. For example, +120 and -120 pass, but +120 and +120 fail.
-                if (VNI1_VNI2_ang >= 0)
+                if (VND1_VND2_ang >= 0)
                 {
                     if (!checkRange(VND1_VND2_ang, MIN_VN_ANG, MAX_VN_ANG, "VN1 to VN2 Angle", out resultString))
                     {

@@ -11,7 +11,6 @@ using WelviRen;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
 using Microsoft.Win32;
-using FieldPro.Exceptions;
 using RelayAPINS;
 using System.Threading.Tasks;
 

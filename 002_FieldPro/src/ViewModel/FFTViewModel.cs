@@ -15,7 +15,6 @@ using System.IO;
 using System.Text;
 using System.Threading.Tasks;
 using System.Windows;
-using System.Windows.Controls.DataVisualization.Charting;
 using System.Windows.Threading;
 
 

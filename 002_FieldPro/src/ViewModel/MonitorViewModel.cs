@@ -1,6 +1,5 @@
 using FieldPro.Interfaces;
 using FieldPro.Misc;
-using FieldPro.Model;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using System;

@@ -1,13 +1,10 @@
 using System;
 using System.Text;
 using System.Threading.Tasks;
-using ResourceLib;
-using LanguageInterface;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
-using FieldPro.Model;
 using FieldPro.Properties;
 using WelviRen;
 using RelayAPINS;

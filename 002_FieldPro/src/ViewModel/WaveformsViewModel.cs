@@ -1,8 +1,6 @@
-using ElzeKool;
 using WelviRen;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
-using FieldPro.Model;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;

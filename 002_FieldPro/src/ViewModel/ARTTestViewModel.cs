@@ -1,0 +1,11 @@
+using FieldPro.Interfaces;
+
+namespace FieldPro.ViewModel
+{
+    public class ARTTestViewModel : FPViewModelBase
+    {
+        public ARTTestViewModel(IDialogService dialogService) : base(dialogService)
+        {
+        }
+    }
+}

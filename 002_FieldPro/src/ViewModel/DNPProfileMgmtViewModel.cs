@@ -1,0 +1,11 @@
+using FieldPro.Interfaces;
+
+namespace FieldPro.ViewModel
+{
+    public class DNPProfileMgmtViewModel : FPViewModelBase
+    {
+        public DNPProfileMgmtViewModel(IDialogService dialogService) : base(dialogService)
+        {
+        }
+    }
+}

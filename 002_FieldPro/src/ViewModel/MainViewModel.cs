@@ -1,0 +1,11 @@
+using FieldPro.Interfaces;
+
+namespace FieldPro.ViewModel
+{
+    public class MainViewModel : FPViewModelBase
+    {
+        public MainViewModel(IDialogService dialogService) : base(dialogService)
+        {
+        }
+    }
+}
