@@ -16,8 +16,8 @@ namespace FieldPro
         {
             DispatcherHelper.Initialize();
             var port = new ETIPort();
-            RelayAPI.ePort = port;
-            HexUploadLib.ePort = port;
+            RelayAPI.Init(port);
+            HexUploadLib.Init(port);
             base.OnStartup(e);
         }
     }

@@ -139,6 +139,24 @@ namespace HexUploadLibNS
         private static fpHexUpload_gethexlen fp_gethexlen;
         private static fpHexUpload_gethexline fp_gethexline;
 
+        /// <summary>
+        /// Hands the port and the hex file reader to the library; the delegates are held in the
+        /// fp_* fields for as long as the library may call them back.
+        /// </summary>
+        public static byte Init(ETIPort port)
+        {
+            ePort = port;
+            fp_setbaud = port.Setbaud;
+            fp_get = port.GetChar;
+            fp_put = port.PutChar;
+            fp_putn = port.PutN;
+            fp_flush = port.Flush;
+            fp_delay = port.Delay;
+            fp_gethexline = GetHexLine;
+            fp_gethexlen = GetHexLen;
+            return HexUploadLib_Init(fp_setbaud, fp_get, fp_put, fp_putn, fp_flush, fp_delay, fp_gethexline, fp_gethexlen, LANGUAGE_ENG);
+        }
+
         /* hex file reading component of the library */
         private static StreamReader hexFile = null;
 

@@ -1149,6 +1149,21 @@ namespace RelayAPINS
         #region V PORT METHODS
 
         /// <summary>
+        /// Hands the port to the library: the port becomes ePort, and its methods are held in the
+        /// fp_* fields for as long as the library may call them back.
+        /// </summary>
+        public static byte Init(ETIPort port)
+        {
+            ePort = port;
+            fp_setbaud = port.Setbaud;
+            fp_get = port.GetChar;
+            fp_put = port.PutChar;
+            fp_flush = port.Flush;
+            fp_delay = port.Delay;
+            return InitRelay(fp_setbaud, fp_get, fp_put, fp_flush, fp_delay);
+        }
+
+        /// <summary>
         /// Throws NullReferenceException if no port has been assigned, because ePort starts out
         /// null in the static constructor.
         /// </summary>
