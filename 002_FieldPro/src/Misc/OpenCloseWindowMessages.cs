@@ -50,4 +50,19 @@ namespace FieldPro.Misc
     {
         public OpenCloseV2LogoWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
     }
+
+    public class OpenCloseSetSerialWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseSetSerialWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseDNPProfileWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseDNPProfileWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
+
+    public class OpenCloseARTTestWindowMessage : OpenCloseWindowMessage
+    {
+        public OpenCloseARTTestWindowMessage(bool openWindow, bool fromViewModel = false) : base(openWindow, fromViewModel) { }
+    }
 }

@@ -606,6 +606,30 @@ namespace FieldPro.ViewModel
         }
 
 
+        /// <summary>
+        /// Opens the chosen port around one operation and marks the relay in use meanwhile;
+        /// returns -1 when the port does not open.
+        /// </summary>
+        protected async Task<int> WithPortAsync(Func<Task<int>> operation)
+        {
+            if (!RelayAPI.ePort.OpenPort(Properties.Settings.Default.Port, out string message))
+            {
+                _dialogService?.ShowMessageBox(message, rm.GetString("porterror"), MessageButtonStyle.OK, MessageType.Error);
+                CommError(message);
+                return -1;
+            }
+            try
+            {
+                Messenger.Default.Send(new RelayInUseMessage(true));
+                return await operation();
+            }
+            finally
+            {
+                RelayAPI.ClosePort();
+                Messenger.Default.Send(new RelayInUseMessage(false));
+            }
+        }
+
         // This will relay operations that are done after the port is already open
         protected async Task<int> DoResetRelayAsync(string errorTitle, string errorPrefix, bool useStashedParms = false)
         {

@@ -1,0 +1,15 @@
+using System.Windows.Controls;
+
+namespace FieldPro.View
+{
+    /// <summary>
+    /// Interaction logic for ItemPanelView.xaml
+    /// </summary>
+    public partial class ItemPanelView : UserControl
+    {
+        public ItemPanelView()
+        {
+            InitializeComponent();
+        }
+    }
+}
