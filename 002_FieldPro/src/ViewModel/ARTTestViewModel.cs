@@ -1,4 +1,3 @@
-using System;
 using System.Threading.Tasks;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
@@ -52,6 +51,14 @@ namespace FieldPro.ViewModel
                 Results = rm.GetString("art_test_failed");
                 return false;
             }
+            return CheckReading(state);
+        }
+
+        /// <summary>
+        /// Checks the measurements last read from the relay and shows the results.
+        /// </summary>
+        public bool CheckReading(CalcResults.NPState state)
+        {
             CalcResults calc = ReadResults();
             bool pass = calc.CheckResults(state);
             Results = rm.GetString(pass ? "art_test_pass" : "art_test_failed") + "\n" + calc.results + "\n" + calc;
