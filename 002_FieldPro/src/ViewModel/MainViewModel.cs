@@ -133,7 +133,6 @@ namespace FieldPro.ViewModel
             {
                 RelaySimEntryViewModel.SelectSimEntry(RelaySims, index);
                 StatusMessage = RelaySims.FirstOrDefault(s => s.Index == index)?.Label;
-                Messenger.Default.Send(new UpdateDynamicControlsMessage());
             }
         }
 
