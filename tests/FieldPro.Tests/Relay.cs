@@ -79,6 +79,7 @@ namespace FieldPro.Tests
         public int Read() => WithPort(() => DoReadRelay("read", "read"));
         public int ReadMonStat() => WithPort(() => DoReadRelayMonStat("read", "read"));
         public int Program() => WithPort(() => DoProgRelay("program", "program"));
+        public bool CanOperate => CheckRelayCanOperate();
     }
 
     /// <summary>

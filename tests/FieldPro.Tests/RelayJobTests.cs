@@ -134,6 +134,8 @@ namespace FieldPro.Tests
         {
             var restore = new RetrieveSettingsFromStringViewModel();
             string good = SettingsString(2000);
+            Assert.Equal(0, steps.Read());
+            Assert.True(steps.CanOperate);
 
             restore.SettingsString = "vault 7," + good.Substring(0, 40) + "F" + good.Substring(41);
             Assert.False(restore.SettingsStringOK);
@@ -144,6 +146,7 @@ namespace FieldPro.Tests
             Assert.Equal(0, RelayAPI.GetValue(RelayAPI.PARM_CTRATIO, out int ctRatio));
             Assert.Equal(2000, ctRatio);
             Assert.True(restore.IsDataFromFile);
+            Assert.False(steps.CanOperate);
         }
 
         [Fact]
