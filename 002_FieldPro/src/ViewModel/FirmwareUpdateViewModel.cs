@@ -72,24 +72,17 @@ namespace FieldPro.ViewModel
         }
 
         /// <summary>
-        /// The file's radio type picks the target: 1 for WH firmware, 2 for GE firmware. Returns -1
-        /// when the file is not firmware, else the upload's result.
+        /// The file's radio type picks the target: 1 for WH firmware, 2 for GE firmware.
         /// </summary>
-        public async Task<int> SendFileAsync(bool skipPrompt = false)
+        private async void Send()
         {
             FirmwareInfo fwInfo = new FirmwareInfo();
             if (!FirmwareInfo.GetFirmwareFileData(FileName, ref fwInfo))
             {
                 FirmwareStatus = fwInfo.ErrorMessage;
-                return -1;
+                return;
             }
-            uint target = fwInfo.WHFirmwareFileName != null ? 1u : 2u;
-            return await SendFirmware(FileName, target, skipPrompt);
-        }
-
-        private async void Send()
-        {
-            await SendFileAsync();
+            await SendFirmware(FileName, fwInfo.WHFirmwareFileName != null ? 1u : 2u);
         }
 
         private async void Check()

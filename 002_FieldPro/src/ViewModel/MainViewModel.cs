@@ -145,28 +145,17 @@ namespace FieldPro.ViewModel
             CheckCustomerSettingsCommand.RaiseCanExecuteChanged();
         }
 
-        public async Task<int> ReadAsync()
-        {
-            return await WithPortAsync(() => DoReadRelayAsync(rm.GetString("readerror_title"), rm.GetString("readerror")));
-        }
-
-        public async Task<int> ProgramAsync()
-        {
-            if (!CheckWVOK(true))
-            {
-                return -1;
-            }
-            return await WithPortAsync(() => DoProgRelayAsync(rm.GetString("progerror_title"), rm.GetString("progerror")));
-        }
-
         private async void Read()
         {
-            await ReadAsync();
+            await WithPortAsync(() => DoReadRelayAsync(rm.GetString("readerror_title"), rm.GetString("readerror")));
         }
 
         private async void Program()
         {
-            await ProgramAsync();
+            if (CheckWVOK(true))
+            {
+                await WithPortAsync(() => DoProgRelayAsync(rm.GetString("progerror_title"), rm.GetString("progerror")));
+            }
         }
 
         private async void Reset()
@@ -186,17 +175,12 @@ namespace FieldPro.ViewModel
         /// <summary>
         /// Resets the relay to the customer's settings file when the relay's settings differ from it.
         /// </summary>
-        public async Task<int> CheckCustomerSettingsFileAsync(string fileName)
-        {
-            return await WithPortAsync(() => CheckCustomerSettingsAsync(fileName));
-        }
-
         private async void CheckCustomerSettings()
         {
             OpenFileDialog dlg = new OpenFileDialog { Filter = "CSV (*.csv)|*.csv|All (*.*)|*.*" };
             if (dlg.ShowDialog() == true)
             {
-                await CheckCustomerSettingsFileAsync(dlg.FileName);
+                await WithPortAsync(() => CheckCustomerSettingsAsync(dlg.FileName));
             }
         }
     }
