@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Net;
@@ -241,6 +242,21 @@ namespace FieldPro.Tests
             Assert.NotEqual(0, Upload(firmware, FirmwareFile(":0400100001020304E2", ":0400140005060708CE", ":00000001FF")));
             Assert.Equal(Text("hexUpload_UploadCanceled"), firmware.FirmwareStatus);
             Messenger.Default.Unregister(this);
+        }
+
+        [Fact]
+        public void FirmwareCancelStillWorksAfterAGarbageCollection()
+        {
+            var firmware = new FirmwareUpdateViewModel(null);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            bool canceled = false;
+            Messenger.Default.Register<FirmwareUpdateCancelMessage>(this, m => canceled = true);
+
+            firmware.CancelCommand.Execute(null);
+
+            Messenger.Default.Unregister(this);
+            Assert.True(canceled);
         }
     }
 }

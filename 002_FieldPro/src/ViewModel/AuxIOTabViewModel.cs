@@ -1314,12 +1314,12 @@ namespace FieldPro.ViewModel
         {
             // DO toggles are gated by CheckRelayCanOperate, while reading values only needs the
             // relay to be free. Saving is always allowed because it only touches the local file.
-            ToggleDO1Command = new RelayCommand(EventLogger.LogAction(ToggleDO1), CheckRelayCanOperate);
-            ToggleDO2Command = new RelayCommand(EventLogger.LogAction(ToggleDO2), CheckRelayCanOperate);
-            ToggleDO3Command = new RelayCommand(EventLogger.LogAction(ToggleDO3), CheckRelayCanOperate);
+            ToggleDO1Command = new RelayCommand(EventLogger.LogAction(ToggleDO1), CheckRelayCanOperate, true);
+            ToggleDO2Command = new RelayCommand(EventLogger.LogAction(ToggleDO2), CheckRelayCanOperate, true);
+            ToggleDO3Command = new RelayCommand(EventLogger.LogAction(ToggleDO3), CheckRelayCanOperate, true);
             SaveAuxIOConfigCommand = new RelayCommand(EventLogger.LogAction(SaveAuxIOConfigCmd), true);
-            UpdateValuesCommand = new RelayCommand(EventLogger.LogAction(UpdateValues), CheckRelayNotInUse);
-            WindowClosingCommand = new RelayCommand(EventLogger.LogAction(WindowClosing));
+            UpdateValuesCommand = new RelayCommand(EventLogger.LogAction(UpdateValues), CheckRelayNotInUse, true);
+            WindowClosingCommand = new RelayCommand(EventLogger.LogAction(WindowClosing), true);
 
             // These are the codes offered in the picker. Each is parsed by ChangeAuxType from its
             // second character as a hex digit plus an optional suffix letter.

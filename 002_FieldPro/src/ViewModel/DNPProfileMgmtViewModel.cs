@@ -37,7 +37,7 @@ namespace FieldPro.ViewModel
 
         public DNPProfileMgmtViewModel(IDialogService dialogService) : base(dialogService)
         {
-            BrowseCommand = new RelayCommand(EventLogger.LogAction(Browse));
+            BrowseCommand = new RelayCommand(EventLogger.LogAction(Browse), true);
             CheckCommand = new RelayCommand(EventLogger.LogAction(() => ProfileNeedsLoading = CheckDNPProfile(FileName)), CheckRelayCanBeProgrammed, true);
             LoadCommand = new RelayCommand(EventLogger.LogAction(Load), CheckRelayCanBeProgrammed, true);
             Messenger.Default.Register<RelayInUseMessage>(this, message =>

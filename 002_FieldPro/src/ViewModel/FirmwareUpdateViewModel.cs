@@ -47,10 +47,10 @@ namespace FieldPro.ViewModel
 
         public FirmwareUpdateViewModel(IDialogService dialogService) : base(dialogService)
         {
-            BrowseCommand = new RelayCommand(EventLogger.LogAction(Browse));
+            BrowseCommand = new RelayCommand(EventLogger.LogAction(Browse), true);
             SendCommand = new RelayCommand(EventLogger.LogAction(Send), () => !string.IsNullOrEmpty(FileName) && CheckRelayNotInUse(), true);
             CheckCommand = new RelayCommand(EventLogger.LogAction(Check), CheckRelayCanBeProgrammed, true);
-            CancelCommand = new RelayCommand(EventLogger.LogAction(() => Messenger.Default.Send(new FirmwareUpdateCancelMessage())));
+            CancelCommand = new RelayCommand(EventLogger.LogAction(() => Messenger.Default.Send(new FirmwareUpdateCancelMessage())), true);
             CloseWindowCommand = new RelayCommand(() => Messenger.Default.Send(new OpenCloseFirmwareUpdateWindowMessage(false, true)));
 
             Messenger.Default.Register<FirmwareUpdateProgressMessage>(this, message => Progress = message.Progress);
