@@ -1,3 +1,4 @@
+using System.Windows;
 using System.Windows.Controls;
 
 namespace FieldPro.View
@@ -10,6 +11,16 @@ namespace FieldPro.View
         public WaveformsView()
         {
             InitializeComponent();
+        }
+
+        private void OnSaveJPG(object sender, RoutedEventArgs e)
+        {
+            TracesPicture.SaveJPG(Traces);
+        }
+
+        private void OnPrint(object sender, RoutedEventArgs e)
+        {
+            TracesPicture.Print(Traces);
         }
     }
 }
