@@ -93,8 +93,13 @@ namespace FieldPro.ViewModel
             Messenger.Default.Register<RelayInUseMessage>(this, message => RaiseCanExecuteChanged());
             Messenger.Default.Register<ProgramRelayMessage>(this, message => Program());
             Messenger.Default.Register<SetRelaySimMessage>(this, message => SetRelaySim(message.SimRelayIndex));
-            // Settings restored without a read (from a settings string) are shown like read ones.
-            Messenger.Default.Register<RelayDataWasUpdatedMessage>(this, message => Messenger.Default.Send(new UpdateDynamicControlsMessage()));
+            // Settings restored without a read (from a settings string) are shown like read ones, and
+            // the relay commands re-check whether they can run on them.
+            Messenger.Default.Register<RelayDataWasUpdatedMessage>(this, message =>
+            {
+                Messenger.Default.Send(new UpdateDynamicControlsMessage());
+                RaiseCanExecuteChanged();
+            });
             Messenger.Default.Register<DisplayHelpMessage>(this, message =>
                 _dialogService?.ShowMessageBox(message.Message, message.Title, MessageButtonStyle.OK, MessageType.Information));
         }
