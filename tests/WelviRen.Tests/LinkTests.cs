@@ -86,6 +86,44 @@ namespace WelviRen.Tests
         }
 
         [Fact]
+        public void TcpPortOpenAsyncGivesALinkThatWritesAndReads()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var tcp = new TORLANORTcpPort();
+            tcp.flush();                        // no stream yet
+
+            tcp.OpenAsync("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, 5000).Wait();
+            using (TcpClient peer = listener.AcceptTcpClient())
+            {
+                tcp.Write(new byte[] { 27 }, 0, 1);
+                Assert.Equal(27, peer.GetStream().ReadByte());
+                peer.GetStream().WriteByte(6);
+                Assert.Equal(6, tcp.ReadByte());
+            }
+            listener.Stop();
+        }
+
+        /// <summary>
+        /// A listener with a backlog of 0 holds one waiting connection; the kernel drops the next
+        /// connect's SYN, so that connect takes longer than any short timeout.
+        /// </summary>
+        [Fact]
+        public void TcpPortOpenAsyncThrowsWhenTheConnectTimesOut()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start(0);
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            var waiting = new TcpClient();
+            waiting.Connect("127.0.0.1", port);
+
+            var tcp = new TORLANORTcpPort();
+            Assert.Throws<TimeoutException>(() => tcp.OpenAsync("127.0.0.1", port, 300).GetAwaiter().GetResult());
+            waiting.Close();
+            listener.Stop();
+        }
+
+        [Fact]
         public void LoginWithoutAckFails()
         {
             var listener = new TcpListener(IPAddress.Loopback, 0);

@@ -49,6 +49,23 @@ namespace WelviRen.Tests
                 finder.GetPortList().Select(p => p.ToString()));
         }
 
+        /// <summary>
+        /// Old drivers name the key with no serial number, e.g. "VID_0403+PID_6001+A".
+        /// </summary>
+        [Fact]
+        public void GetUSBPortFindsAnOldDriverKeyWithoutTheSerialNumber()
+        {
+            using (RegistryKey k = Registry.LocalMachine.CreateSubKey(@"SYSTEM\CurrentControlSet\Enum\FTDIBUS\VID_0403+PID_6001+A\0000\Device Parameters"))
+                k.SetValue("PortName", "COM9");
+            string ftdibus = Path.Combine(registryPath, "LocalMachine/system/currentcontrolset/enum/ftdibus");
+            symlink("vid_0403+pid_6001+a", Path.Combine(ftdibus, "VID_0403+PID_6001+A"));
+            var link = new TORLANORPort();
+            link.SetUSBID("VID_0403+PID_6001");
+
+            Assert.True(link.GetUSBPort(out string port, out int error));
+            Assert.Equal("COM9", port);
+        }
+
         [Fact]
         public void RegistryChangeRaisesPortsChangedKeepingTheSelection()
         {

@@ -121,6 +121,7 @@ namespace WelviRen
             }
             if (portName == null)
             {
+              partEnum.Close();
               partEnum = Registry.LocalMachine.OpenSubKey("SYSTEM\\CurrentControlSet\\Enum\\FTDIBUS");
               foreach (string subKey in partEnum.GetSubKeyNames())
               {
@@ -135,6 +136,7 @@ namespace WelviRen
                 }
               }
             }
+            partEnum.Close();
           }
         }
         if (_enableTCP)
@@ -168,6 +170,7 @@ namespace WelviRen
               }
             }
           }
+          partEnum.Close();
         }
         // USB and TCP compare as 0 and go ahead of ports numbered above 0. Numbered ports sort by
         // value, so COM3 comes before COM10, which a text sort would reverse.

@@ -142,12 +142,13 @@ namespace WelviRen
             else if (port.Equals("TCP"))
                 {
                 //try to open the TCP channel
+                sPort.Close();                          // a serial or USB link would stay held
                 usingTCP = true;
                 // The TCP path uses the address stored by SetIP; OpenPort("TCP") fails here if
                 // SetIP was never called or was last called with bad values.
                 if (!IPHelpers.CheckValidIPInfo(IPAddr, TCPPort))
                     {
-                    portErrorMessage = rm?.GetString("tcp_invalid_ipport") ?? rm?.GetString("serial_err_nodrivers") ?? "Invalid IP/Port";
+                    portErrorMessage = rm?.GetString("tcp_invalid_ipport") ?? "Invalid IP/Port";
                     msg = portErrorMessage;
                     return false;
                     }
@@ -267,10 +268,11 @@ namespace WelviRen
             {
             port = "";
             portErrorValue = error = ERR_NONE;
+            RegistryKey reg_ftdibus = null;
             try
                 {
                 string retval = "";
-                RegistryKey reg_ftdibus = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\FTDIBUS");
+                reg_ftdibus = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\FTDIBUS");
                 if (reg_ftdibus == null)
                     {
                     portErrorValue = error = ERR_NODRIVERS;
@@ -297,10 +299,11 @@ namespace WelviRen
                 // pattern.
                 if(retval =="")
                     {
+                    reg_ftdibus.Close();
                     reg_ftdibus = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\FTDIBUS");
                     foreach (String keyName in reg_ftdibus.GetSubKeyNames())       // try with blank serial # for old drivers
                         {
-                        if (keyName.ToString().Contains(USBID + "+PID_BE20+"))
+                        if (keyName.ToString().Contains(USBID + "+"))
                             {
                             retval = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\FTDIBUS\" + keyName.ToString() + @"\0000\Device Parameters", "PortName", null);
                             if (retval == null)
@@ -328,6 +331,10 @@ namespace WelviRen
                 portErrorValue = ERR_EXCEPTION;
                 portExceptionMsg = e.Message;
                 return false;
+                }
+            finally
+                {
+                reg_ftdibus?.Close();
                 }
             }
 
@@ -372,6 +379,7 @@ namespace WelviRen
                 // port list, which points to an unplugged head, and reports ERR_NOPORT in that
                 // case.
                 if (!GetUSBPort(out string port, out int error)) return false;
+                portErrorValue = ERR_EXCEPTION;         // GetUSBPort cleared it
                 if (!SerialPort.GetPortNames().ToList().Contains(port))
                 {
                     portErrorValue = ERR_NOPORT;

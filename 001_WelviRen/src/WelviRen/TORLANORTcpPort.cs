@@ -49,6 +49,7 @@ namespace WelviRen
                 }
 
                 await connectTask.ConfigureAwait(false);
+                stream = this.GetStream();
             }
             catch (OperationCanceledException)
             {
@@ -58,7 +59,7 @@ namespace WelviRen
             {
                 Console.WriteLine($"Socket error during connection: {ex.Message}");
             }
-            catch (Exception ex)
+            catch (Exception ex) when (!(ex is TimeoutException))
             {
                 Console.WriteLine($"An unexpected error occurred: {ex.Message}");
             }
@@ -98,7 +99,7 @@ namespace WelviRen
         /// </summary>
         public void flush()
         {
-            stream.Flush();
+            stream?.Flush();
         }
 
         public void delay(ushort d)
