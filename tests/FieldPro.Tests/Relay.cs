@@ -80,6 +80,7 @@ namespace FieldPro.Tests
         public int ReadMonStat() => WithPort(() => DoReadRelayMonStat("read", "read"));
         public int Program() => WithPort(() => DoProgRelay("program", "program"));
         public bool CanOperate => CheckRelayCanOperate();
+        public bool CanBeProgrammed => CheckRelayCanBeProgrammed();
     }
 
     /// <summary>

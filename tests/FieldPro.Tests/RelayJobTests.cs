@@ -1,10 +1,12 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Security.Cryptography;
 using System.Text;
+using System.Threading;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
 using FieldPro.Properties;
@@ -73,6 +75,49 @@ namespace FieldPro.Tests
             RelayAPI.SetParm(RelayAPI.PARM_IOC_THRESH, 1);
 
             Assert.Equal((int)RelayAPI.ReturnCodes.ParameterOutOfRange, steps.Program());
+            RelayAPI.PurgeData();
+            Assert.Equal(0, steps.Read());
+            Assert.Equal(0, RelayAPI.GetValue(RelayAPI.PARM_IOC_THRESH, out int threshold));
+            Assert.Equal(50000, threshold);
+        }
+
+        /// <summary>
+        /// Only a full read allows programming; a monitor and status read does not.
+        /// </summary>
+        [Fact]
+        public void AMonitorReadAloneDoesNotAllowProgramming()
+        {
+            var silent = new TcpListener(IPAddress.Loopback, 0);
+            silent.Start();
+            Relay.Port.SetIP("127.0.0.1", ((IPEndPoint)silent.LocalEndpoint).Port);
+            Assert.NotEqual(0, steps.Read());
+            silent.Stop();
+            Relay.Start();
+
+            Assert.Equal(0, steps.ReadMonStat());
+            Assert.False(steps.CanBeProgrammed);
+            Assert.Equal(0, steps.Read());
+            Assert.True(steps.CanBeProgrammed);
+        }
+
+        /// <summary>
+        /// An update only shows the relay's value: a value that is neither OnVal nor OffVal is
+        /// shown unchecked and stays in the relay data.
+        /// </summary>
+        [Fact]
+        public void AnUpdateLeavesACheckBoxValueThatIsNeitherOnNorOff()
+        {
+            var tab = new IOCTabViewModel();
+            Assert.Equal(0, steps.Read());
+            DynamicCheckBox enable = tab.TabContents.OfType<DynamicCheckBox>().Single();
+            enable.Val = true;
+
+            RelayAPI.SetParm(180, 2);
+            Messenger.Default.Send(new UpdateDynamicControlsMessage());
+
+            Assert.False(enable.Val);
+            Assert.Equal(0, RelayAPI.GetValue(180, out int value));
+            Assert.Equal(2, value);
         }
 
         [Fact]
@@ -148,6 +193,16 @@ namespace FieldPro.Tests
             Assert.Equal(2000, ctRatio);
             Assert.True(restore.IsDataFromFile);
             Assert.False(steps.CanOperate);
+        }
+
+        [Fact]
+        public void FFTReadIsOffWhileTheRelayIsInUse()
+        {
+            var fft = new FFTViewModel(null);
+            Messenger.Default.Send(new RelayInUseMessage(true));
+            Assert.False(fft.ReadFFTCommand.CanExecute(null));
+            Messenger.Default.Send(new RelayInUseMessage(false));
+            Assert.True(fft.ReadFFTCommand.CanExecute(null));
         }
 
         [Fact]
@@ -242,6 +297,22 @@ namespace FieldPro.Tests
             Assert.NotEqual(0, Upload(firmware, FirmwareFile(":0400100001020304E2", ":0400140005060708CE", ":00000001FF")));
             Assert.Equal(Text("hexUpload_UploadCanceled"), firmware.FirmwareStatus);
             Messenger.Default.Unregister(this);
+        }
+
+        [Fact]
+        public void FirmwareFileVersionReadsTheSameInAnyCulture()
+        {
+            string file = Path.ChangeExtension(Path.GetTempFileName(), ".frw");
+            File.WriteAllLines(file, new[] { "FRW,01,01,250,03142021,0000", ":00000001FF" });
+            var info = new FirmwareInfo();
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            bool read = FirmwareInfo.GetFirmwareFileData(file, ref info);
+            Thread.CurrentThread.CurrentCulture = culture;
+
+            Assert.True(read);
+            Assert.Equal(1.25, info.WHFirmwareVersion);
+            Assert.Equal(new DateTime(2021, 3, 14), info.WHFirmwareDate);
         }
 
         [Fact]

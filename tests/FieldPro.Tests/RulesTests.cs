@@ -1,4 +1,7 @@
 using System;
+using System.Globalization;
+using System.Threading;
+using System.Windows;
 using FieldPro.ViewModel;
 using RelayAPINS;
 using Xunit;
@@ -69,6 +72,21 @@ namespace FieldPro.Tests
         public void FormatsRelayVersions(int ver, int rev, string text)
         {
             Assert.Equal(text, RelayAPI.FormatRelayVersion(ver, rev));
+        }
+
+        /// <summary>
+        /// A comma decimal would split the radius in two for the path syntax.
+        /// </summary>
+        [Fact]
+        public void PolarArcPathsHoldWholeNumbersInAnyCulture()
+        {
+            CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+            var arc = new ObservableArc();
+            arc.UpdateArc(new Point(0, 0), new Point(0.5, 0), 0.123456, false, true);
+            Thread.CurrentThread.CurrentCulture = culture;
+
+            Assert.Equal("M 10000,11000 A 1235,1235 0 0 1 15000,11000", arc.Path);
         }
 
         [Fact]

@@ -231,7 +231,8 @@ namespace HexUploadLibNS
             }
             try
             {
-                // Opens a new reader on every call without closing any earlier hexFile.
+                // Closes any earlier reader before it opens a new one.
+                CloseHexFile();
                 hexFile = new StreamReader(File.OpenRead(fileName));
 
                 // read the 1st line and pass it to the library

@@ -1,6 +1,7 @@
 using WelviRen;
 using HexUploadLibNS;
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -121,7 +122,7 @@ namespace FieldPro.Misc
                                 // Version digits are the hex forms of ver0 and the top two of
                                 // three hex digits of ver1, e.g. ver0 1 and ver1 0x250 give
                                 // "01.25", so 1.25. If parsing fails the previous version stays.
-                                if (Double.TryParse(ver0.ToString("X2") + "." + ver1.ToString("X3").Substring(0, 2), out tempWHFWVer))
+                                if (Double.TryParse(ver0.ToString("X2") + "." + ver1.ToString("X3").Substring(0, 2), NumberStyles.Float, CultureInfo.InvariantCulture, out tempWHFWVer))
                                 {
                                     fwInfo.WHFirmwareVersion = tempWHFWVer;
                                 }
@@ -132,7 +133,7 @@ namespace FieldPro.Misc
                                 fwInfo.GEFirmwareFileName = frwFileName;
                                 fwInfo.GEFirmwareDate = dtTmp;
                                 double tempGEFWVer;
-                                if (Double.TryParse(ver0.ToString("X2") + "." + ver1.ToString("X3").Substring(0, 2), out tempGEFWVer))
+                                if (Double.TryParse(ver0.ToString("X2") + "." + ver1.ToString("X3").Substring(0, 2), NumberStyles.Float, CultureInfo.InvariantCulture, out tempGEFWVer))
                                 {
                                     fwInfo.GEFirmwareVersion = tempGEFWVer;
                                 }

@@ -42,7 +42,7 @@ namespace FieldPro.View
             table.BorderBrush = new SolidColorBrush(Colors.Black);
             table.BorderThickness = new Thickness(1);
             table.CellSpacing = 0;
-            table.FontFamily = new System.Windows.Media.FontFamily("Ariel");
+            table.FontFamily = new System.Windows.Media.FontFamily("Arial");
             table.FontWeight = FontWeights.Bold;
             // Columns match the header length, which the guard above made equal to the data column
             // count.

@@ -2034,10 +2034,10 @@ namespace FieldPro.ViewModel
                     switch (auxSetup[0])
                     {
                         case "AI1":
-                            if (auxSetup.GetLength(0) < 1) AI1Name = FPViewModelBase.rm.GetString("lblAna1");
+                            if (auxSetup.GetLength(0) < 2) AI1Name = FPViewModelBase.rm.GetString("lblAna1");
                             else AI1Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI1SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI1SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI1SensorType = val;
 
                             // This starts from the default sensor and tries the exact saved text
@@ -2045,183 +2045,183 @@ namespace FieldPro.ViewModel
                             // a stored name without a polarity suffix maps to the unipolar
                             // variant. If neither matches, it falls back to the default.
                             AI1Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI1Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI1Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI1Sensor == null) AI1Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI1Sensor == null) AI1Sensor = DefaultAnalogSensor;
                             break;
                         case "AI2":
-                            if (auxSetup.GetLength(0) < 1) AI2Name = FPViewModelBase.rm.GetString("lblAna2");
+                            if (auxSetup.GetLength(0) < 2) AI2Name = FPViewModelBase.rm.GetString("lblAna2");
                             else AI2Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI2SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI2SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI2SensorType = val;
 
                             AI2Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI2Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI2Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI2Sensor == null) AI2Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI2Sensor == null) AI2Sensor = DefaultAnalogSensor;
                             break;
                         case "AI3":
-                            if (auxSetup.GetLength(0) < 1) AI3Name = FPViewModelBase.rm.GetString("lblAna3");
+                            if (auxSetup.GetLength(0) < 2) AI3Name = FPViewModelBase.rm.GetString("lblAna3");
                             else AI3Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI3SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI3SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI3SensorType = val;
 
                             AI3Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI3Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI3Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI3Sensor == null) AI3Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI3Sensor == null) AI3Sensor = DefaultAnalogSensor;
                             break;
                         case "AI4":
-                            if (auxSetup.GetLength(0) < 1) AI4Name = FPViewModelBase.rm.GetString("lblAna4");
+                            if (auxSetup.GetLength(0) < 2) AI4Name = FPViewModelBase.rm.GetString("lblAna4");
                             else AI4Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI4SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI4SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI4SensorType = val;
 
                             AI4Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI4Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI4Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI4Sensor == null) AI4Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI4Sensor == null) AI4Sensor = DefaultAnalogSensor;
                             break;
                         case "AI5":
-                            if (auxSetup.GetLength(0) < 1) AI5Name = FPViewModelBase.rm.GetString("lblAna5");
+                            if (auxSetup.GetLength(0) < 2) AI5Name = FPViewModelBase.rm.GetString("lblAna5");
                             else AI5Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI5SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI5SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI5SensorType = val;
 
                             AI5Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI5Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI5Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI5Sensor == null) AI5Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI5Sensor == null) AI5Sensor = DefaultAnalogSensor;
                             break;
                         case "AI6":
-                            if (auxSetup.GetLength(0) < 1) AI6Name = FPViewModelBase.rm.GetString("lblAna6");
+                            if (auxSetup.GetLength(0) < 2) AI6Name = FPViewModelBase.rm.GetString("lblAna6");
                             else AI6Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI6SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI6SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI6SensorType = val;
 
                             AI6Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI6Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI6Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI6Sensor == null) AI6Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI6Sensor == null) AI6Sensor = DefaultAnalogSensor;
                             break;
                         case "AI7":
-                            if (auxSetup.GetLength(0) < 1) AI7Name = FPViewModelBase.rm.GetString("lblAna7");
+                            if (auxSetup.GetLength(0) < 2) AI7Name = FPViewModelBase.rm.GetString("lblAna7");
                             else AI7Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI7SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI7SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI7SensorType = val;
 
                             AI7Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI7Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI7Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI7Sensor == null) AI7Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI7Sensor == null) AI7Sensor = DefaultAnalogSensor;
                             break;
                         case "AI8":
-                            if (auxSetup.GetLength(0) < 1) AI8Name = FPViewModelBase.rm.GetString("lblAna8");
+                            if (auxSetup.GetLength(0) < 2) AI8Name = FPViewModelBase.rm.GetString("lblAna8");
                             else AI8Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI8SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI8SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI8SensorType = val;
 
                             AI8Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI8Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI8Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI8Sensor == null) AI8Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI8Sensor == null) AI8Sensor = DefaultAnalogSensor;
                             break;
                         case "AI9":
-                            if (auxSetup.GetLength(0) < 1) AI9Name = FPViewModelBase.rm.GetString("lblAna9");
+                            if (auxSetup.GetLength(0) < 2) AI9Name = FPViewModelBase.rm.GetString("lblAna9");
                             else AI9Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI9SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI9SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI9SensorType = val;
 
                             AI9Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI9Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI9Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI9Sensor == null) AI9Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI9Sensor == null) AI9Sensor = DefaultAnalogSensor;
                             break;
                         case "AI10":
-                            if (auxSetup.GetLength(0) < 1) AI10Name = FPViewModelBase.rm.GetString("lblAna10");
+                            if (auxSetup.GetLength(0) < 2) AI10Name = FPViewModelBase.rm.GetString("lblAna10");
                             else AI10Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI10SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI10SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI10SensorType = val;
 
                             AI10Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI10Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI10Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI10Sensor == null) AI10Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI10Sensor == null) AI10Sensor = DefaultAnalogSensor;
                             break;
                         case "AI11":
-                            if (auxSetup.GetLength(0) < 1) AI11Name = FPViewModelBase.rm.GetString("lblAna11");
+                            if (auxSetup.GetLength(0) < 2) AI11Name = FPViewModelBase.rm.GetString("lblAna11");
                             else AI11Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI11SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI11SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI11SensorType = val;
 
                             AI11Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI11Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI11Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI11Sensor == null) AI11Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI11Sensor == null) AI11Sensor = DefaultAnalogSensor;
                             break;
                         case "AI12":
-                            if (auxSetup.GetLength(0) < 1) AI12Name = FPViewModelBase.rm.GetString("lblAna12");
+                            if (auxSetup.GetLength(0) < 2) AI12Name = FPViewModelBase.rm.GetString("lblAna12");
                             else AI12Name = auxSetup[1];
 
-                            if (auxSetup.GetLength(0) < 2) AI12SensorType = SensorType.Voltage;
+                            if (auxSetup.GetLength(0) < 3) AI12SensorType = SensorType.Voltage;
                             else if (Enum.TryParse<SensorType>(auxSetup[2], out SensorType val)) AI12SensorType = val;
 
-                            if (auxSetup.GetLength(0) < 3) AI12Sensor = DefaultAnalogSensor;
+                            if (auxSetup.GetLength(0) < 4) AI12Sensor = DefaultAnalogSensor;
                             else AI12Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
 
                             AI12Sensor = DefaultAnalogSensor;
-                            if (auxSetup.GetLength(0) > 2) AI12Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) AI12Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (AI12Sensor == null) AI12Sensor = Sensors.Find(x => x.ToString() == auxSetup[3] + " (Unipolar 0V-5V)");
                             if (AI12Sensor == null) AI12Sensor = DefaultAnalogSensor;
                             break;
                         case "DI1":
-                            if (auxSetup.GetLength(0) < 1) DI1Name = FPViewModelBase.rm.GetString("lblDig1");
+                            if (auxSetup.GetLength(0) < 2) DI1Name = FPViewModelBase.rm.GetString("lblDig1");
                             else DI1Name = auxSetup[1];
 
                             // Digital inputs are always forced to BinaryStatus, whatever type the
                             // file stores, which keeps the cast in UpdateDI valid for the types
                             // offered.
                             DI1SensorType = SensorType.BinaryStatus;
-                            if (auxSetup.GetLength(0) > 2) DI1Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) DI1Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (DI1Sensor == null) DI1Sensor = DefaultDigitalSensor;
                             break;
                         case "DI2":
-                            if (auxSetup.GetLength(0) < 1) DI2Name = FPViewModelBase.rm.GetString("lblDig2");
+                            if (auxSetup.GetLength(0) < 2) DI2Name = FPViewModelBase.rm.GetString("lblDig2");
                             else DI2Name = auxSetup[1];
 
                             DI2SensorType = SensorType.BinaryStatus;
                             // This is reset to the default first so that an unmatched name does
                             // not keep the previous sensor.
                             DI2Sensor = DefaultDigitalSensor;
-                            if (auxSetup.GetLength(0) > 2) DI2Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) DI2Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (DI2Sensor == null) DI2Sensor = DefaultDigitalSensor;
                             break;
                         case "DI3":
-                            if (auxSetup.GetLength(0) < 1) DI3Name = FPViewModelBase.rm.GetString("lblDig3");
+                            if (auxSetup.GetLength(0) < 2) DI3Name = FPViewModelBase.rm.GetString("lblDig3");
                             else DI3Name = auxSetup[1];
 
                             DI3SensorType = SensorType.BinaryStatus;
                             DI3Sensor = DefaultDigitalSensor;
-                            if (auxSetup.GetLength(0) > 2) DI3Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) DI3Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (DI3Sensor == null) DI3Sensor = DefaultDigitalSensor;
                             break;
                         case "DI4":
-                            if (auxSetup.GetLength(0) < 1) DI4Name = FPViewModelBase.rm.GetString("lblDig4");
+                            if (auxSetup.GetLength(0) < 2) DI4Name = FPViewModelBase.rm.GetString("lblDig4");
                             else DI4Name = auxSetup[1];
 
                             DI4SensorType = SensorType.BinaryStatus;
                             DI4Sensor = DefaultDigitalSensor;
-                            if (auxSetup.GetLength(0) > 2) DI4Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
+                            if (auxSetup.GetLength(0) > 3) DI4Sensor = Sensors.Find(x => x.ToString() == auxSetup[3]);
                             if (DI4Sensor == null) DI4Sensor = DefaultDigitalSensor;
                             break;
                         case "DO1":

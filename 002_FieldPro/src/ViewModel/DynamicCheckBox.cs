@@ -78,7 +78,9 @@ namespace FieldPro.ViewModel
                 //only writes the value to the relay if _val has changed
                 if (Set(() => Val, ref _val, value) && RelayAPI.GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int _curTestMask) == 0)
                 {
-                    RelayAPI.SetParm((ushort)_APIkey, value ? OnVal : OffVal);
+                    // An update only shows the relay's value, so it writes nothing back.
+                    if (!_isUpdating)
+                        RelayAPI.SetParm((ushort)_APIkey, value ? OnVal : OffVal);
 
                     // RunOnClick is skipped during updates so reading from the relay is not
                     // treated as a user click.

@@ -58,10 +58,12 @@ namespace FieldPro.ViewModel
                                 else
                                 {
                                     IsSpecialCT = false;
-                                    // A standard CT value is written straight to the relay, and
-                                    // parameter 31 is reset to 0 along with it.
+                                    // A standard CT value is written straight to the relay. A
+                                    // user's choice also resets parameter 31 to 0; an update only
+                                    // shows the relay's value.
                                     RelayAPINS.RelayAPI.SetParm(13, value);
-                                    RelayAPINS.RelayAPI.SetParm(31, 0);
+                                    if (!_isUpdating)
+                                        RelayAPINS.RelayAPI.SetParm(31, 0);
                                 }
                             }
                         }

@@ -788,9 +788,8 @@ namespace FieldPro.ViewModel
                            mockAmps1, mockAmps2, mockAmps3,
                            diffVolts1, diffVolts2, diffVolts3);
 
-                        // A log that fails to read keeps whatever collections it had from an
-                        // earlier download, which may be null. The loop carries on, and only the
-                        // result of the last log decides whether an error is reported.
+                        // A log that fails to read ends the download, and its result is reported
+                        // below.
                         if (result == (int)draveVioReturnCode.RTU_NO_ERROR)
                         {
                             // convert the ints to doubles for display
@@ -842,6 +841,7 @@ namespace FieldPro.ViewModel
                                 _VD3[logNum].Add(new DataPoint(i, diffVolts3[i] / 100.0));
                             }
                         }
+                        else break;
                     }
 
                     // clear progress updates
@@ -875,7 +875,7 @@ namespace FieldPro.ViewModel
                     LogLabel_8 = GenLogLabel(reasons[7], npStatuses[7], logTimes[7]);
 
 
-                    // result holds only the status of the final GetLog call. Labels are generated
+                    // result holds the status of the last GetLog call made. Labels are generated
                     // for all eight slots before it is checked, so slots beyond numLogs show
                     // whatever reason, status and time they held before.
                     if (result != (int)draveVioReturnCode.RTU_NO_ERROR)
@@ -903,7 +903,8 @@ namespace FieldPro.ViewModel
                         StatusMessage = rm.GetString("toast_read");
                         // select log 1 which will initialize the plot canvas
                         // could pick first available log but log 1 is always available if there is a waveform
-                        LogSelected_1 = true;
+                        // SelectLog also reloads log 1 when it is already selected from an earlier read.
+                        SelectLog(1);
                         // The data flag is set after the first log is selected, so
                         // SaveAllWavesCommand only becomes executable once the plot data has been
                         // loaded.

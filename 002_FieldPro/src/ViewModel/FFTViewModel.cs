@@ -96,7 +96,7 @@ namespace FieldPro.ViewModel
 
         public FFTViewModel(IDialogService dialogService) : base(dialogService)
         {
-            ReadFFTCommand = new RelayCommand(EventLogger.LogAction(ReadFFT), true);
+            ReadFFTCommand = new RelayCommand(EventLogger.LogAction(ReadFFT), CheckRelayNotInUse, true);
             CancelCommand = new RelayCommand(EventLogger.LogAction(Cancel), CheckRelayInUse, true);
             SaveFFTCommand = new RelayCommand(EventLogger.LogAction(SaveFFT), CheckHasFFTData, true);
             SaveJPGCommand = new RelayCommand(EventLogger.LogAction(NullCommand), CheckHasFFTData, true);
@@ -239,7 +239,6 @@ namespace FieldPro.ViewModel
                     RelayAPI.SetProgressCallback(progUpdateHandle, null);
 
                     // Retrieve the FFT.
-                    captureTime = DateTime.Now;
                     int result = RelayAPI.GetFFT(ref numHarmonics, vn1ptgmag, vn1ptgang, vn2ptgmag, vn2ptgang, vn3ptgmag, vn3ptgang,
                                                  i1ptgmag, i1ptgang, i2ptgmag, i2ptgang, i3ptgmag, i3ptgang);
 
@@ -270,6 +269,7 @@ namespace FieldPro.ViewModel
 
                     // Show the values.
                     StatusMessage = rm.GetString("toast_read");
+                    captureTime = DateTime.Now;
 
                     // Load values for the chart
                     N1FFTData.Clear();

@@ -404,7 +404,7 @@ namespace FieldPro.ViewModel
                 return (int)RelayAPI.ReturnCodes.FileWriteException;
             }
 
-            _relayDataIsGood = true;
+            // Only a full read (DoReadRelay) marks the relay data good for programming.
             return 0;
         }
 
@@ -440,6 +440,13 @@ namespace FieldPro.ViewModel
 
                 StatusMessage = rm.GetString("programming");
 
+                // check the ranges before anything is written to the relay
+                if (RelayAPI.ParmsCheck() != 0)
+                {
+                    _dialogService?.ShowMessageBox(rm.GetString("toast_range_check_fail"), errorTitle, MessageButtonStyle.OK, MessageType.Error);
+                    return (int)RelayAPI.ReturnCodes.ParameterOutOfRange;
+                }
+
                 // now do the Program call
                 int retval = RelayAPI.ProgRelay();
                 if (retval != 0)
@@ -460,12 +467,6 @@ namespace FieldPro.ViewModel
 
                     CommError(message);
                     return retval;
-                }
-                // check the ranges
-                if (RelayAPI.ParmsCheck() != 0)
-                {
-                    _dialogService?.ShowMessageBox(rm.GetString("toast_range_check_fail"), errorTitle, MessageButtonStyle.OK, MessageType.Error);
-                    return (int)RelayAPI.ReturnCodes.ParameterOutOfRange;
                 }
 
                 StatusMessage = rm.GetString("toast_prog");

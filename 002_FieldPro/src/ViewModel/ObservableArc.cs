@@ -35,7 +35,7 @@ namespace FieldPro.ViewModel
             int longArc = _longArc ? 1 : 0;
             int sweep = _sweep ? 1 : 0;
 
-            _radius = _radius * 10000;
+            _radius = Math.Round(_radius * 10000);
 
             Path = string.Format("M {0},{1} A {2},{3} 0 {4} {5} {6},{7}", p1.X, p1.Y, _radius, _radius, longArc, sweep, p2.X, p2.Y);
         }

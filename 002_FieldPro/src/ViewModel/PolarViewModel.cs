@@ -349,7 +349,7 @@ namespace FieldPro.ViewModel
                                 switch (RelayAPI.GetUnits())
                                 {
                                     case 1:
-                                        maxMag = tempVal / 10;
+                                        maxMag = tempVal / 10d;
                                         break;
 
                                     case 2:
@@ -371,7 +371,7 @@ namespace FieldPro.ViewModel
                                 switch (RelayAPI.GetUnits())
                                 {
                                     case 1:
-                                        maxMag = tempVal / 10;
+                                        maxMag = tempVal / 10d;
                                         break;
 
                                     case 2:
@@ -394,7 +394,7 @@ namespace FieldPro.ViewModel
                                 switch (RelayAPI.GetUnits())
                                 {
                                     case 1:
-                                        maxMag = tempVal / 10;
+                                        maxMag = tempVal / 10d;
                                         break;
 
                                     case 2:
@@ -872,7 +872,7 @@ namespace FieldPro.ViewModel
                     switch (RelayAPI.GetUnits())
                     {
                         case 1:
-                            MaxPH1 = tempVal / 10;
+                            MaxPH1 = tempVal / 10.0d;
                             break;
 
                         case 2:
@@ -928,7 +928,7 @@ namespace FieldPro.ViewModel
                     switch (RelayAPI.GetUnits())
                     {
                         case 1:
-                            MaxPG1 = tempVal / 10;
+                            MaxPG1 = tempVal / 10.0d;
                             break;
 
                         case 2:
@@ -985,7 +985,7 @@ namespace FieldPro.ViewModel
                     switch (RelayAPI.GetUnits())
                     {
                         case 1:
-                            MaxPH = tempVal / 10;
+                            MaxPH = tempVal / 10.0d;
                             break;
 
                         case 2:
@@ -1105,8 +1105,8 @@ namespace FieldPro.ViewModel
                     switch (RelayAPI.GetUnits())
                     {
                         case 1:
-                            MaxPH = tempVal / 10;
-                            MaxPG = tempVal2 / 10;
+                            MaxPH = tempVal / 10.0d;
+                            MaxPG = tempVal2 / 10.0d;
                             break;
 
                         case 2:

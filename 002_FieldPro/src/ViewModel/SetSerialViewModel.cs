@@ -93,28 +93,32 @@ namespace FieldPro.ViewModel
                         // Example: mac2=0x0A0B, mac1=0x01020304 gives 0A:0B:01:02:03:04.
                         int mb4 = (mac2) & 0xff;
                         int mb5 = (mac2 >> 8) & 0xff;
-                        // The status of this read is not checked, so mac1 is used whatever the
-                        // outcome.
                         stat = RelayAPI.GetValue(16562, out int mac1);
-                        int mb0 = (mac1) & 0xff;
-                        int mb1 = (mac1 >> 8) & 0xff;
-                        int mb2 = (mac1 >> 16) & 0xff;
-                        int mb3 = (mac1 >> 24) & 0xff;
-
-                        string MAC = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", mb5, mb4, mb3, mb2, mb1, mb0);
-
-                        try
-
+                        // Nothing is reported when the lower MAC bytes cannot be read.
+                        if (stat == 0)
                         {
-                            // Both query values are URL-encoded because the MAC contains colons.
-                            var responseString = await httpClient.PostAsync(@"http://serials.example/api/setserial/?mac=" + HttpUtility.UrlEncode(MAC) + @"&serial=" + HttpUtility.UrlEncode(newSN.ToString()), null);
+                            int mb0 = (mac1) & 0xff;
+                            int mb1 = (mac1 >> 8) & 0xff;
+                            int mb2 = (mac1 >> 16) & 0xff;
+                            int mb3 = (mac1 >> 24) & 0xff;
 
-                        }
-                        catch (Exception ex)
-                        {
-                            string errStr = string.Format(rm.GetString("err_setSNhttp_info"), MAC, newSN, ex.Message);
-                            EventLogger.Write(ex, errStr);
-                            _dialogService?.ShowMessageBox(errStr, rm.GetString("error_setSerial"), MessageButtonStyle.OK, MessageType.Error);
+                            string MAC = string.Format("{0:X2}:{1:X2}:{2:X2}:{3:X2}:{4:X2}:{5:X2}", mb5, mb4, mb3, mb2, mb1, mb0);
+
+                            try
+
+                            {
+                                // Both query values are URL-encoded because the MAC contains colons.
+                                var responseString = await httpClient.PostAsync(@"http://serials.example/api/setserial/?mac=" + HttpUtility.UrlEncode(MAC) + @"&serial=" + HttpUtility.UrlEncode(newSN.ToString()), null);
+                                // An error status is reported like a failed request.
+                                responseString.EnsureSuccessStatusCode();
+
+                            }
+                            catch (Exception ex)
+                            {
+                                string errStr = string.Format(rm.GetString("err_setSNhttp_info"), MAC, newSN, ex.Message);
+                                EventLogger.Write(ex, errStr);
+                                _dialogService?.ShowMessageBox(errStr, rm.GetString("error_setSerial"), MessageButtonStyle.OK, MessageType.Error);
+                            }
                         }
                     }
                 }

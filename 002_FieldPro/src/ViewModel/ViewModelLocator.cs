@@ -38,8 +38,7 @@ namespace FieldPro.ViewModel
             {
                 // Create run time view services and models
                 SimpleIoc.Default.Register<IDialogService, DialogService>();
-                // Registering the same interface a second time throws in SimpleIoc, so this
-                // locator can be created only once at run time.
+                // SimpleIoc accepts the same interface and class registered a second time.
                 SimpleIoc.Default.Register<IDialogService, DialogService>();
             }
             // The view models are registered here but built lazily on first lookup; the dialog

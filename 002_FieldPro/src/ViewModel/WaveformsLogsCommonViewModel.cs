@@ -149,11 +149,9 @@ namespace FieldPro.ViewModel
 			// SelectedCycle is 1-based for the user; the index is clamped into 0..NumCycles-1 so a
 			// bad or zero value still shows a cycle.
 			int currentCycle = SelectedCycle - 1;
+			if (currentCycle > NumCycles - 1) currentCycle = NumCycles - 1;
 			//handle occasional bad _status value and/or case where no waveforms were actually read
 			if (currentCycle < 0) currentCycle = 0;
-			// When NumCycles is 0 this sets currentCycle to -1, so the zero clamp above does not
-			// hold for that case.
-			if (currentCycle > NumCycles - 1) currentCycle = NumCycles - 1;
 
 			int count = sampPerCycle;
 			// The one-cycle read path shows a fixed count of samples instead of sampPerCycle; that
@@ -385,7 +383,7 @@ namespace FieldPro.ViewModel
 				swCfg.WriteLine(string.Format("ETI MNPR {0},{1},1999", RelayAPI.FormatRelayVersion(-1, IncludeHardwareRevision:false), serial));
 
 				// line 2: number of channels, number of analog, number of digital
-				swCfg.WriteLine("6,6A,0D");
+				swCfg.WriteLine(_gotCurrent && _gotDiff ? "9,9A,0D" : "6,6A,0D");
 
 				// lines 3-8: analog channels
 				swCfg.WriteLine("1,Va,1,,V,0.1,0,0,-300,300,1,1,P");
