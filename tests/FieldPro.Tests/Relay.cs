@@ -38,13 +38,15 @@ namespace FieldPro.Tests
         }
 
         /// <summary>
-        /// A fresh simulated relay behind the instrument, with the test's thread as the UI thread.
+        /// A fresh simulated relay (the first model) behind the instrument, with the test's thread
+        /// as the UI thread.
         /// </summary>
         internal static void Start()
         {
             DispatcherHelper.Reset();
             DispatcherHelper.Initialize();
             RelayAPI.Init(Port);
+            RelayAPI.SetSimRelay(0);
             HexUploadLib.Init(Port);
             Settings.Default.Port = "TCP";
             Port.SetIP("127.0.0.1", instrumentPort);

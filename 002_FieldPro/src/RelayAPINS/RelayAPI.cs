@@ -1164,12 +1164,11 @@ namespace RelayAPINS
         }
 
         /// <summary>
-        /// Throws NullReferenceException if no port has been assigned, because ePort starts out
-        /// null in the static constructor.
+        /// Does nothing if no port has been assigned (ePort starts out null) or it is closed.
         /// </summary>
         public static void ClosePort()
         {
-            if (ePort.IsOpen)
+            if (ePort != null && ePort.IsOpen)
                 ePort.Close();
         }
 

@@ -1527,6 +1527,10 @@ namespace FieldPro.ViewModel
         /// </summary>
         private void UpdateDI(ushort whichInput, Sensor sensor, out string tableStr, out double val)
         {
+            // A null sensor is treated as the default digital sensor, as the analog channels do.
+            if (sensor == null)
+                sensor = DefaultDigitalSensor;
+
             // The table text stays empty whenever either read fails, while val becomes 0. The
             // display then shows a zero state with no label.
             tableStr = "";
@@ -2225,15 +2229,14 @@ namespace FieldPro.ViewModel
                             if (DI4Sensor == null) DI4Sensor = DefaultDigitalSensor;
                             break;
                         case "DO1":
-                            // An output line with a tag but no comma takes this path to read its
-                            // name.
-                            DO1Name = auxSetup[1];
+                            // An output line with a tag but no comma keeps the name it has.
+                            if (auxSetup.GetLength(0) > 1) DO1Name = auxSetup[1];
                             break;
                         case "DO2":
-                            DO2Name = auxSetup[1];
+                            if (auxSetup.GetLength(0) > 1) DO2Name = auxSetup[1];
                             break;
                         case "DO3":
-                            DO3Name = auxSetup[1];
+                            if (auxSetup.GetLength(0) > 1) DO3Name = auxSetup[1];
                             break;
                     }
                 }

@@ -745,7 +745,13 @@ namespace FieldPro.ViewModel
                     short numLogs1;
                     // GetLogCnt also writes a time into logTimes[0], and that entry is later
                     // overwritten by the first GetLog call.
-                    RelayAPI.GetLogCnt(out numLogs1, out logTimes[0]);
+                    if ((result = RelayAPI.GetLogCnt(out numLogs1, out logTimes[0])) != (int)draveVioReturnCode.RTU_NO_ERROR)
+                    {
+                        strMsg = errorPrefix + ": " + rm.GetString("unknownerror");
+                        _dialogService.ShowMessageBox(strMsg, errorTitle, MessageButtonStyle.OK, MessageType.Error);
+                        CommError(strMsg);
+                        return result;
+                    }
 
                     StatusMessage = numLogs1.ToString() + " " + rm.GetString("logs_on_relay");
 

@@ -98,7 +98,7 @@ namespace FieldPro.ViewModel
         {
             ReadFFTCommand = new RelayCommand(EventLogger.LogAction(ReadFFT), CheckRelayNotInUse, true);
             CancelCommand = new RelayCommand(EventLogger.LogAction(Cancel), CheckRelayInUse, true);
-            SaveFFTCommand = new RelayCommand(EventLogger.LogAction(SaveFFT), CheckHasFFTData, true);
+            SaveFFTCommand = new RelayCommand(EventLogger.LogAction(SaveFFT), () => CheckHasFFTData() && CheckRelayNotInUse(), true);
             SaveJPGCommand = new RelayCommand(EventLogger.LogAction(NullCommand), CheckHasFFTData, true);
             PrintCommand = new RelayCommand(EventLogger.LogAction(NullCommand), CheckHasFFTData, true);
 
@@ -133,6 +133,7 @@ namespace FieldPro.ViewModel
                     RelayInUse = message.InUse;
                     ReadFFTCommand.RaiseCanExecuteChanged();
                     CancelCommand.RaiseCanExecuteChanged();
+                    SaveFFTCommand.RaiseCanExecuteChanged();
                 });
             });
         }

@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Linq.Expressions;
@@ -1235,7 +1236,7 @@ namespace FieldPro.ViewModel
 
                     HexUploadLib.HexUploadLib_SetProgressCallback(null);
                     HexUploadLib.HexUploadLib_SetMessageCallback(null);
-                    progUpdateHandle = null;
+                    progHexUpdateHandle = null;
                     messageUpdateHandle = null;
                     return res;
                 });
@@ -1325,6 +1326,7 @@ namespace FieldPro.ViewModel
                 // we allow GE firmware to be split into 2 files, so need to handle them after reading "raw hex" files
                 foreach (var file in Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "*.frw", SearchOption.TopDirectoryOnly))
                 {
+                    sr?.Dispose();
                     sr = new StreamReader(System.IO.File.OpenRead(file));
                     // Only the first line is read, and it counts as valid metadata only when the
                     // library returns 3.
@@ -1370,11 +1372,11 @@ namespace FieldPro.ViewModel
                     FWAvailable = retval
                 };
 
-                if (double.TryParse(WHstrVal, out var WV))
+                if (double.TryParse(WHstrVal, NumberStyles.Float, CultureInfo.InvariantCulture, out var WV))
                 {
                     fwInfo.WHFirmwareVersion = WV;
                 }
-                if (double.TryParse(GEstrVal, out var GV))
+                if (double.TryParse(GEstrVal, NumberStyles.Float, CultureInfo.InvariantCulture, out var GV))
                 {
                     fwInfo.GEFirmwareVersion = GV;
                 }

@@ -92,12 +92,13 @@ namespace FieldPro.ViewModel
         private bool IsAddrValid()
         {
 
-            // Both fields must parse as UInt32; an empty, negative or non-numeric value disables
-            // address programming.
+            // Both fields must parse as UInt32 no greater than int.MaxValue, which the relay call
+            // takes; an empty, negative, too large or non-numeric value disables address
+            // programming.
             UInt32 rtu;
-            if (!UInt32.TryParse(V2LogoRTU, out rtu))
+            if (!UInt32.TryParse(V2LogoRTU, out rtu) || rtu > int.MaxValue)
                 return false;
-            if (!UInt32.TryParse(V2LogoHC, out rtu))
+            if (!UInt32.TryParse(V2LogoHC, out rtu) || rtu > int.MaxValue)
                 return false;
             return true;
 
@@ -206,9 +207,8 @@ namespace FieldPro.ViewModel
                             if (nStatus == 0)
                             {
                                 isCustom = true;
-                                // All 40 bytes are decoded, so unused trailing zero bytes appear
-                                // as NUL characters in the text.
-                                logoMsg = Encoding.UTF8.GetString(ba, 0, ba.Length);
+                                // All 40 bytes are decoded; unused trailing zero bytes are dropped.
+                                logoMsg = Encoding.UTF8.GetString(ba, 0, ba.Length).TrimEnd('\0');
                                 StatusMessage = rm.GetString("read_logo_OK");
                                 return 0;
                             }
@@ -270,10 +270,11 @@ namespace FieldPro.ViewModel
 
                         StatusMessage = rm.GetString("prog_logo");
 
-                        // Truncation is by characters before encoding, so multi-byte characters
-                        // can still give more than 40 bytes; the copy below then cuts at byte 40,
-                        // possibly mid-character.
-                        var ba = Encoding.UTF8.GetBytes(V2CustomLogo.Length > 40 ? V2CustomLogo.Substring(0, 40) : V2CustomLogo);
+                        // No text programs an empty logo. Characters are dropped from the end
+                        // until the encoded text fits 40 bytes, so no character is cut in half.
+                        string logo = V2CustomLogo ?? "";
+                        while (Encoding.UTF8.GetByteCount(logo) > 40) logo = logo.Substring(0, logo.Length - 1);
+                        var ba = Encoding.UTF8.GetBytes(logo.Length > 40 ? logo.Substring(0, 40) : logo);
 
                         // The relay always receives exactly 40 bytes; shorter text is padded with
                         // zero bytes.
@@ -338,15 +339,14 @@ namespace FieldPro.ViewModel
                         StatusMessage = rm.GetString("prog_logo");
 
                         UInt32 u1;
-                        if (!UInt32.TryParse(V2LogoRTU, out u1))
+                        if (!UInt32.TryParse(V2LogoRTU, out u1) || u1 > int.MaxValue)
                             return -1;
 
                         UInt32 u2;
-                        if (!UInt32.TryParse(V2LogoHC, out u2))
+                        if (!UInt32.TryParse(V2LogoHC, out u2) || u2 > int.MaxValue)
                             return -1;
 
-                        // Casting a UInt32 above int.MaxValue gives a negative int, e.g.
-                        // 4294967295 becomes -1.
+                        // Both are at most int.MaxValue, so the casts keep their values.
                         int nStatus = RelayAPINS.RelayAPI.SetLogoComm((int)u1, (int) u2);
                         if (nStatus != 0)
                         {
