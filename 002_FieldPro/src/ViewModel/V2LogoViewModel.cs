@@ -274,7 +274,7 @@ namespace FieldPro.ViewModel
                         // until the encoded text fits 40 bytes, so no character is cut in half.
                         string logo = V2CustomLogo ?? "";
                         while (Encoding.UTF8.GetByteCount(logo) > 40) logo = logo.Substring(0, logo.Length - 1);
-                        var ba = Encoding.UTF8.GetBytes(logo.Length > 40 ? logo.Substring(0, 40) : logo);
+                        var ba = Encoding.UTF8.GetBytes(logo);
 
                         // The relay always receives exactly 40 bytes; shorter text is padded with
                         // zero bytes.
