@@ -111,7 +111,7 @@ namespace WelviRen
               // entry is added.
               if (subKey.Contains("VID_0403+PID_BE20+12345678A"))
               {
-                portName = (String) Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Enum\\FTDIBUS\\" + subKey.ToString() + "\\0000\\Device Parameters", "PortName", null);
+                portName = (String) Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Enum\\FTDIBUS\\" + subKey + "\\0000\\Device Parameters", "PortName", null);
                 if (portName != null)
                 {
                   thePortList.Add(new ComPort("USB", portName));
@@ -127,7 +127,7 @@ namespace WelviRen
               {
                 if (subKey.Contains("VID_0403+PID_BE20+"))
                 {
-                  portName = (String) Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Enum\\FTDIBUS\\" + subKey.ToString() + "\\0000\\Device Parameters", "PortName", null);
+                  portName = (String) Registry.GetValue("HKEY_LOCAL_MACHINE\\SYSTEM\\CurrentControlSet\\Enum\\FTDIBUS\\" + subKey + "\\0000\\Device Parameters", "PortName", null);
                   if (portName != null)
                   {
                     thePortList.Add(new ComPort("USB", portName));

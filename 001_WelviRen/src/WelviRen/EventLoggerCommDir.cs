@@ -1,5 +1,3 @@
-using System.Linq;
-
 namespace WelviRen {
 	//RX to indicate the communication direction from Embedded to app, TX from app to Embedded
 	public enum EventLoggerCommDir { 

@@ -2,7 +2,6 @@ using System;
 using System.Diagnostics;
 using System.IO.Ports;
 using System.Linq;
-using System.Text;
 using System.Threading;
 using System.Runtime.InteropServices;
 using Microsoft.Win32;
@@ -157,10 +156,10 @@ namespace WelviRen
                     
                     switch (portErrorValue)
                         {
-                        case -4:
+                        case ERR_EXCEPTION:
                             portErrorMessage = (rm?.GetString("serial_err_exception") ?? "Exception occurred while opening port") + ":  " + portExceptionMsg;
                             break;
-                        case -3:
+                        case ERR_OPENINGPORT:
                             portErrorMessage = rm?.GetString("serial_err_openingport") ?? "An error occurred while opening port";
                             break;
                         default:
@@ -188,10 +187,10 @@ namespace WelviRen
                 {
                     switch (portErrorValue)
                     {
-                        case -9:
+                        case ERR_INUSE:
                             portErrorMessage = portExceptionMsg + "  " + (rm?.GetString("serial_err_inuse") ?? "Is the serial port in use by another application?");
                             break;
-                        case -4:
+                        case ERR_EXCEPTION:
                             portErrorMessage = (rm?.GetString("serial_err_exception") ?? "Exception occurred while opening port") + ":  " + portExceptionMsg;
                             break;
                         case ERR_OPENINGPORT:
@@ -283,9 +282,9 @@ namespace WelviRen
                 // instead of moving on to the next key.
                 foreach (String keyName in reg_ftdibus.GetSubKeyNames())       // try with serial # for current drivers
                     {
-                    if (keyName.ToString().Contains(USBID +"+12345678A"))     //must contain this serial # 
+                    if (keyName.Contains(USBID +"+12345678A"))     //must contain this serial # 
                         {
-                        retval = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\FTDIBUS\" + keyName.ToString() + @"\0000\Device Parameters", "PortName", null);
+                        retval = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\FTDIBUS\" + keyName + @"\0000\Device Parameters", "PortName", null);
                         if (retval == null)
                             {
                             retval = "";
@@ -303,9 +302,9 @@ namespace WelviRen
                     reg_ftdibus = Registry.LocalMachine.OpenSubKey(@"SYSTEM\CurrentControlSet\Enum\FTDIBUS");
                     foreach (String keyName in reg_ftdibus.GetSubKeyNames())       // try with blank serial # for old drivers
                         {
-                        if (keyName.ToString().Contains(USBID + "+"))
+                        if (keyName.Contains(USBID + "+"))
                             {
-                            retval = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\FTDIBUS\" + keyName.ToString() + @"\0000\Device Parameters", "PortName", null);
+                            retval = (string)Registry.GetValue(@"HKEY_LOCAL_MACHINE\SYSTEM\CurrentControlSet\Enum\FTDIBUS\" + keyName + @"\0000\Device Parameters", "PortName", null);
                             if (retval == null)
                                 {
                                 retval = "";
@@ -380,7 +379,7 @@ namespace WelviRen
                 // case.
                 if (!GetUSBPort(out string port, out int error)) return false;
                 portErrorValue = ERR_EXCEPTION;         // GetUSBPort cleared it
-                if (!SerialPort.GetPortNames().ToList().Contains(port))
+                if (!SerialPort.GetPortNames().Contains(port))
                 {
                     portErrorValue = ERR_NOPORT;
                 }
@@ -404,7 +403,7 @@ namespace WelviRen
                             return false;
                             }
                         
-                        Open("COM" + comPort.ToString());
+                        Open("COM" + comPort);
                     
                     }
 
@@ -811,9 +810,7 @@ namespace WelviRen
             if (low == -1) return null;
 
             // Length is a single byte, so replies hold at most 255 data bytes.
-            int high = 0;
-
-            int length = low + (high << 8);
+            int length = low;
 
 
             int i;
@@ -839,7 +836,7 @@ namespace WelviRen
                 return null;
                 }
 
-            cks = (byte)(c + low + high & 0xff);
+            cks = (byte)(c + low & 0xff);
 
             for (i = 0; i < length; i++)
                 {
@@ -994,10 +991,7 @@ namespace WelviRen
                     }
 
                 // -1 from ReadByte (end of stream) also comes out as -1 here.
-                short ch = (short)ReadByte();
-
-                
-                return ch;
+                return (short)ReadByte();
                 }
             catch (Exception e) when (e is TimeoutException || e is System.IO.IOException)   // a TCP read timeout is an IOException
                 {

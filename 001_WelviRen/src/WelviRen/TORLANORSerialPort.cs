@@ -41,7 +41,7 @@ namespace WelviRen
             }
             else
             {
-                BaudRate = (int)baud;
+                BaudRate = baud;
             }
         }
 
