@@ -14,12 +14,9 @@ using RelayAPINS;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Diagnostics.CodeAnalysis;
 using System.Globalization;
 using System.IO;
 using System.Linq;
-using System.Windows.Media.Animation;
-using System.Windows.Threading;
 
 using static RelayAPINS.RelayAPI;
 

@@ -1,7 +1,3 @@
-using System.Text;
-using System.Windows;
-using GalaSoft.MvvmLight.Command;
-using System.Runtime.CompilerServices;
 using System.Resources;
 using System.Reflection;
 

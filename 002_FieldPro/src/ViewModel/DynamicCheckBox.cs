@@ -1,6 +1,5 @@
 using FieldPro.Interfaces;
 using FieldPro.Misc;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using RelayAPINS;
 using System;

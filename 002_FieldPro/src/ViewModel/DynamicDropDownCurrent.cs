@@ -1,6 +1,5 @@
 using FieldPro.Misc;
 using FieldPro.Properties;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Messaging;
 using RelayAPINS;
 using System.Collections.Generic;

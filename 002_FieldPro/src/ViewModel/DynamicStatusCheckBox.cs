@@ -1,6 +1,3 @@
-using FieldPro.Misc;
-using GalaSoft.MvvmLight;
-using GalaSoft.MvvmLight.Messaging;
 using RelayAPINS;
 
 namespace FieldPro.ViewModel

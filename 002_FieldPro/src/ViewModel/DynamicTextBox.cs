@@ -2,7 +2,6 @@ using System;
 using System.Globalization;
 using WelviRen;
 using FieldPro.Misc;
-using FieldPro.ViewModel;
 using GalaSoft.MvvmLight.Messaging;
 using RelayAPINS;
 

@@ -1,12 +1,9 @@
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Threading;
 using GalaSoft.MvvmLight.Messaging;
 using System;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Text;
-using System.Windows;
 using WelviRen;
 using FieldPro.Interfaces;
 using FieldPro.Misc;

@@ -2,7 +2,6 @@ using WelviRen;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
 using FieldPro.Properties;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
@@ -12,10 +11,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
-using System.Text;
 using System.Threading.Tasks;
-using System.Windows;
-using System.Windows.Threading;
 
 
 namespace FieldPro.ViewModel

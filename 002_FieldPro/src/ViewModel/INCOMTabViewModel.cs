@@ -1,8 +1,5 @@
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using WelviRen;
-using FieldPro.ViewModel;
-using GalaSoft.MvvmLight;
 using FieldPro.Misc;
 using RelayAPINS;
 

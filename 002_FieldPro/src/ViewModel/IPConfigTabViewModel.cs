@@ -1,6 +1,5 @@
 using WelviRen;
 using FieldPro.Misc;
-using FieldPro.Properties;
 using RelayAPINS;
 using System.Collections.ObjectModel;
 

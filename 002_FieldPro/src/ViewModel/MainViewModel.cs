@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Runtime.InteropServices;
-using System.Threading.Tasks;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
 using FieldPro.Properties;

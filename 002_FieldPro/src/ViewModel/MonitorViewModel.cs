@@ -4,7 +4,6 @@ using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
 
 namespace FieldPro.ViewModel
 {

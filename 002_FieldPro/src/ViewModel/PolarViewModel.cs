@@ -1,9 +1,5 @@
 using System;
-using System.Diagnostics.Eventing.Reader;
-using System.Linq;
 using System.Windows;
-using System.Timers;
-using System.Windows.Controls;
 using GalaSoft.MvvmLight.Messaging;
 using GalaSoft.MvvmLight.Threading;
 using RelayAPINS;

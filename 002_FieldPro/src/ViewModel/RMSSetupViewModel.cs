@@ -1,13 +1,8 @@
 using System;
 using System.Collections.Generic;
-using System.Net.NetworkInformation;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
-using GalaSoft.MvvmLight.Ioc;
 using GalaSoft.MvvmLight.Messaging;
-using FieldPro.ViewModel;
 using FieldPro.Interfaces;
-using System.Windows;
 using FieldPro.Misc;
 using WelviRen;
 using FieldPro.Properties;

@@ -2,9 +2,7 @@ using CommonServiceLocator;
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Ioc;
 using FieldPro.Interfaces;
-using FieldPro.Misc;
 using FieldPro.Services;
-using FieldPro.Properties;
 
 namespace FieldPro.ViewModel
 {

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.ObjectModel;
-using System.Linq;
-using System.Text;
 using System.IO;
-using System.Windows;
-using System.Resources;
 using FieldPro.Misc;
 using FieldPro.Interfaces;
 using Microsoft.Win32;
 using WelviRen;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using RelayAPINS;

@@ -1,14 +1,12 @@
 using WelviRen;
 using FieldPro.Interfaces;
 using FieldPro.Misc;
-using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
 using RelayAPINS;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
-using System.Timers;
 
 
 namespace FieldPro.ViewModel
