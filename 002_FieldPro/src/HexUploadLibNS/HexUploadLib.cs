@@ -242,16 +242,15 @@ namespace HexUploadLibNS
                     return 0;
                 }
                 // pass the 1st line to the lib, which will provide the device-id, firmware version, and firmware date
-                if (HexUploadLib_SetHexFileMetaData(Encoding.ASCII.GetBytes(dec+"\0")) == 3)
+                if (HexUploadLib_SetHexFileMetaData(Encoding.ASCII.GetBytes(dec+"\0")) == FILETYPE_FRWFILE)
                 {
                     HexUploadLib_GetHexFileMetaData(out devid, out ver_maj, out ver_min, out dt, out cust);
-                    // 0x0B and 14 match TARGET_PAD and TARGET_PADRCVRDSP. Other ids add no label,
-                    // only the version text.
-                    if (devid == 0x0B )
+                    // Other ids add no label, only the version text.
+                    if (devid == TARGET_PAD )
                     {
                         frwInfo = "PAD Firmware";
                     }
-                    else if (devid == 14)
+                    else if (devid == TARGET_PADRCVRDSP)
                     {
                         frwInfo = "PAD DSP Firmware";
                     }
@@ -378,7 +377,7 @@ namespace HexUploadLibNS
                 foreach (String f in files)
                 {
                     // interpret the filename and get the date of the file
-                    DateTime dt = getDateFromFile(f, (ext == "frw") ? true : false);
+                    DateTime dt = getDateFromFile(f, ext == "frw");
 
                     // see if the date is newer than our current best
                     if (dt > bestDate)

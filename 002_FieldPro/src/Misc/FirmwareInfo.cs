@@ -69,7 +69,7 @@ namespace FieldPro.Misc
         /// </summary>
         public static bool GetFirmwareFileData(string firmwareFileName, ref FirmwareInfo fwInfo)
         {
-            String strLine = null; ;
+            String strLine = null;
             StreamReader FWFile = null;
 
             if (fwInfo == null)
@@ -108,13 +108,13 @@ namespace FieldPro.Misc
                     {
                         // Only a return of 3 is treated as valid metadata; any other result leaves
                         // fwInfo unchanged but still reports success.
-                        if (HexUploadLib.HexUploadLib_SetHexFileMetaData(Encoding.ASCII.GetBytes(strLine)) == 3)
+                        if (HexUploadLib.HexUploadLib_SetHexFileMetaData(Encoding.ASCII.GetBytes(strLine)) == HexUploadLib.FILETYPE_FRWFILE)
                         {
                             int radioType, ver0, ver1, date, time;
                             HexUploadLib.HexUploadLib_GetHexFileMetaData(out radioType, out ver0, out ver1, out date, out time);
                             DateTime dtTmp;
                             HexUploadLib.HexDateToDateTime(date, out dtTmp);
-                            if (radioType == 1) // WH radio firmware
+                            if (radioType == HexUploadLib.TARGET_MNPR9_WH) // WH radio firmware
                             {
                                 fwInfo.WHFirmwareFileName = frwFileName;
                                 fwInfo.WHFirmwareDate = dtTmp;
@@ -128,7 +128,7 @@ namespace FieldPro.Misc
                                 }
 
                             }
-                            else if (radioType == 2) // GE radio firmware
+                            else if (radioType == HexUploadLib.TARGET_MNPR9_GE) // GE radio firmware
                             {
                                 fwInfo.GEFirmwareFileName = frwFileName;
                                 fwInfo.GEFirmwareDate = dtTmp;

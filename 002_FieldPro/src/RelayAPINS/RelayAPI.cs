@@ -832,7 +832,7 @@ namespace RelayAPINS
             IsActivated = VAL_VERSION,
             RelayType = VAL_RELAYTYPE,
             RelayManufacturer = VAL_RELAYTYPE,
-            COName3MfDateHex = VAL_CODEDATE,
+            CodeDateHex = VAL_CODEDATE,
             WindingVoltageLoPart = VALMASK + 233,
             WindingVoltageHiPart = VALMASK + 234,
             RelayValidForProgramming = VAL_HASDNPPROFILES,
@@ -912,7 +912,7 @@ namespace RelayAPINS
         // SetUnits(UNITS)
         public enum ParameterUnits
         {
-            Secdonary = U_RELAY,
+            Secondary = U_RELAY,
         }
 
         // GetApiInfo(WHAT)

@@ -37,7 +37,7 @@ namespace FieldPro.View
                 {
                     ShowActivated = true
                 };
-                mainWindow?.Show();
+                mainWindow.Show();
             }));
         }
     }

@@ -3,7 +3,6 @@ using FieldPro.Interfaces;
 using FieldPro.Misc;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using HexUploadLibNS;
 using RelayAPINS;
 using WelviRen;
 
@@ -74,7 +73,7 @@ namespace FieldPro.ViewModel
             byte units = RelayAPI.GetUnits();
             try
             {
-                RelayAPI.SetUnits((byte)RelayAPI.ParameterUnits.Secdonary, (int)HexUploadLib.PhaseSelect.A);
+                RelayAPI.SetUnits((byte)RelayAPI.ParameterUnits.Secondary, RelayAPI.S_SCALED);
                 double rotation = Value(RelayAPI.VAL_PHROT) == RelayAPI.PHROT_CBA ? 120 : (Value(RelayAPI.VAL_PHROT) == RelayAPI.PHROT_ABC ? -120 : 0);
                 return new CalcResults
                 {
@@ -90,7 +89,7 @@ namespace FieldPro.ViewModel
             }
             finally
             {
-                RelayAPI.SetUnits(units, (int)HexUploadLib.PhaseSelect.A);
+                RelayAPI.SetUnits(units, RelayAPI.S_SCALED);
             }
         }
 

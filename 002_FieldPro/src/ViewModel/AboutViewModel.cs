@@ -2,7 +2,6 @@ using FieldPro.Misc;
 using FieldPro.Services;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
-using System;
 using WelviRen;
 
 namespace FieldPro.ViewModel
@@ -20,7 +19,7 @@ namespace FieldPro.ViewModel
         {
             // The command is always executable, and each close is logged through the wrapped
             // action.
-            CloseWindowCommand = new RelayCommand(EventLogger.LogAction(new Action(this.CloseWindow)), true);
+            CloseWindowCommand = new RelayCommand(EventLogger.LogAction(CloseWindow), true);
         }
 
         #endregion

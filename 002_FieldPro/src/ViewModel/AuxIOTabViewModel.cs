@@ -1350,9 +1350,9 @@ namespace FieldPro.ViewModel
                     string tableText;
                     double val;
 
-                    // Nothing is refreshed unless register 16384 reads successfully. In that case
+                    // Nothing is refreshed unless the test-mask register reads successfully. In that case
                     // the last shown values, aux type and channel flags are all left unchanged.
-                    if (GetValue(16384, out int registered) != 0)
+                    if (GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int registered) != 0)
                         return;
 
                     bool success = false;
@@ -1445,7 +1445,7 @@ namespace FieldPro.ViewModel
 
             // The raw count is read only after the status and volts reads succeed. A failed count
             // read is not checked, so count keeps whatever value GetValue left in it.
-            if (GetValue(16384, out int registered) == 0 && GetValue(whichVolts, out int volts) == 0)
+            if (GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int registered) == 0 && GetValue(whichVolts, out int volts) == 0)
             {
                 GetValue(whichCount, out int count);
                 double v;
@@ -1531,7 +1531,7 @@ namespace FieldPro.ViewModel
             // The table text stays empty whenever either read fails, while val becomes 0. The
             // display then shows a zero state with no label.
             tableStr = "";
-            if (GetValue(16384, out int registered) == 0)
+            if (GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int registered) == 0)
             {
                 if (GetValue(whichInput, out int v1) == 0)
                 {
@@ -1557,9 +1557,9 @@ namespace FieldPro.ViewModel
             if (GetValue(16415, out int val1) == 0)
             {
                 if (val1 == 0) // toggle it to on
-                    await DoRelayOperationAsync(18, FPViewModelBase.rm.GetString("do_one_on"), "", FPViewModelBase.rm.GetString("do_one_pass"), FPViewModelBase.rm.GetString("do_one_fail"), 0, false);
+                    await DoRelayOperationAsync(DO_DIGOUT1_ON, FPViewModelBase.rm.GetString("do_one_on"), "", FPViewModelBase.rm.GetString("do_one_pass"), FPViewModelBase.rm.GetString("do_one_fail"), 0, false);
                 else // toggle it to off
-                    await DoRelayOperationAsync(1, FPViewModelBase.rm.GetString("do_one_off"), "", FPViewModelBase.rm.GetString("do_one_pass"), FPViewModelBase.rm.GetString("do_one_fail"), 0, false);
+                    await DoRelayOperationAsync(DO_DIGOUT1_OFF, FPViewModelBase.rm.GetString("do_one_off"), "", FPViewModelBase.rm.GetString("do_one_pass"), FPViewModelBase.rm.GetString("do_one_fail"), 0, false);
             }
         }
 
@@ -1570,9 +1570,9 @@ namespace FieldPro.ViewModel
             if (GetValue(16416, out int val2) == 0)
             {
                 if (val2 == 0) // toggle it to on
-                    await DoRelayOperationAsync(19, FPViewModelBase.rm.GetString("do_two_on"), "", FPViewModelBase.rm.GetString("do_two_pass"), FPViewModelBase.rm.GetString("do_two_fail"), 0, false);
+                    await DoRelayOperationAsync(DO_DIGOUT2_ON, FPViewModelBase.rm.GetString("do_two_on"), "", FPViewModelBase.rm.GetString("do_two_pass"), FPViewModelBase.rm.GetString("do_two_fail"), 0, false);
                 else // toggle it to off
-                    await DoRelayOperationAsync(2, FPViewModelBase.rm.GetString("do_two_off"), "", FPViewModelBase.rm.GetString("do_two_pass"), FPViewModelBase.rm.GetString("do_two_fail"), 0, false);
+                    await DoRelayOperationAsync(DO_DIGOUT2_OFF, FPViewModelBase.rm.GetString("do_two_off"), "", FPViewModelBase.rm.GetString("do_two_pass"), FPViewModelBase.rm.GetString("do_two_fail"), 0, false);
             }
         }
 
@@ -1580,12 +1580,12 @@ namespace FieldPro.ViewModel
         {
             // This is the same pattern for DO3. Its on and off codes are not adjacent to DO1's and
             // DO2's, so keep each code paired with its own output.
-            if (GetValue(16498, out int val2) == 0)
+            if (GetValue(16498, out int val3) == 0)
             {
-                if (val2 == 0) // toggle it to on
-                    await DoRelayOperationAsync(25, FPViewModelBase.rm.GetString("do_three_on"), "", FPViewModelBase.rm.GetString("do_three_pass"), FPViewModelBase.rm.GetString("do_three_fail"), 0, false);
+                if (val3 == 0) // toggle it to on
+                    await DoRelayOperationAsync(DO_DIGOUT3_ON, FPViewModelBase.rm.GetString("do_three_on"), "", FPViewModelBase.rm.GetString("do_three_pass"), FPViewModelBase.rm.GetString("do_three_fail"), 0, false);
                 else // toggle it to off
-                    await DoRelayOperationAsync(26, FPViewModelBase.rm.GetString("do_three_off"), "", FPViewModelBase.rm.GetString("do_three_pass"), FPViewModelBase.rm.GetString("do_three_fail"), 0, false);
+                    await DoRelayOperationAsync(DO_DIGOUT3_OFF, FPViewModelBase.rm.GetString("do_three_off"), "", FPViewModelBase.rm.GetString("do_three_pass"), FPViewModelBase.rm.GetString("do_three_fail"), 0, false);
             }
         }
 

@@ -79,7 +79,7 @@ namespace FieldPro.ViewModel
         /// </summary>
         public override string ToString()
         {
-            string s = string.Format("V Net = {0:F1}, {1:F1}, {2:F1}\n",VND1_rms,VND2_rms,VND3_rms) +
+            return string.Format("V Net = {0:F1}, {1:F1}, {2:F1}\n",VND1_rms,VND2_rms,VND3_rms) +
                        string.Format("V Net Angle:  N1 to N2 = {0:F0}, N1 to N3 = {1:F0}\n", VND1_VND2_ang, VND1_VND3_ang) +
                        string.Format("V Diff = {0:F1}, {1:F1}, {2:F1}\n",VD1_rms,VD2_rms,VD3_rms) +
                        string.Format("V Diff Angle = {0:F0}, {1:F0}, {2:F0}\n",VN1_VD1_ang,VN2_VD2_ang,VN3_VD3_ang)+
@@ -87,7 +87,6 @@ namespace FieldPro.ViewModel
                        string.Format("V Net Angle:  N1 to N2 = {0:F0}, N1 to N3 = {1:F0}\n", VNI1_VNI2_ang, VNI1_VNI3_ang)+
                        string.Format("I (mA) = {0:F1}, {1:F1}, {2:F1}\n",I1_rms,I2_rms,I3_rms)+
                        string.Format("I Angle = {0:F0}, {1:F0}, {2:F0}",VN1_I1_ang,VN2_I2_ang,VN3_I3_ang);
-            return s;
         }
 
         /// <summary>

@@ -1,4 +1,3 @@
-
 namespace FieldPro.ViewModel
 {
     /// <summary>

@@ -38,9 +38,9 @@ namespace FieldPro.ViewModel
 
             ButtonCommand = new RelayCommand(async () =>
             {
-                // The operation runs only while the model register (16384) can be read. Otherwise
+                // The operation runs only while the test-mask register (16384) can be read. Otherwise
                 // the click does nothing.
-                if (RelayAPINS.RelayAPI.GetValue(16384, out int relaymodel) == 0)
+                if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_TEST_MASK, out int _curTestMask) == 0)
                 {
                     await DoRelayOperationAsync(_apiKey, _confirmMsg, _doMsg, _passMsg, _failMsg, 0, _skipDialog, _readAfterOperation, true);
                 }
@@ -70,11 +70,11 @@ namespace FieldPro.ViewModel
         }
 
         /// <summary>
-        /// This overload keys the control to 16384 and does not register for in-use messages, so
-        /// the supplied command must handle its own enabling.
+        /// This overload keys the control to the test-mask register (16384) and does not register
+        /// for in-use messages, so the supplied command must handle its own enabling.
         /// </summary>
         public DynamicButton(string ControlName, string helpMsg, RelayCommand btnCmd, IDialogService dialogService = null)
-           : base(ControlName, helpMsg, 16384, false, dialogService)
+           : base(ControlName, helpMsg, (int)RelayAPINS.CurAPIKey.KEY_TEST_MASK, false, dialogService)
         {
             ButtonCommand = btnCmd;
         }
@@ -94,7 +94,7 @@ namespace FieldPro.ViewModel
         /// </summary>
         public override void Update()
         {
-            if (RelayAPINS.RelayAPI.GetValue(16384, out int relaymodel) == 0)
+            if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_TEST_MASK, out int _curTestMask) == 0)
             {
                 {
                     // first, try the validity key...

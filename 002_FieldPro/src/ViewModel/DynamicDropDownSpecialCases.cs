@@ -34,7 +34,7 @@ namespace FieldPro.ViewModel
                     {
                         if (OptionList.Last().Key == 9999)
                         {
-                            if (RelayAPINS.RelayAPI.GetValue(16384, out int relaymodel) == 0)
+                            if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_TEST_MASK, out int _curTestMask) == 0)
                             {
                                 if (value == 9999)
                                 {
@@ -87,7 +87,7 @@ namespace FieldPro.ViewModel
         public override void Update()
         {
             ResourceManager tempManager = new ResourceManager("FieldPro.Properties.Resources", Assembly.GetExecutingAssembly());
-            if (RelayAPINS.RelayAPI.GetValue(16384, out int relaymodel) == 0)
+            if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_TEST_MASK, out int _curTestMask) == 0)
             {
                 {
                     // If reading the key fails, Valid is cleared and the shown value stays as it
@@ -153,7 +153,7 @@ namespace FieldPro.ViewModel
                                 newOptions2.Add(1, tempManager.GetString("parameters_mode_array_3"));
                                 // Mode 8 is offered only when register 16402 reads 9 or higher. If
                                 // that read fails, mode 8 is left out.
-                                if (RelayAPINS.RelayAPI.GetValue(16402, out int oldSoftWver) == 0 && oldSoftWver >= 9)
+                                if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_RELAY_SYSTEM_VERSION, out int oldSoftWver) == 0 && oldSoftWver >= 9)
                                 {
                                     newOptions2.Add(8, tempManager.GetString("parameters_mode_array_4"));
                                 }

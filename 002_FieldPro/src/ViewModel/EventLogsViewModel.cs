@@ -701,19 +701,19 @@ namespace FieldPro.ViewModel
                         // Shouldn't happen as we check before calling this function
                         strMsg = errorPrefix + ": " + rm.GetString("portclosed");
                         _dialogService.ShowMessageBox(strMsg, errorTitle, MessageButtonStyle.OK, MessageType.Error);
-                        return (int)draveVioReturnCode.RLYCOM_PORT_CLOSED;
+                        return (int)RelayReturnCode.RLYCOM_PORT_CLOSED;
                     }
 
                     StatusMessage = rm.GetString("reading");
 
                     // has both If DI?  Not every device can perform both single and two DI methods
-                    if (RelayAPI.GetValue((int) DefineAddress.DA_DEV_DI2_EXIST, out int di2Exists) == (int)draveVioReturnCode.RTU_NO_ERROR)
+                    if (RelayAPI.GetValue((int) DefineAddress.DA_DEV_DI2_EXIST, out int di2Exists) == (int)RelayReturnCode.RTU_NO_ERROR)
                     {
                         hasBothDI = di2Exists != 0;
                     }
 
                     if (RelayAPI.GetValue((int)DefineAddress.DA_LOG_RECORDING_NUMS_SAMPLE_PER_CYCLE,
-                                            out sampPerCycle) != (int)draveVioReturnCode.RTU_NO_ERROR)
+                                            out sampPerCycle) != (int)RelayReturnCode.RTU_NO_ERROR)
                     {
                         // To not crash the 3rd Party Software when this value is zero
                         // 120 is the value used historically for this address
@@ -726,13 +726,13 @@ namespace FieldPro.ViewModel
                     // Set up local buffers to hold the data
                     ushort numWantedSamples = (ushort)(NumCycles * sampPerCycle);
 
-                    int[] mockVolts1 = new int[numWantedSamples];
-                    int[] mockVolts2 = new int[numWantedSamples];
-                    int[] mockVolts3 = new int[numWantedSamples];
+                    int[] volts1 = new int[numWantedSamples];
+                    int[] volts2 = new int[numWantedSamples];
+                    int[] volts3 = new int[numWantedSamples];
 
-                    int[] mockAmps1 = new int[numWantedSamples];
-                    int[] mockAmps2 = new int[numWantedSamples];
-                    int[] mockAmps3 = new int[numWantedSamples];
+                    int[] amps1 = new int[numWantedSamples];
+                    int[] amps2 = new int[numWantedSamples];
+                    int[] amps3 = new int[numWantedSamples];
 
                     int[] diffVolts1 = new int[numWantedSamples];
                     int[] diffVolts2 = new int[numWantedSamples];
@@ -742,7 +742,7 @@ namespace FieldPro.ViewModel
                     short numLogs1;
                     // GetLogCnt also writes a time into logTimes[0], and that entry is later
                     // overwritten by the first GetLog call.
-                    if ((result = RelayAPI.GetLogCnt(out numLogs1, out logTimes[0])) != (int)draveVioReturnCode.RTU_NO_ERROR)
+                    if ((result = RelayAPI.GetLogCnt(out numLogs1, out logTimes[0])) != (int)RelayReturnCode.RTU_NO_ERROR)
                     {
                         strMsg = errorPrefix + ": " + rm.GetString("unknownerror");
                         _dialogService.ShowMessageBox(strMsg, errorTitle, MessageButtonStyle.OK, MessageType.Error);
@@ -756,7 +756,7 @@ namespace FieldPro.ViewModel
                     // availability flags are refreshed, and the data flag stays at NoData.
                     if (numLogs1 == 0)
                     {
-                        return (int)draveVioReturnCode.RTU_NO_ERROR;
+                        return (int)RelayReturnCode.RTU_NO_ERROR;
                     }
 
                     numLogs = numLogs1;
@@ -773,7 +773,7 @@ namespace FieldPro.ViewModel
                         // Returning the user-cancel code from the callback is how a cancel request
                         // reaches the relay library during a transfer; _cancel is only read here
                         // and in the error path below.
-                        return (short)(_cancel ? draveVioReturnCode.RTU_USER_CANCEL : draveVioReturnCode.RTU_NO_ERROR);
+                        return (short)(_cancel ? RelayReturnCode.RTU_USER_CANCEL : RelayReturnCode.RTU_NO_ERROR);
                     };
 
                     for (logNum = 0; logNum < numLogs; logNum++)
@@ -787,13 +787,13 @@ namespace FieldPro.ViewModel
                         // The resultant arrays have element [0] corresponding to totalLogs
                         result = RelayAPI.GetLog(ref numWantedSamples, out reasons[logNum],
                            out npStatuses[logNum], out logTimes[logNum],
-                           mockVolts1, mockVolts2, mockVolts3,
-                           mockAmps1, mockAmps2, mockAmps3,
+                           volts1, volts2, volts3,
+                           amps1, amps2, amps3,
                            diffVolts1, diffVolts2, diffVolts3);
 
                         // A log that fails to read ends the download, and its result is reported
                         // below.
-                        if (result == (int)draveVioReturnCode.RTU_NO_ERROR)
+                        if (result == (int)RelayReturnCode.RTU_NO_ERROR)
                         {
                             // convert the ints to doubles for display
                             _VN1[logNum] = new ObservableCollection<DataPoint>();
@@ -806,14 +806,14 @@ namespace FieldPro.ViewModel
                             _VD2[logNum] = new ObservableCollection<DataPoint>();
                             _VD3[logNum] = new ObservableCollection<DataPoint>();
 
-                            for (int i = 0; i < mockVolts1.Length; i++)
+                            for (int i = 0; i < volts1.Length; i++)
                             {
                                 // Phase voltages are read in tenths and differential voltages in
                                 // hundredths. A raw 2405 gives 240.5 as a phase voltage and 24.05
                                 // as a differential voltage.
-                                _VN1[logNum].Add(new DataPoint(i, mockVolts1[i] / 10.0));
-                                _VN2[logNum].Add(new DataPoint(i, mockVolts2[i] / 10.0));
-                                _VN3[logNum].Add(new DataPoint(i, mockVolts3[i] / 10.0));
+                                _VN1[logNum].Add(new DataPoint(i, volts1[i] / 10.0));
+                                _VN2[logNum].Add(new DataPoint(i, volts2[i] / 10.0));
+                                _VN3[logNum].Add(new DataPoint(i, volts3[i] / 10.0));
 
                                 // The current scaling depends on the units setting at download
                                 // time: 10 for relay value, 10000 for amps, 1000 for percent. A
@@ -823,19 +823,19 @@ namespace FieldPro.ViewModel
                                 switch (RelayAPI.GetUnits())
                                 {
                                     case (int)DefineUnits.UNITS_VALUE:
-                                        _VI1[logNum].Add(new DataPoint(i, mockAmps1[i] / 10.0));
-                                        _VI2[logNum].Add(new DataPoint(i, mockAmps2[i] / 10.0));
-                                        _VI3[logNum].Add(new DataPoint(i, mockAmps3[i] / 10.0));
+                                        _VI1[logNum].Add(new DataPoint(i, amps1[i] / 10.0));
+                                        _VI2[logNum].Add(new DataPoint(i, amps2[i] / 10.0));
+                                        _VI3[logNum].Add(new DataPoint(i, amps3[i] / 10.0));
                                         break;
                                     case (int)DefineUnits.UNITS_AMPS:
-                                        _VI1[logNum].Add(new DataPoint(i, mockAmps1[i] / 10000.0));
-                                        _VI2[logNum].Add(new DataPoint(i, mockAmps2[i] / 10000.0));
-                                        _VI3[logNum].Add(new DataPoint(i, mockAmps3[i] / 10000.0));
+                                        _VI1[logNum].Add(new DataPoint(i, amps1[i] / 10000.0));
+                                        _VI2[logNum].Add(new DataPoint(i, amps2[i] / 10000.0));
+                                        _VI3[logNum].Add(new DataPoint(i, amps3[i] / 10000.0));
                                         break;
                                     case (int)DefineUnits.UNITS_PERCENT:
-                                        _VI1[logNum].Add(new DataPoint(i, mockAmps1[i] / 1000.0));
-                                        _VI2[logNum].Add(new DataPoint(i, mockAmps2[i] / 1000.0));
-                                        _VI3[logNum].Add(new DataPoint(i, mockAmps3[i] / 1000.0));
+                                        _VI1[logNum].Add(new DataPoint(i, amps1[i] / 1000.0));
+                                        _VI2[logNum].Add(new DataPoint(i, amps2[i] / 1000.0));
+                                        _VI3[logNum].Add(new DataPoint(i, amps3[i] / 1000.0));
                                         break;
                                 }
 
@@ -881,7 +881,7 @@ namespace FieldPro.ViewModel
                     // result holds the status of the last GetLog call made. Labels are generated
                     // for all eight slots before it is checked, so slots beyond numLogs show
                     // whatever reason, status and time they held before.
-                    if (result != (int)draveVioReturnCode.RTU_NO_ERROR)
+                    if (result != (int)RelayReturnCode.RTU_NO_ERROR)
                     {
                         if (_cancel)
                         {
@@ -890,7 +890,7 @@ namespace FieldPro.ViewModel
                             _dialogService.ShowMessageBox(strMsg, errorTitle, MessageButtonStyle.OK, MessageType.Error);
                             // A user cancel is reported to the user, but the method returns
                             // success and skips CommError.
-                            return (int)draveVioReturnCode.RLYCOM_SUCCESS;
+                            return (int)RelayReturnCode.RLYCOM_SUCCESS;
                         }
                         else
                         {
@@ -920,9 +920,9 @@ namespace FieldPro.ViewModel
                     EventLogger.Write(e, strMsg);
                     _dialogService.ShowMessageBox(strMsg, errorTitle, MessageButtonStyle.OK, MessageType.Error);
                     CommError(strMsg);
-                    return (int)draveVioReturnCode.RTU_LIB_ERROR_SMALL;
+                    return (int)RelayReturnCode.RTU_LIB_ERROR_SMALL;
                 }
-                return (int)draveVioReturnCode.RTU_NO_ERROR;
+                return (int)RelayReturnCode.RTU_NO_ERROR;
             });
         }
 
@@ -938,7 +938,7 @@ namespace FieldPro.ViewModel
         private string GenLogLabel(ushort reason, ushort npStatus, uint logTime)
         {
             string strTimeStamp;
-            string strReset;
+            string strReason;
 
             // A timestamp of 0 is shown as not available rather than as the epoch date.
             if (logTime == 0)
@@ -952,13 +952,13 @@ namespace FieldPro.ViewModel
             }
 
             // add NPStatus to the reason if not ZERO
-            strReset = ReasonToLabel(reason);
+            strReason = ReasonToLabel(reason);
             // An npStatus of 0 adds nothing to the label; an unknown non-zero value adds a
             // trailing " - " followed by an empty string.
             if (npStatus != 0)
-                strReset += " - " + NPStatusToLabel(npStatus);
+                strReason += " - " + NPStatusToLabel(npStatus);
 
-            return strReset + "\n" + strTimeStamp;
+            return strReason + "\n" + strTimeStamp;
         }
 
         /// <summary>
@@ -980,10 +980,10 @@ namespace FieldPro.ViewModel
             }
         }
 
-        public static string NPStatusToLabel(int reason)
+        public static string NPStatusToLabel(int npStatus)
         {
 
-            switch (reason)
+            switch (npStatus)
             {
                 case (int)NPStatus.NPSTAT_OPENSUCCESS:
                     return rm.GetString("npstat_open_success");

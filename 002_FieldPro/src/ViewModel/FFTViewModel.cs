@@ -231,7 +231,7 @@ namespace FieldPro.ViewModel
                         // Update progress (for GUI display by base class)
                         Progress = prog;
 
-                        return (short)(_cancel ? 1 : 0);
+                        return (short)(_cancel ? RelayReturnCode.RTU_USER_CANCEL : RelayReturnCode.RTU_NO_ERROR);
                     });
                     RelayAPI.SetProgressCallback(progUpdateHandle, null);
 
@@ -406,7 +406,7 @@ namespace FieldPro.ViewModel
                     {
                         // The top byte, the next byte and the low 16 bits are each printed as hex
                         // digits. For example, 0x12252023 is written as "12/25/2023".
-                        sw.WriteLine($"CODEDATE={((val & 0xff000000) >> 24):X2}/{((int)(val & 0x00ff0000) >> 16):X2}/{(int)(val & 0x0000ffff):X4}");
+                        sw.WriteLine($"CODEDATE={((val & 0xff000000) >> 24):X2}/{((val & 0x00ff0000) >> 16):X2}/{(val & 0x0000ffff):X4}");
                     }
                     // Harmonic Data
                     sw.WriteLine("Harmonic,VN1 (mag),VN1 (ang),VN2 (mag),VN2 (ang),VN3 (mag),VN3 (ang),I1 (mag),I1 (ang),I2 (mag),I2 (ang),I3 (mag),I3 (ang)");

@@ -491,7 +491,6 @@ namespace FieldPro.ViewModel
             return await Task.Run(() =>
             {
                 int retval;
-                string message;
 
                 StatusMessage = doMsg;
 
@@ -499,11 +498,10 @@ namespace FieldPro.ViewModel
 
                 if (retval != 0)
                 {
-                    message = failMsg;
                     if (showCommandFailDialog)
                     {
-                        _dialogService?.ShowMessageBox(message, rm.GetString("error"), MessageButtonStyle.OK, MessageType.Error);
-                        CommError(message);
+                        _dialogService?.ShowMessageBox(failMsg, rm.GetString("error"), MessageButtonStyle.OK, MessageType.Error);
+                        CommError(failMsg);
                     }
 
                     return retval;
@@ -697,11 +695,11 @@ namespace FieldPro.ViewModel
                 }
 
 
-                int isFactoryDefault;
-                RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.IsNotFactoryDefault, out isFactoryDefault);
+                int isNotFactoryDefault;
+                RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.IsNotFactoryDefault, out isNotFactoryDefault);
                 // A nonzero IsNotFactoryDefault means the defaults command did not take effect, so
                 // the reset stops before anything is programmed.
-                if (isFactoryDefault != 0) // if it isn't 0 then it isn't reset
+                if (isNotFactoryDefault != 0) // if it isn't 0 then it isn't reset
                 {
                     message = rm.GetString("reseterror") + ": " + rm.GetString("toast_reset_fail");
                     _dialogService.ShowMessageBox(message, rm.GetString("reseterror_title"), MessageButtonStyle.OK, MessageType.Error);
@@ -774,8 +772,8 @@ namespace FieldPro.ViewModel
 
                 // The final check confirms that programming did not move the relay away from
                 // factory-default state.
-                RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.IsNotFactoryDefault, out isFactoryDefault);
-                if (isFactoryDefault != 0) // if it isn't 0 then it isn't reset
+                RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.IsNotFactoryDefault, out isNotFactoryDefault);
+                if (isNotFactoryDefault != 0) // if it isn't 0 then it isn't reset
                 {
                     message = rm.GetString("reseterror") + ": " + rm.GetString("toast_reset_fail");
                     _dialogService.ShowMessageBox(message, rm.GetString("reseterror_title"), MessageButtonStyle.OK, MessageType.Error);
@@ -832,7 +830,7 @@ namespace FieldPro.ViewModel
             byte units = RelayAPI.GetUnits();
             try
             {
-                RelayAPI.SetUnits((byte)RelayAPI.ParameterUnits.Secdonary, (int)HexUploadLib.PhaseSelect.A);
+                RelayAPI.SetUnits((byte)RelayAPI.ParameterUnits.Secondary, RelayAPI.S_SCALED);
                 // A failed GetValue skips this check and the method returns true.
                 if (RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.WindingVoltageHiPart, out int HiWV) == 0 && HiWV < 50000)
                 {
@@ -854,7 +852,7 @@ namespace FieldPro.ViewModel
             }
             finally
             {
-                RelayAPI.SetUnits(units, (int)HexUploadLib.PhaseSelect.A);
+                RelayAPI.SetUnits(units, RelayAPI.S_SCALED);
             }
             return true;
         }
@@ -1007,7 +1005,7 @@ namespace FieldPro.ViewModel
         public bool NeedsFirmwareUpdate(FirmwareInfo fwInfo, bool firmwareCompareEqual = false)
         {
             RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.RelayManufacturer, out int RelayManu);
-            RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.COName3MfDateHex, out int hexfvdate);
+            RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.CodeDateHex, out int hexfvdate);
             RelayAPI.HexDateToDateTime(hexfvdate, out DateTime relayDate);
 
             if (RelayManu == (int)RelayAPI.RelayManufacturer.GE)
@@ -1045,7 +1043,7 @@ namespace FieldPro.ViewModel
 
             EventLogger.Write("CheckFirmwareAsync");
             RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.RelayManufacturer, out int RelayManu);
-            RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.COName3MfDateHex, out int hexfvdate);
+            RelayAPI.GetValue((ushort)RelayAPI.RelayAPIValues.CodeDateHex, out int hexfvdate);
             RelayAPI.HexDateToDateTime(hexfvdate, out DateTime relayDate);
 
             // The single & evaluates both sides. NeedsFirmwareUpdate always runs, even when the
@@ -1086,7 +1084,7 @@ namespace FieldPro.ViewModel
                             // Target 2 goes with the GE file and target 1 with the WH file. These
                             // are the same manufacturer codes that GetFirmwareFileData reads from
                             // .frw metadata.
-                            retval = await DoSendFirmwareAsync(fwInfo.GEFirmwareFileName, 2u);
+                            retval = await DoSendFirmwareAsync(fwInfo.GEFirmwareFileName, HexUploadLib.TARGET_MNPR9_GE);
                         }
                         else
                         {
@@ -1106,7 +1104,7 @@ namespace FieldPro.ViewModel
                         if (_dialogService.ShowMessageBox(new VerifyHandleOpenView()) == MessageResponse.Affirmative)
                         {
                             Messenger.Default.Send(new OpenCloseFirmwareUpdateWindowMessage(true));
-                            retval = await DoSendFirmwareAsync(fwInfo.WHFirmwareFileName, 1u);
+                            retval = await DoSendFirmwareAsync(fwInfo.WHFirmwareFileName, HexUploadLib.TARGET_MNPR9_WH);
                         }
                         else
                         {
@@ -1326,11 +1324,11 @@ namespace FieldPro.ViewModel
                     sr = new StreamReader(System.IO.File.OpenRead(file));
                     // Only the first line is read, and it counts as valid metadata only when the
                     // library returns 3.
-                    if ((message = sr.ReadLine()) != null && HexUploadLib.HexUploadLib_SetHexFileMetaData(Encoding.ASCII.GetBytes(message)) == 3)
+                    if ((message = sr.ReadLine()) != null && HexUploadLib.HexUploadLib_SetHexFileMetaData(Encoding.ASCII.GetBytes(message)) == HexUploadLib.FILETYPE_FRWFILE)
                     {
                         HexUploadLib.HexUploadLib_GetHexFileMetaData(out var rMan, out var hVer, out var fVer, out var mfd, out var fwdate);
                         HexUploadLib.HexDateToDateTime(mfd, out var fdate);
-                        if (rMan == 1)
+                        if (rMan == HexUploadLib.TARGET_MNPR9_WH)
                         {
                             if (fdate >= WHFirmDate)
                             {
@@ -1343,7 +1341,7 @@ namespace FieldPro.ViewModel
                                 retval = true;
                             }
                         }
-                        else if (rMan == 2)
+                        else if (rMan == HexUploadLib.TARGET_MNPR9_GE)
                         {
                             if (fdate >= GEFirmDate)
                             {
@@ -1462,7 +1460,7 @@ namespace FieldPro.ViewModel
                         {
                             
                             EventLogger.Write("RelayUpdateResetCheck: about to call ProgDNPProf");
-                            retval = (byte)RelayAPI.ProgDNPProf();
+                            retval = RelayAPI.ProgDNPProf();
                             if (retval != 0)
                             {
                                 EventLogger.Write("RelayUpdateResetCheck: UpdateDNPProfileAfterFWUpgrade err: " + retval.ToString());
@@ -1555,7 +1553,7 @@ namespace FieldPro.ViewModel
         {
             StreamReader sr = null;
 
-            string message;
+            string line;
 
             parmsValid = null;
             parmsValue = null;
@@ -1571,11 +1569,11 @@ namespace FieldPro.ViewModel
                 parmsValue = new int[(int)RelayAPI.RelayAPIParameters.NumParms];
 
                 sr = new StreamReader(System.IO.File.OpenRead(fileName));
-                while ((message = sr.ReadLine()) != null)
+                while ((line = sr.ReadLine()) != null)
                 {
-                    if (message.Length > 0 && !message.StartsWith("#"))
+                    if (line.Length > 0 && !line.StartsWith("#"))
                     {
-                        var parts = message.Split(new char[] { ',' });
+                        var parts = line.Split(new char[] { ',' });
                         if (ushort.TryParse(parts[0], out var id))
                         {
                             var validAsBool = parts[1] == "1";
@@ -1586,12 +1584,12 @@ namespace FieldPro.ViewModel
                             }
                             else
                             {
-                                _dialogService?.ShowMessageBox(rm.GetString("error_reading_custsettings") + ": " + fileName + "\n \"" + message + "\"", rm.GetString("error_reading_customerconfig"), MessageButtonStyle.OK, MessageType.Error);
+                                _dialogService?.ShowMessageBox(rm.GetString("error_reading_custsettings") + ": " + fileName + "\n \"" + line + "\"", rm.GetString("error_reading_customerconfig"), MessageButtonStyle.OK, MessageType.Error);
                             }
                         }
                         else
                         {
-                            _dialogService?.ShowMessageBox(rm.GetString("error_reading_custsettings") + ": " + fileName + "\n \"" + message + "\"", rm.GetString("error_reading_customerconfig"), MessageButtonStyle.OK, MessageType.Error);
+                            _dialogService?.ShowMessageBox(rm.GetString("error_reading_custsettings") + ": " + fileName + "\n \"" + line + "\"", rm.GetString("error_reading_customerconfig"), MessageButtonStyle.OK, MessageType.Error);
                         }
                     }
                 }
@@ -1649,7 +1647,7 @@ namespace FieldPro.ViewModel
                     }
                     catch (EndOfStreamException) // expected to load the profile with extra blanks
                     {
-                        RelayAPI.SetDNPProf(profContent, (uint)count);
+                        RelayAPI.SetDNPProf(profContent, count);
                         count = RelayAPI.DNPProfileLen(1); // we read the length to force the trailing 0000 if needed
                     }
                 }

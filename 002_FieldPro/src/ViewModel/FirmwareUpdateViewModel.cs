@@ -3,6 +3,7 @@ using FieldPro.Interfaces;
 using FieldPro.Misc;
 using GalaSoft.MvvmLight.Command;
 using GalaSoft.MvvmLight.Messaging;
+using HexUploadLibNS;
 using Microsoft.Win32;
 using WelviRen;
 
@@ -82,7 +83,7 @@ namespace FieldPro.ViewModel
                 FirmwareStatus = fwInfo.ErrorMessage;
                 return;
             }
-            await SendFirmware(FileName, fwInfo.WHFirmwareFileName != null ? 1u : 2u);
+            await SendFirmware(FileName, fwInfo.WHFirmwareFileName != null ? HexUploadLib.TARGET_MNPR9_WH : HexUploadLib.TARGET_MNPR9_GE);
         }
 
         private async void Check()

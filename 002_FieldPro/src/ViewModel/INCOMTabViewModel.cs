@@ -36,8 +36,8 @@ namespace FieldPro.ViewModel
 
             // Both addresses are entered in hex between 0 and 4095 (0x000 to 0xFFF), which the
             // three-digit hex display can show in full.
-            tabContents.Add(new DynamicTextBox(rm.GetString("incom_address"), rm.GetString("info_incom_address"), (int)RelayAPIs.RTU_SUB_INCOM_MASTER_COM2_MASTER_ADR_RD_WR, 0, 4095) {ValIsHex = true});
-            tabContents.Add(new DynamicTextBox(rm.GetString("incom_address_idm"), rm.GetString("info_incom_address"), (int)RelayAPIs.RTU_SUB_INCOM_ZP_ADD, 0, 4095) {ValIsHex = true});
+            tabContents.Add(new DynamicTextBox(rm.GetString("incom_address"), rm.GetString("info_incom_address"), (int)RelayAPIs.INCOM_ADDR, 0, 4095) {ValIsHex = true});
+            tabContents.Add(new DynamicTextBox(rm.GetString("incom_address_idm"), rm.GetString("info_incom_address"), (int)RelayAPIs.INCOM_ADDR_IDM, 0, 4095) {ValIsHex = true});
 
             Dictionary<int, string> enableModes = new Dictionary<int, string>
             {
@@ -52,19 +52,19 @@ namespace FieldPro.ViewModel
             };
             tabContents.Add(new DynamicDropDown(rm.GetString("dnp_three_nwp_status_type"),
                 rm.GetString("info_nwp_status_type"), (int)RelayAPIs.DNP_THREE_NWP_STATUS_TYPE, enableModes));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux2Used"), rm.GetString("info_incom_AuxUsed"), (int)RelayAPIs.DNP_THREE_AUX02));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux2Alarm"), rm.GetString("info_incom_AuxAlarm"), (int)RelayAPIs.DNP_THREE_AUX02_ALARM));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux2NC"), rm.GetString("info_incom_AuxNC"), (int)RelayAPIs.DNP_THREE_AUX02_NC));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux2Used"), rm.GetString("info_incom_AuxUsed"), (int)RelayAPIs.INCOM_AUX2_USED));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux2Alarm"), rm.GetString("info_incom_AuxAlarm"), (int)RelayAPIs.INCOM_AUX2_ALARM));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux2NC"), rm.GetString("info_incom_AuxNC"), (int)RelayAPIs.INCOM_AUX2_NC));
 
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux3Used"), rm.GetString("info_incom_AuxUsed"), (int)RelayAPIs.DNP_THREE_AUX03));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux3Alarm"), rm.GetString("info_incom_AuxAlarm"), (int)RelayAPIs.DNP_THREE_AUX03_ALARM));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux3NC"), rm.GetString("info_incom_AuxNC"), (int)RelayAPIs.DNP_THREE_AUX03_NC));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux3Used"), rm.GetString("info_incom_AuxUsed"), (int)RelayAPIs.INCOM_AUX3_USED));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux3Alarm"), rm.GetString("info_incom_AuxAlarm"), (int)RelayAPIs.INCOM_AUX3_ALARM));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux3NC"), rm.GetString("info_incom_AuxNC"), (int)RelayAPIs.INCOM_AUX3_NC));
 
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux4Used"), rm.GetString("info_incom_AuxUsed"), (int)RelayAPIs.DNP_THREE_AUX04));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux4Alarm"), rm.GetString("info_incom_AuxAlarm"), (int)RelayAPIs.DNP_THREE_AUX04_ALARM));
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux4NC"), rm.GetString("info_incom_AuxNC"), (int)RelayAPIs.DNP_THREE_AUX04_NC));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux4Used"), rm.GetString("info_incom_AuxUsed"), (int)RelayAPIs.INCOM_AUX4_USED));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux4Alarm"), rm.GetString("info_incom_AuxAlarm"), (int)RelayAPIs.INCOM_AUX4_ALARM));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_Aux4NC"), rm.GetString("info_incom_AuxNC"), (int)RelayAPIs.INCOM_AUX4_NC));
 
-            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_PFConv"), rm.GetString("info_incom_PFConv"), (int)RelayAPIs.DNP_THREE_INCOM_PLUG_FIELDS));
+            tabContents.Add(new DynamicCheckBox(rm.GetString("incom_PFConv"), rm.GetString("info_incom_PFConv"), (int)RelayAPIs.INCOM_PF_CONV));
 
             // The whole collection is replaced and the change is raised by name so the view
             // rebinds to the new controls.

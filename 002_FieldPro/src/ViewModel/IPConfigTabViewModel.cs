@@ -84,7 +84,7 @@ namespace FieldPro.ViewModel
         {
             // When this read returns nonzero, the outcome depends only on IsLanlaDexVersion. The
             // relay is not consulted further.
-            if (RelayAPI.GetValue(16384, out int _curTestMask) != 0)
+            if (RelayAPI.GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int _curTestMask) != 0)
             {
                 if (GlobalSetup.IsLanlaDexVersion)
                 {

@@ -89,7 +89,7 @@ namespace FieldPro.ViewModel
             int val, status;
             // The value is read only after the status read at key 16384 returns 0; if that fails,
             // neither Val nor Valid changes, so the label keeps its last text and validity.
-            if (RelayAPINS.RelayAPI.GetValue(16384,out status)==0)
+            if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_TEST_MASK,out status)==0)
             {
                 if (RelayAPINS.RelayAPI.GetValue(_APIkey, out val) == 0)
                 {

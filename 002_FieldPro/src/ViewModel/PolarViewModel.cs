@@ -238,7 +238,7 @@ namespace FieldPro.ViewModel
 
             // Everything below is redrawn only when the status read returns 0. If it fails, the
             // lines and arcs cleared above stay empty, and only the check box text is set.
-            if (RelayAPI.GetValue(16384, out relayStatus) == 0)
+            if (RelayAPI.GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out relayStatus) == 0)
             {
                 // Auto reads the trip state from the relay. Open and Closed force it, whatever the
                 // relay reports.
@@ -260,9 +260,9 @@ namespace FieldPro.ViewModel
                         break;
                 }
 
-                Point maxP;
-                double maxPmag;
-                double maxPphs;
+                Point avgP;
+                double avgPmag;
+                double avgPphs;
                 // Only the value 1 selects the trip view. Every other value, including the
                 // starting value, falls to the close view.
                 if (RelayIsTrip == 1)
@@ -511,7 +511,7 @@ namespace FieldPro.ViewModel
                 // The average vector is the mean of the three phasors, taken as x and y components
                 // and not as magnitudes and angles, and already scaled to the plot. For example,
                 // three equal phasors 120 degrees apart average to about zero length.
-                maxP = new Point(((p1Mag * Math.Cos(p1Phs * Math.PI / 180d)) +
+                avgP = new Point(((p1Mag * Math.Cos(p1Phs * Math.PI / 180d)) +
                     (p2Mag * Math.Cos(p2Phs * Math.PI / 180d)) +
                     (p3Mag * Math.Cos(p3Phs * Math.PI / 180d))) / 3 * PlotScaleX,
                     ((p1Mag * Math.Sin(p1Phs * Math.PI / 180d)) +
@@ -520,10 +520,10 @@ namespace FieldPro.ViewModel
 
                 // Converted back to a magnitude and an angle because UpdateLine takes polar input.
                 // Atan2 returns an angle between -180 and 180 degrees.
-                maxPmag = Math.Sqrt(maxP.X * maxP.X + maxP.Y * maxP.Y);
-                maxPphs = Math.Atan2(maxP.Y, maxP.X) * 180 / Math.PI;
+                avgPmag = Math.Sqrt(avgP.X * avgP.X + avgP.Y * avgP.Y);
+                avgPphs = Math.Atan2(avgP.Y, avgP.X) * 180 / Math.PI;
 
-                PhaseAvgVector.UpdateLine(maxPmag, maxPphs, true);
+                PhaseAvgVector.UpdateLine(avgPmag, avgPphs, true);
 
                 // The same trip flag that chose the scale also chooses which characteristic is
                 // drawn, so the scale and the characteristic always match.
@@ -589,7 +589,7 @@ namespace FieldPro.ViewModel
         {
             double alpha, phi, theta, beta;
 
-            int RelayModel, cameraAngleL, rca;
+            int RelayModel, closeAngleL, rca;
             int tempp;
             double PKPy;
             Point P1, P2, P3, P4;
@@ -697,13 +697,13 @@ namespace FieldPro.ViewModel
             else
             {
                 /* XCGND and XCPH use a different characteristic algorithm */
-                if (RelayAPI.GetValue(56, out cameraAngleL) != 0)
+                if (RelayAPI.GetValue(56, out closeAngleL) != 0)
                 {
                     // 95 degrees is used when the angle setting cannot be read.
-                    cameraAngleL = 95;
+                    closeAngleL = 95;
                 }
 
-                double cameraAngle = 180 - cameraAngleL;
+                double closeAngle = 180 - closeAngleL;
 
                 RelayAPI.GetValue(2, out tempp);
                 double Pkp = tempp;
@@ -722,10 +722,10 @@ namespace FieldPro.ViewModel
                     PKPy = tempp / 7500.0d;
                 }
 
-                // The Asin argument stays within range only while t1 * sin(cameraAngle) does not
+                // The Asin argument stays within range only while t1 * sin(closeAngle) does not
                 // exceed plotMax, which holds whenever t1 is no larger than plotMax.
-                alpha = Math.Asin(t1 * Math.Sin(cameraAngle * Math.PI / 180) / plotMax);
-                phi = ((90 - cameraAngle) * Math.PI / 180);
+                alpha = Math.Asin(t1 * Math.Sin(closeAngle * Math.PI / 180) / plotMax);
+                phi = ((90 - closeAngle) * Math.PI / 180);
                 theta = alpha - phi;
 
                 // Line AB starts at the pickup on the x axis and reaches the outer ring at angle
@@ -766,8 +766,8 @@ namespace FieldPro.ViewModel
 
                     // Uses the same geometry as the forward lines, with the reverse pickup and
                     // restraint in place of t1 and PKPy.
-                    alpha = Math.Asin(rPKPy * Math.Sin(cameraAngle * Math.PI / 180) / plotMax);
-                    phi = ((90 - cameraAngle) * Math.PI / 180);
+                    alpha = Math.Asin(rPKPy * Math.Sin(closeAngle * Math.PI / 180) / plotMax);
+                    phi = ((90 - closeAngle) * Math.PI / 180);
                     theta = alpha - phi;
 
                     A = new Point(rPKPy / plotMax, 0);
@@ -793,7 +793,7 @@ namespace FieldPro.ViewModel
         /// </summary>
         private void GenerateTripChar(double plotMax)
         {
-            double alpha, phi, theta;
+            double alpha, phi;
             Point P1, P2, P3;
             Point PA1, PA2, PB1, PB2, PC1, PC2;
             double P;

@@ -41,7 +41,7 @@ namespace FieldPro.ViewModel
     }
 
     // return codes; RTU_USER_CANCEL is what a progress callback returns to cancel
-    public enum draveVioReturnCode
+    public enum RelayReturnCode
     {
         RTU_NO_ERROR = RelayAPI.RESPONSE_OK,
         RLYCOM_SUCCESS = RelayAPI.RESPONSE_OK,

@@ -118,7 +118,7 @@ namespace FieldPro.ViewModel
             string xtractStr = settingsString.Substring(2, settingsString.Length - 34);
 
             // convert string of hex pairs back to byte array
-            byte[] byteArray = new byte[1488];
+            byte[] byteArray = new byte[RelayAPI.BIGBUFSIZE];
             // A fixed culture makes the hex parse independent of the user's regional settings.
             CultureInfo provider = new CultureInfo("en-US");
             for (int i = 0; i < (xtractStr.Length / 2); i++)

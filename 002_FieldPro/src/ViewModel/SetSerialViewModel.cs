@@ -66,14 +66,14 @@ namespace FieldPro.ViewModel
 
             // The serial passes through as int, so a value above int.MaxValue that parsed as uint
             // wraps to a negative number. Example: 3000000000 becomes -1294967296.
-            int result = await DoRelayOperationAsync(16, null, rm.GetString("settingSerial"), rm.GetString("setSerial_OK"), rm.GetString("error_setSerial"), (int)newSN, true, false, true);
+            int result = await DoRelayOperationAsync(RelayAPI.DO_SETSERIAL, null, rm.GetString("settingSerial"), rm.GetString("setSerial_OK"), rm.GetString("error_setSerial"), (int)newSN, true, false, true);
             if (result != 0)
             {
                 return;
             }
             // The cycle counter is cleared only after the serial write reports success. Any
             // nonzero result from either step stops the sequence.
-            result = await DoRelayOperationAsync(17, null, rm.GetString("clearingCounter"), rm.GetString("clearCycles_OK"), rm.GetString("error_clearCycles"), (int)newSN, true, false, true);
+            result = await DoRelayOperationAsync(RelayAPI.DO_CLEARCYCLES, null, rm.GetString("clearingCounter"), rm.GetString("clearCycles_OK"), rm.GetString("error_clearCycles"), (int)newSN, true, false, true);
             if (result != 0)
             {
                 return;
@@ -132,7 +132,7 @@ namespace FieldPro.ViewModel
         {
             // OldSerial is updated only when both reads succeed. Otherwise it keeps its previous
             // value.
-            APIStatus statF = RelayAPI.GetValue(16384, out int val);
+            APIStatus statF = RelayAPI.GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int val);
             APIStatus statS = RelayAPI.GetValue(16405, out int valS);
             if (statF == 0 && statS == 0)
             {

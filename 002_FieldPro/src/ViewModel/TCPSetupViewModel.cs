@@ -21,10 +21,10 @@ namespace FieldPro.ViewModel
 
             // The fields are prefilled only when the port reports a current address. Otherwise
             // they stay null, and CheckSettings returns false.
-            if (RelayAPI.ePort.GetIP(out string v1, out int v2))
+            if (RelayAPI.ePort.GetIP(out string ipAddr, out int tcpPort))
             {
-                IPAddr = v1;
-                TCPPort = v2.ToString();
+                IPAddr = ipAddr;
+                TCPPort = tcpPort.ToString();
             }
         }
 

@@ -108,7 +108,7 @@ namespace FieldPro.ViewModel
         /// The exact inverse of IsAddrValid, so exactly one of the two program buttons is enabled
         /// at a time: custom text only while the address fields do not hold two valid numbers.
         /// </summary>
-        private bool IsAddrInValid()
+        private bool IsAddrInvalid()
         {
             return !IsAddrValid();
         }
@@ -121,11 +121,11 @@ namespace FieldPro.ViewModel
 
             CloseWindowCommand = new RelayCommand(EventLogger.LogAction(CloseWindow), true);
 
-            // The final true keeps CanExecute on weak references, so the view model's lifetime is
-            // not tied to the commands.
+            // The final true holds the action and CanExecute targets strongly, so the commands
+            // keep working after a garbage collection.
             ReadLogoCommand = new RelayCommand(EventLogger.LogAction(ReadLogo), CheckRelayCanBeProgrammed, true);
 
-            ProgCustomLogoCommand = new RelayCommand(EventLogger.LogAction(ProgCustom), IsAddrInValid, true);
+            ProgCustomLogoCommand = new RelayCommand(EventLogger.LogAction(ProgCustom), IsAddrInvalid, true);
 
             ProgAddrLogoCommand = new RelayCommand(EventLogger.LogAction(ProgAddr), IsAddrValid, true);
 
@@ -202,7 +202,7 @@ namespace FieldPro.ViewModel
                         // no RTUaddr and HCaddr, so try the custom logo
                         if (nStatus != 0)
                         {
-                            byte[] ba = new byte[40];
+                            byte[] ba = new byte[RelayAPI.LOGOSIZE];
                             nStatus = RelayAPINS.RelayAPI.GetLogo(ba);
                             if (nStatus == 0)
                             {
@@ -273,12 +273,12 @@ namespace FieldPro.ViewModel
                         // No text programs an empty logo. Characters are dropped from the end
                         // until the encoded text fits 40 bytes, so no character is cut in half.
                         string logo = V2CustomLogo ?? "";
-                        while (Encoding.UTF8.GetByteCount(logo) > 40) logo = logo.Substring(0, logo.Length - 1);
+                        while (Encoding.UTF8.GetByteCount(logo) > RelayAPI.LOGOSIZE) logo = logo.Substring(0, logo.Length - 1);
                         var ba = Encoding.UTF8.GetBytes(logo);
 
                         // The relay always receives exactly 40 bytes; shorter text is padded with
                         // zero bytes.
-                        byte[] ba2 = new byte[40];
+                        byte[] ba2 = new byte[RelayAPI.LOGOSIZE];
                         for (int i = 0; i < ba.Length && i < ba2.Length; i++)
                         {
                             ba2[i] = ba[i];
@@ -338,16 +338,16 @@ namespace FieldPro.ViewModel
                         // after the button was enabled.
                         StatusMessage = rm.GetString("prog_logo");
 
-                        UInt32 u1;
-                        if (!UInt32.TryParse(V2LogoRTU, out u1) || u1 > int.MaxValue)
+                        UInt32 rtu;
+                        if (!UInt32.TryParse(V2LogoRTU, out rtu) || rtu > int.MaxValue)
                             return -1;
 
-                        UInt32 u2;
-                        if (!UInt32.TryParse(V2LogoHC, out u2) || u2 > int.MaxValue)
+                        UInt32 hc;
+                        if (!UInt32.TryParse(V2LogoHC, out hc) || hc > int.MaxValue)
                             return -1;
 
                         // Both are at most int.MaxValue, so the casts keep their values.
-                        int nStatus = RelayAPINS.RelayAPI.SetLogoComm((int)u1, (int) u2);
+                        int nStatus = RelayAPINS.RelayAPI.SetLogoComm((int)rtu, (int) hc);
                         if (nStatus != 0)
                         {
                             StatusMessage = errMsg = rm.GetString("prog_logo_error");

@@ -48,12 +48,12 @@ namespace FieldPro.ViewModel
             SimpleIoc.Default.Register<WaveformsViewModel>();
             SimpleIoc.Default.Register<EventLogsViewModel>();
             SimpleIoc.Default.Register<DNPValuesViewModel>();
-            SimpleIoc.Default.Register <DNPProfileMgmtViewModel>();
+            SimpleIoc.Default.Register<DNPProfileMgmtViewModel>();
             SimpleIoc.Default.Register<FirmwareUpdateViewModel>();
             SimpleIoc.Default.Register<PolarViewModel>();
             SimpleIoc.Default.Register<RMSSetupViewModel>();
             SimpleIoc.Default.Register<SetSerialViewModel>();
-            SimpleIoc.Default.Register < EnableCloseViewModel > ();
+            SimpleIoc.Default.Register<EnableCloseViewModel>();
             SimpleIoc.Default.Register<AboutViewModel>();
             SimpleIoc.Default.Register<TCPSetupViewModel>();
             SimpleIoc.Default.Register<RetrieveSettingsFromStringViewModel>();

@@ -96,7 +96,7 @@ namespace FieldPro.ViewModel
         /// </summary>
         async private System.Threading.Tasks.Task<int> ReadWavesAsync(string errorTitle, string errorPrefix)
         {
-            var task = System.Threading.Tasks.Task.Run(() =>
+            return await System.Threading.Tasks.Task.Run(() =>
             {
                 string error;
                 int err;
@@ -111,12 +111,12 @@ namespace FieldPro.ViewModel
                     {
                         error = errorPrefix + ": " + rm.GetString("portclosed");
                         _dialogService.ShowMessageBox(error, errorTitle, MessageButtonStyle.OK, MessageType.Error);
-                        return 45;
+                        return RelayAPI.ERR_PORTCLOSED;
                     }
                     StatusMessage = rm.GetString("reading");
-                    // Value 16500 is queried for samples per cycle; if the query fails, 120 is
+                    // Samples per cycle are queried; if the query fails, 120 is
                     // used so the point count below can still be sized.
-                    if ((err = RelayAPI.GetValue(16500, out sampPerCycle)) != 0)
+                    if ((err = RelayAPI.GetValue((int)DefineAddress.DA_LOG_RECORDING_NUMS_SAMPLE_PER_CYCLE, out sampPerCycle)) != 0)
                     {
                         sampPerCycle = 120;	// default to 120 (if some failure)
                     }
@@ -151,8 +151,8 @@ namespace FieldPro.ViewModel
                     // use the progress callback
                     progUpdateHandle = (ushort prog) =>
                         {
-                            Progress = (int)prog;
-                            return (short)(_cancel ? 1 : 0);
+                            Progress = prog;
+                            return (short)(_cancel ? RelayReturnCode.RTU_USER_CANCEL : RelayReturnCode.RTU_NO_ERROR);
                         };
                     RelayAPI.SetProgressCallback(progUpdateHandle, null);
                     // The capture time is taken just before the transfer starts.
@@ -201,17 +201,17 @@ namespace FieldPro.ViewModel
                             // convert the values according to the current gain setting
                             switch (RelayAPI.GetUnits())
                             {
-                                case 1:  // relay
+                                case (int)DefineUnits.UNITS_VALUE:  // relay
                                     tempIA.Add(new DataPoint(i, localIA[i] / 10.0));
                                     tempIB.Add(new DataPoint(i, localIB[i] / 10.0));
                                     tempIC.Add(new DataPoint(i, localIC[i] / 10.0));
                                     break;
-                                case 2:  // NWP
+                                case (int)DefineUnits.UNITS_AMPS:  // NWP
                                     tempIA.Add(new DataPoint(i, localIA[i] / 10000.0));
                                     tempIB.Add(new DataPoint(i, localIB[i] / 10000.0));
                                     tempIC.Add(new DataPoint(i, localIC[i] / 10000.0));
                                     break;
-                                case 3:  // %
+                                case (int)DefineUnits.UNITS_PERCENT:  // %
                                     tempIA.Add(new DataPoint(i, localIA[i] / 1000.0));
                                     tempIB.Add(new DataPoint(i, localIB[i] / 1000.0));
                                     tempIC.Add(new DataPoint(i, localIC[i] / 1000.0));
@@ -235,13 +235,13 @@ namespace FieldPro.ViewModel
                         // The axis title is left unchanged when the unit setting is not 1, 2 or 3.
                         switch (RelayAPI.GetUnits())
                         {
-                            case 1:  // relay
+                            case (int)DefineUnits.UNITS_VALUE:  // relay
                                 IAxisTitle = rm.GetString("waves_chart_axis_current_relay");
                                 break;
-                            case 2:  // NWP
+                            case (int)DefineUnits.UNITS_AMPS:  // NWP
                                 IAxisTitle = rm.GetString("waves_chart_axis_current_nwp");
                                 break;
-                            case 3:  // %
+                            case (int)DefineUnits.UNITS_PERCENT:  // %
                                 IAxisTitle = rm.GetString("waves_chart_axis_current_pct");
                                 break;
                         }
@@ -278,10 +278,9 @@ namespace FieldPro.ViewModel
                     EventLogger.Write(e, error);
                     _dialogService.ShowMessageBox(error, errorTitle, MessageButtonStyle.OK, MessageType.Error);
                     CommError(error);
-                    return 46;
+                    return RelayAPI.ERR_UNKNOWN;
                 }
             });
-            return await task;
         }
 
 
