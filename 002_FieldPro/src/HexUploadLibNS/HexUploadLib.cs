@@ -74,11 +74,6 @@ namespace HexUploadLibNS
         public const Byte   LANGUAGE_ENG  = 1;
         public const Byte   LANGUAGE_PTBR = 2;
 
-        public enum PhaseSelect
-        {
-            A = 1,  // also passed as SetUnits' _Scaled (1 = S_SCALED)
-        }
-
         /* Functions imported from the DLL */
         [DllImport(dllPath)]
         public static extern byte HexUploadLib_GetAPIInfo(UInt16 what, out int val);
