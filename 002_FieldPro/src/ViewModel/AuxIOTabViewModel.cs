@@ -55,43 +55,43 @@ namespace FieldPro.ViewModel
             get { return _SensorTypeList; }
         }
 
-        public DynamicLabel ANA1Volts { get; } = new DynamicLabel("", "", 16453, 2, "V");
-        public DynamicLabel ANA1Raw { get; } = new DynamicLabel("", "", 16407, 0, "");
-        public DynamicLabel ANA2Volts { get; } = new DynamicLabel("", "", 16454, 2, "V");
-        public DynamicLabel ANA2Raw { get; } = new DynamicLabel("", "", 16408, 0, "");
-        public DynamicLabel ANA3Volts { get; } = new DynamicLabel("", "", 16455, 2, "V");
-        public DynamicLabel ANA3Raw { get; } = new DynamicLabel("", "", 16409, 0, "");
-        public DynamicLabel ANA4Volts { get; } = new DynamicLabel("", "", 16456, 2, "V");
-        public DynamicLabel ANA4Raw { get; } = new DynamicLabel("", "", 16410, 0, "");
-        public DynamicLabel ANA5Volts { get; } = new DynamicLabel("", "", 16457, 2, "V");
-        public DynamicLabel ANA5Raw { get; } = new DynamicLabel("", "", 16411, 0, "");
-        public DynamicLabel ANA6Volts { get; } = new DynamicLabel("", "", 16458, 2, "V");
-        public DynamicLabel ANA6Raw { get; } = new DynamicLabel("", "", 16412, 0, "");
-        public DynamicLabel ANA7Volts { get; } = new DynamicLabel("", "", 16459, 2, "V");
-        public DynamicLabel ANA7Raw { get; } = new DynamicLabel("", "", 16413, 0, "");
-        public DynamicLabel ANA8Volts { get; } = new DynamicLabel("", "", 16460, 2, "V");
-        public DynamicLabel ANA8Raw { get; } = new DynamicLabel("", "", 16414, 0, "");
-        public DynamicLabel ANA9Volts { get; } = new DynamicLabel("", "", 16602, 2, "V");
-        public DynamicLabel ANA9Raw { get; } = new DynamicLabel("", "", 16598, 0, "");
-        public DynamicLabel ANA10Volts { get; } = new DynamicLabel("", "", 16603, 2, "V");
-        public DynamicLabel ANA10Raw { get; } = new DynamicLabel("", "", 16599, 0, "");
-        public DynamicLabel ANA11Volts { get; } = new DynamicLabel("", "", 16604, 2, "V");
-        public DynamicLabel ANA11Raw { get; } = new DynamicLabel("", "", 16600, 0, "");
-        public DynamicLabel ANA12Volts { get; } = new DynamicLabel("", "", 16605, 2, "V");
-        public DynamicLabel ANA12Raw { get; } = new DynamicLabel("", "", 16601, 0, "");
-        public DynamicLabel ANAGNDVolts { get; } = new DynamicLabel("", "", 16610, 2, "V");
-        public DynamicLabel ANAP5Volts { get; } = new DynamicLabel("", "", 16611, 2, "V");
-        public DynamicLabel ANAM5Volts { get; } = new DynamicLabel("", "", 16612, 2, "V");
-        public DynamicLabel ANAP33Volts { get; } = new DynamicLabel("", "", 16613, 2, "V");
+        public DynamicLabel ANA1Volts { get; } = new DynamicLabel("", "", VAL_ANALOG1_VOLTS, 2, "V");
+        public DynamicLabel ANA1Raw { get; } = new DynamicLabel("", "", VAL_ANALOG1, 0, "");
+        public DynamicLabel ANA2Volts { get; } = new DynamicLabel("", "", VAL_ANALOG2_VOLTS, 2, "V");
+        public DynamicLabel ANA2Raw { get; } = new DynamicLabel("", "", VAL_ANALOG2, 0, "");
+        public DynamicLabel ANA3Volts { get; } = new DynamicLabel("", "", VAL_ANALOG3_VOLTS, 2, "V");
+        public DynamicLabel ANA3Raw { get; } = new DynamicLabel("", "", VAL_ANALOG3, 0, "");
+        public DynamicLabel ANA4Volts { get; } = new DynamicLabel("", "", VAL_ANALOG4_VOLTS, 2, "V");
+        public DynamicLabel ANA4Raw { get; } = new DynamicLabel("", "", VAL_ANALOG4, 0, "");
+        public DynamicLabel ANA5Volts { get; } = new DynamicLabel("", "", VAL_ANALOG5_VOLTS, 2, "V");
+        public DynamicLabel ANA5Raw { get; } = new DynamicLabel("", "", VAL_ANALOG5, 0, "");
+        public DynamicLabel ANA6Volts { get; } = new DynamicLabel("", "", VAL_ANALOG6_VOLTS, 2, "V");
+        public DynamicLabel ANA6Raw { get; } = new DynamicLabel("", "", VAL_ANALOG6, 0, "");
+        public DynamicLabel ANA7Volts { get; } = new DynamicLabel("", "", VAL_ANALOG7_VOLTS, 2, "V");
+        public DynamicLabel ANA7Raw { get; } = new DynamicLabel("", "", VAL_ANALOG7, 0, "");
+        public DynamicLabel ANA8Volts { get; } = new DynamicLabel("", "", VAL_ANALOG8_VOLTS, 2, "V");
+        public DynamicLabel ANA8Raw { get; } = new DynamicLabel("", "", VAL_ANALOG8, 0, "");
+        public DynamicLabel ANA9Volts { get; } = new DynamicLabel("", "", VAL_ANALOG9_VOLTS, 2, "V");
+        public DynamicLabel ANA9Raw { get; } = new DynamicLabel("", "", VAL_ANALOG9, 0, "");
+        public DynamicLabel ANA10Volts { get; } = new DynamicLabel("", "", VAL_ANALOG10_VOLTS, 2, "V");
+        public DynamicLabel ANA10Raw { get; } = new DynamicLabel("", "", VAL_ANALOG10, 0, "");
+        public DynamicLabel ANA11Volts { get; } = new DynamicLabel("", "", VAL_ANALOG11_VOLTS, 2, "V");
+        public DynamicLabel ANA11Raw { get; } = new DynamicLabel("", "", VAL_ANALOG11, 0, "");
+        public DynamicLabel ANA12Volts { get; } = new DynamicLabel("", "", VAL_ANALOG12_VOLTS, 2, "V");
+        public DynamicLabel ANA12Raw { get; } = new DynamicLabel("", "", VAL_ANALOG12, 0, "");
+        public DynamicLabel ANAGNDVolts { get; } = new DynamicLabel("", "", VAL_ANALOGGND_VOLTS, 2, "V");
+        public DynamicLabel ANAP5Volts { get; } = new DynamicLabel("", "", VAL_ANALOGP5V_VOLTS, 2, "V");
+        public DynamicLabel ANAM5Volts { get; } = new DynamicLabel("", "", VAL_ANALOGM5V_VOLTS, 2, "V");
+        public DynamicLabel ANAP33Volts { get; } = new DynamicLabel("", "", VAL_ANALOGP33V_VOLTS, 2, "V");
 
-        public DynamicStatusCheckBox DI1 { get; } = new DynamicStatusCheckBox("", "", 16417, 1);
-        public DynamicStatusCheckBox DI2 { get; } = new DynamicStatusCheckBox("", "", 16418, 1);
-        public DynamicStatusCheckBox DI3 { get; } = new DynamicStatusCheckBox("", "", 16450, 1);
-        public DynamicStatusCheckBox DI4 { get; } = new DynamicStatusCheckBox("", "", 16451, 1);
+        public DynamicStatusCheckBox DI1 { get; } = new DynamicStatusCheckBox("", "", VAL_DIGIN1, 1);
+        public DynamicStatusCheckBox DI2 { get; } = new DynamicStatusCheckBox("", "", VAL_DIGIN2, 1);
+        public DynamicStatusCheckBox DI3 { get; } = new DynamicStatusCheckBox("", "", VAL_DIGIN3, 1);
+        public DynamicStatusCheckBox DI4 { get; } = new DynamicStatusCheckBox("", "", VAL_DIGIN4, 1);
 
-        public DynamicStatusCheckBox DO1 { get; } = new DynamicStatusCheckBox("", "", 16415, 1);
-        public DynamicStatusCheckBox DO2 { get; } = new DynamicStatusCheckBox("", "", 16416, 1);
-        public DynamicStatusCheckBox DO3 { get; } = new DynamicStatusCheckBox("", "", 16498, 1);
+        public DynamicStatusCheckBox DO1 { get; } = new DynamicStatusCheckBox("", "", VAL_READDIGOUT1, 1);
+        public DynamicStatusCheckBox DO2 { get; } = new DynamicStatusCheckBox("", "", VAL_READDIGOUT2, 1);
+        public DynamicStatusCheckBox DO3 { get; } = new DynamicStatusCheckBox("", "", VAL_READDIGOUT3, 1);
 
         /// <summary>
         /// This is an instance field that uses the static DefaultAnalogSensor and
@@ -1356,7 +1356,7 @@ namespace FieldPro.ViewModel
                         return;
 
                     bool success = false;
-                    if (GetValue(16539, out int v1) == 0 && GetValue(16540, out int v2) == 0 && GetValue(16541, out int v3) == 0)
+                    if (GetValue(VAL_AUXTYPE_LETTER, out int v1) == 0 && GetValue(VAL_AUXTYPE_NUMBER, out int v2) == 0 && GetValue(VAL_AUXTYPE_SUBLETTER, out int v3) == 0)
                     {
                         // The aux type code is rebuilt from three registers: the first and third
                         // are taken as characters and the middle one is written as a hex digit.
@@ -1380,37 +1380,37 @@ namespace FieldPro.ViewModel
                     // Each call must use the same volts/raw register pair as the matching
                     // ANAxVolts/ANAxRaw label above. If a pair is changed, both places must change
                     // together.
-                    GenerateSensorValues(16453, 16407, AI1Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG1_VOLTS, VAL_ANALOG1, AI1Sensor, out dialText, out tableText, out val);
                     AI1DialText = dialText; AI1ScaledValue = val; AI1ScaledValueText = tableText;
-                    GenerateSensorValues(16454, 16408, AI2Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG2_VOLTS, VAL_ANALOG2, AI2Sensor, out dialText, out tableText, out val);
                     AI2DialText = dialText; AI2ScaledValue = val; AI2ScaledValueText = tableText;
-                    GenerateSensorValues(16455, 16409, AI3Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG3_VOLTS, VAL_ANALOG3, AI3Sensor, out dialText, out tableText, out val);
                     AI3DialText = dialText; AI3ScaledValue = val; AI3ScaledValueText = tableText;
-                    GenerateSensorValues(16456, 16410, AI4Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG4_VOLTS, VAL_ANALOG4, AI4Sensor, out dialText, out tableText, out val);
                     AI4DialText = dialText; AI4ScaledValue = val; AI4ScaledValueText = tableText;
-                    GenerateSensorValues(16457, 16411, AI5Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG5_VOLTS, VAL_ANALOG5, AI5Sensor, out dialText, out tableText, out val);
                     AI5DialText = dialText; AI5ScaledValue = val; AI5ScaledValueText = tableText;
-                    GenerateSensorValues(16458, 16412, AI6Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG6_VOLTS, VAL_ANALOG6, AI6Sensor, out dialText, out tableText, out val);
                     AI6DialText = dialText; AI6ScaledValue = val; AI6ScaledValueText = tableText;
-                    GenerateSensorValues(16459, 16413, AI7Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG7_VOLTS, VAL_ANALOG7, AI7Sensor, out dialText, out tableText, out val);
                     AI7DialText = dialText; AI7ScaledValue = val; AI7ScaledValueText = tableText;
-                    GenerateSensorValues(16460, 16414, AI8Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG8_VOLTS, VAL_ANALOG8, AI8Sensor, out dialText, out tableText, out val);
                     AI8DialText = dialText; AI8ScaledValue = val; AI8ScaledValueText = tableText;
-                    GenerateSensorValues(16602, 16598, AI9Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG9_VOLTS, VAL_ANALOG9, AI9Sensor, out dialText, out tableText, out val);
                     AI9DialText = dialText; AI9ScaledValue = val; AI9ScaledValueText = tableText;
-                    GenerateSensorValues(16603, 16599, AI10Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG10_VOLTS, VAL_ANALOG10, AI10Sensor, out dialText, out tableText, out val);
                     AI10DialText = dialText; AI10ScaledValue = val; AI10ScaledValueText = tableText;
-                    GenerateSensorValues(16604, 16600, AI11Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG11_VOLTS, VAL_ANALOG11, AI11Sensor, out dialText, out tableText, out val);
                     AI11DialText = dialText; AI11ScaledValue = val; AI11ScaledValueText = tableText;
-                    GenerateSensorValues(16605, 16601, AI12Sensor, out dialText, out tableText, out val);
+                    GenerateSensorValues(VAL_ANALOG12_VOLTS, VAL_ANALOG12, AI12Sensor, out dialText, out tableText, out val);
                     AI12DialText = dialText; AI12ScaledValue = val; AI12ScaledValueText = tableText;
-                    UpdateDI(16417, DI1Sensor, out tableText, out val);
+                    UpdateDI(VAL_DIGIN1, DI1Sensor, out tableText, out val);
                     DI1Value = val; DI1ScaledValueText = tableText;
-                    UpdateDI(16418, DI2Sensor, out tableText, out val);
+                    UpdateDI(VAL_DIGIN2, DI2Sensor, out tableText, out val);
                     DI2Value = val; DI2ScaledValueText = tableText;
-                    UpdateDI(16450, DI3Sensor, out tableText, out val);
+                    UpdateDI(VAL_DIGIN3, DI3Sensor, out tableText, out val);
                     DI3Value = val; DI3ScaledValueText = tableText;
-                    UpdateDI(16451, DI4Sensor, out tableText, out val);
+                    UpdateDI(VAL_DIGIN4, DI4Sensor, out tableText, out val);
                     DI4Value = val; DI4ScaledValueText = tableText;
                 });
             });
@@ -1554,7 +1554,7 @@ namespace FieldPro.ViewModel
             // The current output state is read first, and the operation sent depends on it: 0
             // sends the turn-on code and anything else sends the turn-off code. If the read fails,
             // nothing is sent.
-            if (GetValue(16415, out int val1) == 0)
+            if (GetValue(VAL_READDIGOUT1, out int val1) == 0)
             {
                 if (val1 == 0) // toggle it to on
                     await DoRelayOperationAsync(DO_DIGOUT1_ON, FPViewModelBase.rm.GetString("do_one_on"), "", FPViewModelBase.rm.GetString("do_one_pass"), FPViewModelBase.rm.GetString("do_one_fail"), 0, false);
@@ -1567,7 +1567,7 @@ namespace FieldPro.ViewModel
         {
             // This is the same read-then-choose pattern as DO1, using DO2's state register and its
             // own on/off operation codes.
-            if (GetValue(16416, out int val2) == 0)
+            if (GetValue(VAL_READDIGOUT2, out int val2) == 0)
             {
                 if (val2 == 0) // toggle it to on
                     await DoRelayOperationAsync(DO_DIGOUT2_ON, FPViewModelBase.rm.GetString("do_two_on"), "", FPViewModelBase.rm.GetString("do_two_pass"), FPViewModelBase.rm.GetString("do_two_fail"), 0, false);
@@ -1580,7 +1580,7 @@ namespace FieldPro.ViewModel
         {
             // This is the same pattern for DO3. Its on and off codes are not adjacent to DO1's and
             // DO2's, so keep each code paired with its own output.
-            if (GetValue(16498, out int val3) == 0)
+            if (GetValue(VAL_READDIGOUT3, out int val3) == 0)
             {
                 if (val3 == 0) // toggle it to on
                     await DoRelayOperationAsync(DO_DIGOUT3_ON, FPViewModelBase.rm.GetString("do_three_on"), "", FPViewModelBase.rm.GetString("do_three_pass"), FPViewModelBase.rm.GetString("do_three_fail"), 0, false);

@@ -48,7 +48,7 @@ namespace FieldPro.ViewModel
             {
                 // The command is disabled while API info 6 reads nonzero. A failed read leaves the
                 // button enabled.
-                if (RelayAPINS.RelayAPI.GetAPIInfo(6, out int Result) == 0 && Result != 0)
+                if (RelayAPINS.RelayAPI.GetAPIInfo(RelayAPINS.RelayAPI.INFO_DATAFROMFILE, out int Result) == 0 && Result != 0)
                 {
                     return false;
                 }

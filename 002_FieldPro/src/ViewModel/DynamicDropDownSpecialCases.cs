@@ -30,7 +30,7 @@ namespace FieldPro.ViewModel
                     // For key 13 a trailing 9999 option marks the custom CT choice. Picking it
                     // only sets the flag and raises the change messages, and nothing is written to
                     // parameter 13.
-                    if(_APIkey==13)
+                    if(_APIkey==RelayAPINS.RelayAPI.PARM_CTRATIO)
                     {
                         if (OptionList.Last().Key == 9999)
                         {
@@ -61,9 +61,9 @@ namespace FieldPro.ViewModel
                                     // A standard CT value is written straight to the relay. A
                                     // user's choice also resets parameter 31 to 0; an update only
                                     // shows the relay's value.
-                                    RelayAPINS.RelayAPI.SetParm(13, value);
+                                    RelayAPINS.RelayAPI.SetParm(RelayAPINS.RelayAPI.PARM_CTRATIO, value);
                                     if (!_isUpdating)
-                                        RelayAPINS.RelayAPI.SetParm(31, 0);
+                                        RelayAPINS.RelayAPI.SetParm(RelayAPINS.RelayAPI.PARM_STANDARDPC, 0);
                                 }
                             }
                         }
@@ -71,7 +71,7 @@ namespace FieldPro.ViewModel
 
                     // The previous trip mode is kept so that a declined confirmation in Update can
                     // restore it.
-                    if (_APIkey == 12)
+                    if (_APIkey == RelayAPINS.RelayAPI.PARM_TRIPMODE)
                     {
                         oldtripmode = _val;
                     }
@@ -97,7 +97,7 @@ namespace FieldPro.ViewModel
                         if (DEBUGCTRL) { }
                         switch (_APIkey)
                         {
-                            case 13:
+                            case RelayAPINS.RelayAPI.PARM_CTRATIO:
                                 if (OptionList.Last().Key == 9999)
                                 {
                                     // While the custom CT is chosen, the list shows the 9999 entry
@@ -128,13 +128,13 @@ namespace FieldPro.ViewModel
                                     }
                                 }
                                 break;
-                            case 192:
+                            case RelayAPINS.RelayAPI.PARM_INCOM_MODE:
                                 // The master/slave list is rebuilt on every update, and the read
                                 // value is kept in lastupdate.
                                 Dictionary<int, string> newOptions = new Dictionary<int, string>();
-                                newOptions.Add(0, "Off");
-                                newOptions.Add(1, "Slave");
-                                newOptions.Add(2, "Master");
+                                newOptions.Add((int)RelayAPINS.IncomModes.IncomOff, "Off");
+                                newOptions.Add((int)RelayAPINS.IncomModes.IncomSlave, "Slave");
+                                newOptions.Add((int)RelayAPINS.IncomModes.IncomMaster, "Master");
                                 OptionList = newOptions;
 
                                 Val = temp;
@@ -142,38 +142,38 @@ namespace FieldPro.ViewModel
                                 SetLongParm(OptionList);
                                 Valid = true;
                                 break;
-                            case 12:
+                            case RelayAPINS.RelayAPI.PARM_TRIPMODE:
                                 // Option keys are the relay's trip-mode codes, so insertion order
                                 // is not key order: display order is 0, 2, 4, 1, then the optional
                                 // 8, 3 and 9.
                                 Dictionary<int, string> newOptions2 = new Dictionary<int, string>();
-                                newOptions2.Add(0, tempManager.GetString("parameters_mode_array_0"));
-                                newOptions2.Add(2, tempManager.GetString("parameters_mode_array_1"));
-                                newOptions2.Add(4, tempManager.GetString("parameters_mode_array_2"));
-                                newOptions2.Add(1, tempManager.GetString("parameters_mode_array_3"));
+                                newOptions2.Add(RelayAPINS.RelayAPI.MODE_SENSITIVE, tempManager.GetString("parameters_mode_array_0"));
+                                newOptions2.Add(RelayAPINS.RelayAPI.MODE_TIMEDELAY, tempManager.GetString("parameters_mode_array_1"));
+                                newOptions2.Add(RelayAPINS.RelayAPI.MODE_INSENSE, tempManager.GetString("parameters_mode_array_2"));
+                                newOptions2.Add(RelayAPINS.RelayAPI.MODE_WATTVAR, tempManager.GetString("parameters_mode_array_3"));
                                 // Mode 8 is offered only when register 16402 reads 9 or higher. If
                                 // that read fails, mode 8 is left out.
                                 if (RelayAPINS.RelayAPI.GetValue((ushort)RelayAPINS.CurAPIKey.KEY_RELAY_SYSTEM_VERSION, out int oldSoftWver) == 0 && oldSoftWver >= 9)
                                 {
-                                    newOptions2.Add(8, tempManager.GetString("parameters_mode_array_4"));
+                                    newOptions2.Add(RelayAPINS.RelayAPI.MODE_WATTVARDELAY, tempManager.GetString("parameters_mode_array_4"));
                                 }
                                 // Modes 3 and 9 are added only in this build variant, and each
                                 // needs its flag register to be nonzero.
                                 if (GlobalSetup.IsLanlaDexVersion)
                                 {
-                                    if (RelayAPINS.RelayAPI.GetValue(16543, out int ectLED) == 0)
+                                    if (RelayAPINS.RelayAPI.GetValue(RelayAPINS.RelayAPI.VAL_HASPVTRIP, out int ectLED) == 0)
                                     {
                                         if (ectLED != 0)
                                         {
-                                            newOptions2.Add(3, tempManager.GetString("parameters_mode_array_5"));
+                                            newOptions2.Add(RelayAPINS.RelayAPI.MODE_PVTRIP, tempManager.GetString("parameters_mode_array_5"));
                                         }
 
                                     }
-                                    if (RelayAPINS.RelayAPI.GetValue(16614, out int ctctLED) == 0)
+                                    if (RelayAPINS.RelayAPI.GetValue(RelayAPINS.RelayAPI.VAL_HAS_TWOSTAGETRIP, out int ctctLED) == 0)
                                     {
                                         if (ctctLED != 0)
                                         {
-                                            newOptions2.Add(9, tempManager.GetString("parameters_mode_array_6"));
+                                            newOptions2.Add(RelayAPINS.RelayAPI.MODE_TWOSTAGETRIP, tempManager.GetString("parameters_mode_array_6"));
                                         }
 
                                     }
@@ -188,7 +188,7 @@ namespace FieldPro.ViewModel
                                 // The prompt appears only when the mode first becomes 9 since the
                                 // last update and the relay is free to program. This keeps it from
                                 // showing again on every refresh.
-                                if(Val==9 && Val != lastupdate && RelayInUse == false && CheckRelayCanBeProgrammed())
+                                if(Val==RelayAPINS.RelayAPI.MODE_TWOSTAGETRIP && Val != lastupdate && RelayInUse == false && CheckRelayCanBeProgrammed())
                                 {
                                     // With no dialog service the result is null rather than
                                     // Negative, so the mode stays at 9.
@@ -202,7 +202,7 @@ namespace FieldPro.ViewModel
                                 SetLongParm(OptionList);
                                 Valid = true;
                                 break;
-                            case 11:
+                            case RelayAPINS.RelayAPI.PARM_PC:
                                 if (IsSpecialCT)
                                 {
                                     Val = temp;
@@ -213,10 +213,10 @@ namespace FieldPro.ViewModel
                                     Valid = false;
                                 }
                                 break;
-                            case 64:
+                            case RelayAPINS.RelayAPI.PARM_DNP_VSCALE:
                                 // Valid only when register 16507 reads nonzero and the value isn't
                                 // 125. A failed read also clears Valid.
-                                if (RelayAPINS.RelayAPI.GetValue(16507, out int hundredPercentCTsInstalled) == 0)
+                                if (RelayAPINS.RelayAPI.GetValue(RelayAPINS.RelayAPI.VAL_HASPTRATIO, out int hundredPercentCTsInstalled) == 0)
                                 {
                                     if (hundredPercentCTsInstalled != 0)
                                     {

@@ -91,7 +91,7 @@ namespace FieldPro.ViewModel
             {
                 // When the query succeeds, the tab is shown only if parameter 16537 can be read
                 // and equals 1; any other value or a failed read hides it.
-                if (RelayAPI.GetValue(16537, out ret) == 0)
+                if (RelayAPI.GetValue(RelayAPI.VAL_HAS_INCOM, out ret) == 0)
                 {
                     if (ret == 1)
                     {

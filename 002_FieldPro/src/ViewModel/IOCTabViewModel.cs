@@ -80,20 +80,20 @@ namespace FieldPro.ViewModel
                 // The range is 2.5 to 9 in steps of 0.1. Amps at ×10000 with 2 decimals, primary
                 // amps at ×100, percent at ×1000. With CTR 1600 the primary list runs 800 to 2880
                 // and the percent list 50 to 180.
-                _dctl.Add(new DynamicDropDownCurrent(rm.GetString("lblCEIOCAbsSetting"), rm.GetString("info_fasttrip_absolute"), 141, 2.5, 9, 0.1, "A", 10000, 2, "A", 100, 0, "%", 1000, 0));
+                _dctl.Add(new DynamicDropDownCurrent(rm.GetString("lblCEIOCAbsSetting"), rm.GetString("info_fasttrip_absolute"), RelayAPI.PARM_CEIOC_ABSTHRESH, 2.5, 9, 0.1, "A", 10000, 2, "A", 100, 0, "%", 1000, 0));
                 // The range is 0.5 to 4.5 in steps of 0.05, with the same unit multipliers as the
                 // control above.
-                _dctl.Add(new DynamicDropDownCurrent(rm.GetString("lblCEIOCDiffSetting"), rm.GetString("info_fasttrip_differential"), 142, 0.5, 4.5, 0.05, "A", 10000, 2, "A", 100, 0, "%", 1000, 0));
+                _dctl.Add(new DynamicDropDownCurrent(rm.GetString("lblCEIOCDiffSetting"), rm.GetString("info_fasttrip_differential"), RelayAPI.PARM_CEIOC_DIFFTHRESH, 0.5, 4.5, 0.05, "A", 10000, 2, "A", 100, 0, "%", 1000, 0));
             }
             else
             {
                 // Checkbox with rebuild on change, so toggling it refreshes every dynamic control.
-                _dctl.Add(new DynamicCheckBox(rm.GetString("misc_parms_IOC_Enable"), rm.GetString("info_ioc_enable"), 180, true));
-                _dctl.Add(new DynamicDropDown(rm.GetString("misc_parms_IOC_Enable_Input"), rm.GetString("info_ioc_enable_input"), 78, inDict));
+                _dctl.Add(new DynamicCheckBox(rm.GetString("misc_parms_IOC_Enable"), rm.GetString("info_ioc_enable"), RelayAPI.PARM_IOC_ENABLED_GLOBAL, true));
+                _dctl.Add(new DynamicDropDown(rm.GetString("misc_parms_IOC_Enable_Input"), rm.GetString("info_ioc_enable_input"), RelayAPI.PARM_IOC_ENABLE_INPUT, inDict));
                 _dctl.Add(new DynamicDropDown(rm.GetString("misc_parms_IOC_Enable_Output"), rm.GetString("info_ioc_enable_output"), (ushort)CurAPIKey.KEY_IOC_ENABLE_OUTPUT, outDict));
                 // The range is 3.5 to 10 in steps of 0.1. With the default CTR 1600 the primary
                 // list starts at 1120 A and the percent list at 70.
-                _dctl.Add(new DynamicDropDownCurrent(rm.GetString("misc_parms_IOC_Setting"), rm.GetString("info_ioc_trip_setting"), 79, 3.5, 10, 0.1, "A", 10000, 2, "A", 100, 0, "%", 1000, 0));
+                _dctl.Add(new DynamicDropDownCurrent(rm.GetString("misc_parms_IOC_Setting"), rm.GetString("info_ioc_trip_setting"), RelayAPI.PARM_IOC_THRESH, 3.5, 10, 0.1, "A", 10000, 2, "A", 100, 0, "%", 1000, 0));
             }
 
             TabContents = _dctl;
@@ -131,7 +131,7 @@ namespace FieldPro.ViewModel
                 else
                 {
                     // Same rule, keyed on the enable checkbox used by this variant.
-                    if (RelayAPI.GetValue(180, out int test) == 0)
+                    if (RelayAPI.GetValue(RelayAPI.PARM_IOC_ENABLED_GLOBAL, out int test) == 0)
                     {
                         return true;
                     }

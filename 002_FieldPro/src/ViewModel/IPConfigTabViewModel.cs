@@ -31,15 +31,15 @@ namespace FieldPro.ViewModel
             ObservableCollection<DynamicControl> _parmsTabContents = new ObservableCollection<DynamicControl>();
 
             //DHCP checkbox
-            _parmsTabContents.Add(new DynamicCheckBox(rm.GetString("ipconfig_dhcp"), rm.GetString("info_ipconfig_dhcp"), 173, true));
+            _parmsTabContents.Add(new DynamicCheckBox(rm.GetString("ipconfig_dhcp"), rm.GetString("info_ipconfig_dhcp"), RelayAPI.PARM_NET_DHCP, true));
             
             // Address, subnet and gateway have a lower bound of 1, so zero is rejected. The two
             // DNS boxes below allow 0, so they may be left empty.
-            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_ipaddr"), rm.GetString("info_ipconfig_ipaddr"), 174, 1, uint.MaxValue) { ValIsIP = true });
-            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_subnet"), rm.GetString("info_ipconfig_subnet"), 175, 1, uint.MaxValue) { ValIsSubnet = true });
-            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_gateway"), rm.GetString("info_ipconfig_gateway"), 176, 1, uint.MaxValue) { ValIsIP = true });
-            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_dns1"), rm.GetString("info_ipconfig_dns1"), 177, 0, uint.MaxValue) { ValIsIP = true });
-            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_dns2"), rm.GetString("info_ipconfig_dns2"), 178, 0, uint.MaxValue) { ValIsIP = true });
+            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_ipaddr"), rm.GetString("info_ipconfig_ipaddr"), RelayAPI.PARM_NET_IP, 1, uint.MaxValue) { ValIsIP = true });
+            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_subnet"), rm.GetString("info_ipconfig_subnet"), RelayAPI.PARM_NET_SUBNET, 1, uint.MaxValue) { ValIsSubnet = true });
+            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_gateway"), rm.GetString("info_ipconfig_gateway"), RelayAPI.PARM_NET_GATEWAY, 1, uint.MaxValue) { ValIsIP = true });
+            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_dns1"), rm.GetString("info_ipconfig_dns1"), RelayAPI.PARM_NET_DNS1, 0, uint.MaxValue) { ValIsIP = true });
+            _parmsTabContents.Add(new DynamicTextBox(rm.GetString("ipconfig_dns2"), rm.GetString("info_ipconfig_dns2"), RelayAPI.PARM_NET_DNS2, 0, uint.MaxValue) { ValIsIP = true });
 
             // These labels show the addresses in use now, which can differ from the stored values
             // above, for example while DHCP is on.

@@ -17,49 +17,49 @@ namespace FieldPro.ViewModel
         /// Currents use the current subclass, which may format differently from the plain labels
         /// below.
         /// </summary>
-        public DynamicLabel I1 { get; } = new DynamicLabelCurrent("", "", 16391);
-        public DynamicLabel I2 { get; } = new DynamicLabelCurrent("", "", 16392);
-        public DynamicLabel I3 { get; } = new DynamicLabelCurrent("", "", 16393);
+        public DynamicLabel I1 { get; } = new DynamicLabelCurrent("", "", RelayAPINS.RelayAPI.VAL_I1);
+        public DynamicLabel I2 { get; } = new DynamicLabelCurrent("", "", RelayAPINS.RelayAPI.VAL_I2);
+        public DynamicLabel I3 { get; } = new DynamicLabelCurrent("", "", RelayAPINS.RelayAPI.VAL_I3);
 
-        public DynamicLabel VN1 { get; } = new DynamicLabel("", "", 16385, 1, "V");
-        public DynamicLabel VN2 { get; } = new DynamicLabel("", "", 16386, 1, "V");
-        public DynamicLabel VN3 { get; } = new DynamicLabel("", "", 16387, 1, "V");
-        public DynamicLabel VT1 { get; } = new DynamicLabel("", "", 16471, 1, "V");
-        public DynamicLabel VT2 { get; } = new DynamicLabel("", "", 16472, 1, "V");
-        public DynamicLabel VT3 { get; } = new DynamicLabel("", "", 16473, 1, "V");
-        public DynamicLabel VD1 { get; } = new DynamicLabel("", "", 16388, 1, "V");
-        public DynamicLabel VD2 { get; } = new DynamicLabel("", "", 16389, 1, "V");
-        public DynamicLabel VD3 { get; } = new DynamicLabel("", "", 16390, 1, "V");
-        public DynamicLabel VDM1 { get; } = new DynamicLabel("", "", 16463, 1, "V");
-        public DynamicLabel VDM2 { get; } = new DynamicLabel("", "", 16464, 1, "V");
-        public DynamicLabel VDM3 { get; } = new DynamicLabel("", "", 16465, 1, "V");
+        public DynamicLabel VN1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_NV1, 1, "V");
+        public DynamicLabel VN2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_NV2, 1, "V");
+        public DynamicLabel VN3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_NV3, 1, "V");
+        public DynamicLabel VT1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_TV1, 1, "V");
+        public DynamicLabel VT2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_TV2, 1, "V");
+        public DynamicLabel VT3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_TV3, 1, "V");
+        public DynamicLabel VD1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VD1, 1, "V");
+        public DynamicLabel VD2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VD2, 1, "V");
+        public DynamicLabel VD3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VD3, 1, "V");
+        public DynamicLabel VDM1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VDMAG1, 1, "V");
+        public DynamicLabel VDM2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VDMAG2, 1, "V");
+        public DynamicLabel VDM3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VDMAG3, 1, "V");
 
-        public DynamicLabel VANG1 { get; } = new DynamicLabel("", "", 16476, 0, "°");
-        public DynamicLabel VANG2 { get; } = new DynamicLabel("", "", 16477, 0, "°");
-        public DynamicLabel VANG3 { get; } = new DynamicLabel("", "", 16478, 0, "°");
-        public DynamicLabel IANG1 { get; } = new DynamicLabel("", "", 16479, 0, "°");
-        public DynamicLabel IANG2 { get; } = new DynamicLabel("", "", 16480, 0, "°");
-        public DynamicLabel IANG3 { get; } = new DynamicLabel("", "", 16481, 0, "°");
+        public DynamicLabel VANG1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VA1, 0, "°");
+        public DynamicLabel VANG2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VA2, 0, "°");
+        public DynamicLabel VANG3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_VA3, 0, "°");
+        public DynamicLabel IANG1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_IA1, 0, "°");
+        public DynamicLabel IANG2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_IA2, 0, "°");
+        public DynamicLabel IANG3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_IA3, 0, "°");
 
         /// <summary>
         /// The power labels carry no unit suffix, so any unit must come from the view.
         /// </summary>
-        public DynamicLabel KW1 { get; } = new DynamicLabel("", "", 16571, 1, "");
-        public DynamicLabel KW2 { get; } = new DynamicLabel("", "", 16572, 1, "");
-        public DynamicLabel KW3 { get; } = new DynamicLabel("", "", 16573, 1, "");
-        public DynamicLabel KVAR1 { get; } = new DynamicLabel("", "", 16574, 1, "");
-        public DynamicLabel KVAR2 { get; } = new DynamicLabel("", "", 16575, 1, "");
-        public DynamicLabel KVAR3 { get; } = new DynamicLabel("", "", 16576, 1, "");
-        public DynamicLabel KVA1 { get; } = new DynamicLabel("", "", 16577, 1, "");
-        public DynamicLabel KVA2 { get; } = new DynamicLabel("", "", 16578, 1, "");
-        public DynamicLabel KVA3 { get; } = new DynamicLabel("", "", 16579, 1, "");
-        public DynamicLabel PCTOFRATING { get; } = new DynamicLabel("", "", 16580, 1, "%");
-        public DynamicLabel TEMP { get; } = new DynamicLabel("", "", 16397,0, "°C");
+        public DynamicLabel KW1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KW1, 1, "");
+        public DynamicLabel KW2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KW2, 1, "");
+        public DynamicLabel KW3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KW3, 1, "");
+        public DynamicLabel KVAR1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KVAR1, 1, "");
+        public DynamicLabel KVAR2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KVAR2, 1, "");
+        public DynamicLabel KVAR3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KVAR3, 1, "");
+        public DynamicLabel KVA1 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KVA1, 1, "");
+        public DynamicLabel KVA2 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KVA2, 1, "");
+        public DynamicLabel KVA3 { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_KVA3, 1, "");
+        public DynamicLabel PCTOFRATING { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_CALC_PCTXFMR, 1, "%");
+        public DynamicLabel TEMP { get; } = new DynamicLabel("", "", RelayAPINS.RelayAPI.VAL_TEMP,0, "°C");
 
         /// <summary>
         /// Transformer rating is editable, bounded between 100 and 5000.
         /// </summary>
-        public DynamicTextBox XfmrRating { get; } = new DynamicTextBox("", "",183,100,5000, true);
+        public DynamicTextBox XfmrRating { get; } = new DynamicTextBox("", "",RelayAPINS.RelayAPI.PARM_XFMRRATING,100,5000, true);
     }
     public class DynamicLabel : DynamicControl
     {

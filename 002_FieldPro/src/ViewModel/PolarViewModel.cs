@@ -245,7 +245,7 @@ namespace FieldPro.ViewModel
                 switch (NPStatus)
                 {
                     case NPStatusChoices.Auto:
-                        if (RelayAPI.GetValue(16596, out tempVal) == 0)
+                        if (RelayAPI.GetValue(RelayAPI.VAL_GETORCALCNWPSTATUS, out tempVal) == 0)
                         {
                             RelayIsTrip = tempVal;
                         }
@@ -268,15 +268,15 @@ namespace FieldPro.ViewModel
                 if (RelayIsTrip == 1)
                 {
                     /* Relay is faulted, zoom to fault currents */
-                    if (RelayAPI.GetValue(16479, out p1Phs) == 0)
+                    if (RelayAPI.GetValue(RelayAPI.VAL_IA1, out p1Phs) == 0)
                     {
                         ShowPhaseControls = true;
 
-                        RelayAPI.GetValue(16480, out p2Phs);
-                        RelayAPI.GetValue(16481, out p3Phs);
-                        RelayAPI.GetValue(16391, out Mag1);
-                        RelayAPI.GetValue(16392, out Mag2);
-                        RelayAPI.GetValue(16393, out Mag3);
+                        RelayAPI.GetValue(RelayAPI.VAL_IA2, out p2Phs);
+                        RelayAPI.GetValue(RelayAPI.VAL_IA3, out p3Phs);
+                        RelayAPI.GetValue(RelayAPI.VAL_I1, out Mag1);
+                        RelayAPI.GetValue(RelayAPI.VAL_I2, out Mag2);
+                        RelayAPI.GetValue(RelayAPI.VAL_I3, out Mag3);
                     }
                     else
                     {
@@ -289,13 +289,13 @@ namespace FieldPro.ViewModel
 
                     // The trip pickup read here sets a floor for the plot scale in both zoom
                     // modes.
-                    RelayAPI.GetValue(3, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_ST, out tempVal);
                     // The unit code fixes the divisor and the label. For example, Mag1 = 1234
                     // gives 123.4 mA with code 1, 12.34 A with code 2, and 1.234 % with code 3.
                     // Any other code leaves every magnitude at 0 and the unit label empty.
                     switch (RelayAPI.GetUnits())
                     {
-                        case 1:
+                        case RelayAPI.U_RELAY:
                             p1Mag = Mag1 / 10d;
                             p2Mag = Mag2 / 10d;
                             p3Mag = Mag3 / 10d;
@@ -304,7 +304,7 @@ namespace FieldPro.ViewModel
 
                             break;
 
-                        case 2:
+                        case RelayAPI.U_PROTECTOR:
                             p1Mag = Mag1 / 100d;
                             p2Mag = Mag2 / 100d;
                             p3Mag = Mag3 / 100d;
@@ -313,7 +313,7 @@ namespace FieldPro.ViewModel
 
                             break;
 
-                        case 3:
+                        case RelayAPI.U_PERCENT:
                             p1Mag = Mag1 / 1000d;
                             p2Mag = Mag2 / 1000d;
                             p3Mag = Mag3 / 1000d;
@@ -330,29 +330,29 @@ namespace FieldPro.ViewModel
                     {
                         maxMag = 0;
                         int tempVi;
-                        RelayAPI.GetValue(12, out tempVi);
+                        RelayAPI.GetValue(RelayAPI.PARM_TRIPMODE, out tempVi);
                         // Curve type 0 has no limit setting, so the pickup alone sets the scale.
                         // An unlisted type leaves maxMag at 0 until the pickup floor below is
                         // applied.
                         switch (tempVi)
                         {
-                            case 0:
+                            case RelayAPI.MODE_SENSITIVE:
                                 maxMag = tempValD;
                                 break;
 
-                            case 2:
-                                RelayAPI.GetValue(4, out tempVal);
+                            case RelayAPI.MODE_TIMEDELAY:
+                                RelayAPI.GetValue(RelayAPI.PARM_IC, out tempVal);
                                 switch (RelayAPI.GetUnits())
                                 {
-                                    case 1:
+                                    case RelayAPI.U_RELAY:
                                         maxMag = tempVal / 10d;
                                         break;
 
-                                    case 2:
+                                    case RelayAPI.U_PROTECTOR:
                                         maxMag = tempVal / 100d;
                                         break;
 
-                                    case 3:
+                                    case RelayAPI.U_PERCENT:
                                         maxMag = tempVal / 1000d;
                                         break;
 
@@ -362,19 +362,19 @@ namespace FieldPro.ViewModel
                                 }
                                 break;
 
-                            case 4:
-                                RelayAPI.GetValue(6, out tempVal);
+                            case RelayAPI.MODE_INSENSE:
+                                RelayAPI.GetValue(RelayAPI.PARM_IT, out tempVal);
                                 switch (RelayAPI.GetUnits())
                                 {
-                                    case 1:
+                                    case RelayAPI.U_RELAY:
                                         maxMag = tempVal / 10d;
                                         break;
 
-                                    case 2:
+                                    case RelayAPI.U_PROTECTOR:
                                         maxMag = tempVal / 100d;
                                         break;
 
-                                    case 3:
+                                    case RelayAPI.U_PERCENT:
                                         maxMag = tempVal / 1000d;
                                         break;
 
@@ -384,20 +384,20 @@ namespace FieldPro.ViewModel
                                 }
                                 break;
 
-                            case 1:
-                            case 8:
-                                RelayAPI.GetValue(7, out tempVal);
+                            case RelayAPI.MODE_WATTVAR:
+                            case RelayAPI.MODE_WATTVARDELAY:
+                                RelayAPI.GetValue(RelayAPI.PARM_WC, out tempVal);
                                 switch (RelayAPI.GetUnits())
                                 {
-                                    case 1:
+                                    case RelayAPI.U_RELAY:
                                         maxMag = tempVal / 10d;
                                         break;
 
-                                    case 2:
+                                    case RelayAPI.U_PROTECTOR:
                                         maxMag = tempVal / 100d;
                                         break;
 
-                                    case 3:
+                                    case RelayAPI.U_PERCENT:
                                         maxMag = tempVal / 1000d;
                                         break;
 
@@ -424,13 +424,13 @@ namespace FieldPro.ViewModel
                 else
                 {
                     /* Relay not faulted, zoom to pickup current */
-                    if (RelayAPI.GetValue(16463, out Mag1) == 0)
+                    if (RelayAPI.GetValue(RelayAPI.VAL_VDMAG1, out Mag1) == 0)
                     {
-                        RelayAPI.GetValue(16464, out Mag2);
-                        RelayAPI.GetValue(16465, out Mag3);
-                        RelayAPI.GetValue(16476, out p1Phs);
-                        RelayAPI.GetValue(16477, out p2Phs);
-                        RelayAPI.GetValue(16478, out p3Phs);
+                        RelayAPI.GetValue(RelayAPI.VAL_VDMAG2, out Mag2);
+                        RelayAPI.GetValue(RelayAPI.VAL_VDMAG3, out Mag3);
+                        RelayAPI.GetValue(RelayAPI.VAL_VA1, out p1Phs);
+                        RelayAPI.GetValue(RelayAPI.VAL_VA2, out p2Phs);
+                        RelayAPI.GetValue(RelayAPI.VAL_VA3, out p3Phs);
                         ShowPhaseControls = true;
                     }
                     else
@@ -445,7 +445,7 @@ namespace FieldPro.ViewModel
                     }
                     // The close view is always in volts at tenths, independent of the relay unit
                     // code. For example, a raw value of 1205 becomes 120.5 V.
-                    RelayAPI.GetValue(1, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_RV, out tempVal);
                     tempValD = tempVal / 10d;
                     p1Mag = Mag1 / 10d;
                     p2Mag = Mag2 / 10d;
@@ -596,25 +596,25 @@ namespace FieldPro.ViewModel
             // A value of 1 selects the arc-and-line characteristic. Any other value, including a
             // failed read that leaves it at 0, selects the line-intersection characteristic in the
             // else branch.
-            RelayAPI.GetValue(14, out tempp);
+            RelayAPI.GetValue(RelayAPI.PARM_CIRCCLOSE, out tempp);
 
             if (tempp == 1)
             {
                 /* Characteristic angle */
-                RelayAPI.GetValue(16, out tempp);
+                RelayAPI.GetValue(RelayAPI.PARM_ULA, out tempp);
                 double Aa = tempp;
 
                 /* Relay pickup */
-                RelayAPI.GetValue(2, out tempp);
+                RelayAPI.GetValue(RelayAPI.PARM_RA, out tempp);
                 double Pkp = tempp;
 
                 /* Phase pickup current */
-                RelayAPI.GetValue(1, out tempp);
+                RelayAPI.GetValue(RelayAPI.PARM_RV, out tempp);
                 double t1 = tempp / 10d;
 
                 /* Ground pickup level */
-                RelayAPI.GetValue(16402, out RelayModel);
-                RelayAPI.GetValue(19, out tempp);
+                RelayAPI.GetValue(RelayAPI.VAL_SWVERSION, out RelayModel);
+                RelayAPI.GetValue(RelayAPI.PARM_VDN, out tempp);
                 // Models 9 and above store the ground pickup in tenths. Older models use a divisor
                 // of 7500. For example, a raw value of 150 becomes 15.0 on a new model and 0.02 on
                 // an old one.
@@ -628,7 +628,7 @@ namespace FieldPro.ViewModel
                 }
 
                 /* Reverse restraint */
-                if (RelayAPI.GetValue(61, out rca) != 0)
+                if (RelayAPI.GetValue(RelayAPI.PARM_RELAX_RA, out rca) != 0)
                 {
                     RML.Clear();
                     RPL.Clear();
@@ -636,15 +636,15 @@ namespace FieldPro.ViewModel
                 }
                 else
                 {
-                    RelayAPI.GetValue(61, out tempp);
+                    RelayAPI.GetValue(RelayAPI.PARM_RELAX_RA, out tempp);
                     /* Characteristic angle */
                     double rAa = tempp;
 
-                    RelayAPI.GetValue(60, out tempp);
+                    RelayAPI.GetValue(RelayAPI.PARM_RELAX_RV, out tempp);
                     /* Pickup current */
                     double rPKPy = tempp / 10.0d;
 
-                    RelayAPI.GetValue(63, out tempp);
+                    RelayAPI.GetValue(RelayAPI.PARM_RELAX_VDN, out tempp);
                     /* Reverse restraint */
                     double rRSPy = tempp / 10.0d;
 
@@ -697,7 +697,7 @@ namespace FieldPro.ViewModel
             else
             {
                 /* XCGND and XCPH use a different characteristic algorithm */
-                if (RelayAPI.GetValue(56, out closeAngleL) != 0)
+                if (RelayAPI.GetValue(RelayAPI.PARM_CLOSEANG, out closeAngleL) != 0)
                 {
                     // 95 degrees is used when the angle setting cannot be read.
                     closeAngleL = 95;
@@ -705,14 +705,14 @@ namespace FieldPro.ViewModel
 
                 double closeAngle = 180 - closeAngleL;
 
-                RelayAPI.GetValue(2, out tempp);
+                RelayAPI.GetValue(RelayAPI.PARM_RA, out tempp);
                 double Pkp = tempp;
 
-                RelayAPI.GetValue(1, out tempp);
+                RelayAPI.GetValue(RelayAPI.PARM_RV, out tempp);
                 double t1 = tempp / 10d;
 
-                RelayAPI.GetValue(16402, out RelayModel);
-                RelayAPI.GetValue(19, out tempp);
+                RelayAPI.GetValue(RelayAPI.VAL_SWVERSION, out RelayModel);
+                RelayAPI.GetValue(RelayAPI.PARM_VDN, out tempp);
                 if (RelayModel >= 9)
                 {
                     PKPy = tempp / 10.0d;
@@ -744,7 +744,7 @@ namespace FieldPro.ViewModel
                 PLext.UpdateLine(intersection, C);
 
                 /* Reverse restraint */
-                if (RelayAPI.GetValue(61, out rca) != 0)
+                if (RelayAPI.GetValue(RelayAPI.PARM_RELAX_RA, out rca) != 0)
                 {
                     RML.Clear();
                     RPL.Clear();
@@ -752,15 +752,15 @@ namespace FieldPro.ViewModel
                 }
                 else
                 {
-                    RelayAPI.GetValue(61, out tempp);
+                    RelayAPI.GetValue(RelayAPI.PARM_RELAX_RA, out tempp);
                     /* Characteristic angle */
                     double rAa = tempp;
 
-                    RelayAPI.GetValue(60, out tempp);
+                    RelayAPI.GetValue(RelayAPI.PARM_RELAX_RV, out tempp);
                     /* Pickup current */
                     double rPKPy = tempp / 10.0d;
 
-                    RelayAPI.GetValue(63, out tempp);
+                    RelayAPI.GetValue(RelayAPI.PARM_RELAX_VDN, out tempp);
                     /* Reverse restraint */
                     double rRSPy = tempp / 10.0d;
 
@@ -802,18 +802,18 @@ namespace FieldPro.ViewModel
             // The pickup P is scaled by the same unit code as the measured values, so both share
             // the plot's units. An unknown code gives P = 0 and a characteristic line through the
             // origin.
-            RelayAPI.GetValue(3, out tempVal);
+            RelayAPI.GetValue(RelayAPI.PARM_ST, out tempVal);
             switch (RelayAPI.GetUnits())
             {
-                case 1:
+                case RelayAPI.U_RELAY:
                     P = tempVal / 10.0d;
                     break;
 
-                case 2:
+                case RelayAPI.U_PROTECTOR:
                     P = tempVal / 100.0d;
                     break;
 
-                case 3:
+                case RelayAPI.U_PERCENT:
                     P = tempVal / 1000.0d;
                     break;
 
@@ -823,7 +823,7 @@ namespace FieldPro.ViewModel
             }
 
             // 95 degrees is used when the base angle cannot be read.
-            if (RelayAPI.GetValue(23, out tempVal) != 0)
+            if (RelayAPI.GetValue(RelayAPI.PARM_TILT, out tempVal) != 0)
             {
                 tempVal = 95;
             }
@@ -844,13 +844,13 @@ namespace FieldPro.ViewModel
             P2 = new Point(-1 * Math.Cos(phi), -1 * Math.Sin(phi)); /* Mid */
 
             int CharacteristicCurve;
-            RelayAPI.GetValue(12, out CharacteristicCurve);
+            RelayAPI.GetValue(RelayAPI.PARM_TRIPMODE, out CharacteristicCurve);
             // Type 0 is a plain line. Types 2 and 4 cut the line at one limit radius. Types 1 and
             // 8 add a tilt of Temp1 degrees at the limit. An unlisted type leaves the lines as
             // cleared by Update.
             switch (CharacteristicCurve)
             {
-                case 0:
+                case RelayAPI.MODE_SENSITIVE:
                     /* No additional operating characteristic curves */
                     ML.UpdateLine(P1, P2);
 
@@ -862,20 +862,20 @@ namespace FieldPro.ViewModel
 
                     break;
 
-                case 2:
+                case RelayAPI.MODE_TIMEDELAY:
                     double MaxPH1;
-                    RelayAPI.GetValue(4, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_IC, out tempVal);
                     switch (RelayAPI.GetUnits())
                     {
-                        case 1:
+                        case RelayAPI.U_RELAY:
                             MaxPH1 = tempVal / 10.0d;
                             break;
 
-                        case 2:
+                        case RelayAPI.U_PROTECTOR:
                             MaxPH1 = tempVal / 100.0d;
                             break;
 
-                        case 3:
+                        case RelayAPI.U_PERCENT:
                             MaxPH1 = tempVal / 1000.0d;
                             break;
 
@@ -918,20 +918,20 @@ namespace FieldPro.ViewModel
                     }
                     break;
 
-                case 4:
+                case RelayAPI.MODE_INSENSE:
                     double MaxPG1;
-                    RelayAPI.GetValue(6, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_IT, out tempVal);
                     switch (RelayAPI.GetUnits())
                     {
-                        case 1:
+                        case RelayAPI.U_RELAY:
                             MaxPG1 = tempVal / 10.0d;
                             break;
 
-                        case 2:
+                        case RelayAPI.U_PROTECTOR:
                             MaxPG1 = tempVal / 100.0d;
                             break;
 
-                        case 3:
+                        case RelayAPI.U_PERCENT:
                             MaxPG1 = tempVal / 1000.0d;
                             break;
 
@@ -974,21 +974,21 @@ namespace FieldPro.ViewModel
                     }
                     break;
 
-                case 1:
+                case RelayAPI.MODE_WATTVAR:
                     /* TS */
                     double MaxPH, MaxPG;
-                    RelayAPI.GetValue(7, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_WC, out tempVal);
                     switch (RelayAPI.GetUnits())
                     {
-                        case 1:
+                        case RelayAPI.U_RELAY:
                             MaxPH = tempVal / 10.0d;
                             break;
 
-                        case 2:
+                        case RelayAPI.U_PROTECTOR:
                             MaxPH = tempVal / 100.0d;
                             break;
 
-                        case 3:
+                        case RelayAPI.U_PERCENT:
                             MaxPH = tempVal / 1000.0d;
                             break;
 
@@ -999,7 +999,7 @@ namespace FieldPro.ViewModel
 
                     // The sign of Temp1 chooses which end of the line is tilted. Each branch
                     // mirrors the construction of the other.
-                    RelayAPI.GetValue(8, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_WA, out tempVal);
                     double Temp1 = tempVal;
                     if (Temp1 > 0)
                     {
@@ -1093,24 +1093,24 @@ namespace FieldPro.ViewModel
                     // switch.
                     return;
 
-                case 8:
+                case RelayAPI.MODE_WATTVARDELAY:
                     /* XCGND, XCPH */
-                    RelayAPI.GetValue(7, out tempVal);
-                    RelayAPI.GetValue(4, out tempVal2);
+                    RelayAPI.GetValue(RelayAPI.PARM_WC, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_IC, out tempVal2);
 
                     switch (RelayAPI.GetUnits())
                     {
-                        case 1:
+                        case RelayAPI.U_RELAY:
                             MaxPH = tempVal / 10.0d;
                             MaxPG = tempVal2 / 10.0d;
                             break;
 
-                        case 2:
+                        case RelayAPI.U_PROTECTOR:
                             MaxPH = tempVal / 100.0d;
                             MaxPG = tempVal2 / 100.0d;
                             break;
 
-                        case 3:
+                        case RelayAPI.U_PERCENT:
                             MaxPH = tempVal / 1000.0d;
                             MaxPG = tempVal2 / 1000.0d;
                             break;
@@ -1121,7 +1121,7 @@ namespace FieldPro.ViewModel
                             break;
                     }
 
-                    RelayAPI.GetValue(8, out tempVal);
+                    RelayAPI.GetValue(RelayAPI.PARM_WA, out tempVal);
                     Temp1 = tempVal;
 
                     /* Cross Point that Starts Lines */

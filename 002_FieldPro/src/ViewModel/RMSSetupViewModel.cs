@@ -895,135 +895,135 @@ namespace FieldPro.ViewModel
         public RMSSetupViewModel(IDialogService dialogService)
             : base(dialogService)
         {
-            EnablePLCLink = new DynamicCheckBox(rm.GetString("chkEnableRMS"), rm.GetString("info_RMS_PLCLink"), 109, true);
+            EnablePLCLink = new DynamicCheckBox(rm.GetString("chkEnableRMS"), rm.GetString("info_RMS_PLCLink"), RelayAPI.PARM_RMSTX_RMSLINKON, true);
             // The ID range includes 0, while the CT multiplier below starts at 1.
-            RMSID = new DynamicTextBox(rm.GetString("lblID"), rm.GetString("info_RMS_ID"), 80, 0, 1023, false);
-            CTMult = new DynamicTextBox(rm.GetString("lblCT"), rm.GetString("info_RMS_CTMult"), 81, 1, 398, false);
+            RMSID = new DynamicTextBox(rm.GetString("lblID"), rm.GetString("info_RMS_ID"), RelayAPI.PARM_RMSTX_ID, 0, 1023, false);
+            CTMult = new DynamicTextBox(rm.GetString("lblCT"), rm.GetString("info_RMS_CTMult"), RelayAPI.PARM_RMSTX_CTMULT, 1, 398, false);
             // Frequency keys start at 1, so a stored 0 matches none of the four choices.
-            Dictionary<int, string> Freq = new Dictionary<int, string> { { 1, rm.GetString("rms_freq_red") }, { 2, rm.GetString("rms_freq_blue") }, { 3, rm.GetString("rms_freq_green") }, { 4, rm.GetString("rms_freq_yellow") } };
-            RMSFreq = new DynamicDropDown(rm.GetString("lblFreq"), rm.GetString("info_RMS_Freq"), 82, Freq, false, false, null);
+            Dictionary<int, string> Freq = new Dictionary<int, string> { { RelayAPI.FREQ_RED, rm.GetString("rms_freq_red") }, { RelayAPI.FREQ_BLUE, rm.GetString("rms_freq_blue") }, { RelayAPI.FREQ_GREEN, rm.GetString("rms_freq_green") }, { RelayAPI.FREQ_YELLOW, rm.GetString("rms_freq_yellow") } };
+            RMSFreq = new DynamicDropDown(rm.GetString("lblFreq"), rm.GetString("info_RMS_Freq"), RelayAPI.PARM_RMSTX_FREQ, Freq, false, false, null);
             // Packet time and interval take 1 to 255 in steps of 1. The packet count and M-flag
             // delay below take 1 to 20.
-            ConfigPktTime = new DynamicDropDown(rm.GetString("lblConfTime"), rm.GetString("info_RMS_ConfigTime"), 83, 1, 255, 1);
-            ConfigPktInterval = new DynamicDropDown(rm.GetString("lblConfInterval"), rm.GetString("info_RMS_ConfigInterval"), 84, 1, 255, 1);
-            NumConfigPkts = new DynamicDropDown(rm.GetString("lblConfNum"), rm.GetString("info_RMS_ConfigNum"), 85, 1, 20, 1);
-            MFlagDelay = new DynamicDropDown(rm.GetString("lblMDelay"), rm.GetString("info_RMS_MDelay"), 86, 1, 20, 1);
+            ConfigPktTime = new DynamicDropDown(rm.GetString("lblConfTime"), rm.GetString("info_RMS_ConfigTime"), RelayAPI.PARM_RMSTX_CONFTIME, 1, 255, 1);
+            ConfigPktInterval = new DynamicDropDown(rm.GetString("lblConfInterval"), rm.GetString("info_RMS_ConfigInterval"), RelayAPI.PARM_RMSTX_CONFINT, 1, 255, 1);
+            NumConfigPkts = new DynamicDropDown(rm.GetString("lblConfNum"), rm.GetString("info_RMS_ConfigNum"), RelayAPI.PARM_RMSTX_CONFNUM, 1, 20, 1);
+            MFlagDelay = new DynamicDropDown(rm.GetString("lblMDelay"), rm.GetString("info_RMS_MDelay"), RelayAPI.PARM_RMSTX_MDELAY, 1, 20, 1);
             #region Inputs
             // Keys are not in display order. AI9–AI12 sit at 16–19, while 9–12 are DI1–DI4 and
             // 13–15 the power direction, relay trip and autoex sources. The key is what gets
             // stored, so each key must stay with its label when entries are moved.
-            Dictionary<int, string> InputSource = new Dictionary<int, string> { { 0, rm.GetString("dnp_three_status_input_array_NONE") }, { 1, rm.GetString("dnp_three_status_input_array_AI1") },
-                 { 2, rm.GetString("dnp_three_status_input_array_AI2") }, { 3, rm.GetString("dnp_three_status_input_array_AI3") },
-                 { 4, rm.GetString("dnp_three_status_input_array_AI4") }, { 5, rm.GetString("dnp_three_status_input_array_AI5") },
-                 { 6, rm.GetString("dnp_three_status_input_array_AI6") }, { 7, rm.GetString("dnp_three_status_input_array_AI7") },
-                 { 8, rm.GetString("dnp_three_status_input_array_AI8") }, { 16, rm.GetString("dnp_three_status_input_array_AI9") },
-                 { 17, rm.GetString("dnp_three_status_input_array_AI10") }, { 18, rm.GetString("dnp_three_status_input_array_AI11") },
-                 { 19, rm.GetString("dnp_three_status_input_array_AI12") }, { 9, rm.GetString("dnp_three_status_input_array_DI1") },
-                 { 10, rm.GetString("dnp_three_status_input_array_DI2") }, { 11, rm.GetString("dnp_three_status_input_array_DI3") },
-                 { 12, rm.GetString("dnp_three_status_input_array_DI4") }, { 13, rm.GetString("rms_inputsource_powerdir") },
-                 { 14, rm.GetString("rms_inputsource_relaytrip") }, { 15, rm.GetString("rms_inputsource_autoex") }
+            Dictionary<int, string> InputSource = new Dictionary<int, string> { { RelayAPI.STATUS_NONE, rm.GetString("dnp_three_status_input_array_NONE") }, { RelayAPI.STATUS_ANA1, rm.GetString("dnp_three_status_input_array_AI1") },
+                 { RelayAPI.STATUS_ANA2, rm.GetString("dnp_three_status_input_array_AI2") }, { RelayAPI.STATUS_ANA3, rm.GetString("dnp_three_status_input_array_AI3") },
+                 { RelayAPI.STATUS_ANA4, rm.GetString("dnp_three_status_input_array_AI4") }, { RelayAPI.STATUS_ANA5, rm.GetString("dnp_three_status_input_array_AI5") },
+                 { RelayAPI.STATUS_ANA6, rm.GetString("dnp_three_status_input_array_AI6") }, { RelayAPI.STATUS_ANA7, rm.GetString("dnp_three_status_input_array_AI7") },
+                 { RelayAPI.STATUS_ANA8, rm.GetString("dnp_three_status_input_array_AI8") }, { RelayAPI.STATUS_ANA9, rm.GetString("dnp_three_status_input_array_AI9") },
+                 { RelayAPI.STATUS_ANA10, rm.GetString("dnp_three_status_input_array_AI10") }, { RelayAPI.STATUS_ANA11, rm.GetString("dnp_three_status_input_array_AI11") },
+                 { RelayAPI.STATUS_ANA12, rm.GetString("dnp_three_status_input_array_AI12") }, { RelayAPI.STATUS_DIG1, rm.GetString("dnp_three_status_input_array_DI1") },
+                 { RelayAPI.STATUS_DIG2, rm.GetString("dnp_three_status_input_array_DI2") }, { RelayAPI.STATUS_DIG3, rm.GetString("dnp_three_status_input_array_DI3") },
+                 { RelayAPI.STATUS_DIG4, rm.GetString("dnp_three_status_input_array_DI4") }, { RelayAPI.STATUS_POWERDIR, rm.GetString("rms_inputsource_powerdir") },
+                 { RelayAPI.STATUS_CALLTRIP, rm.GetString("rms_inputsource_relaytrip") }, { RelayAPI.STATUS_AUTOEX, rm.GetString("rms_inputsource_autoex") }
                  };
             // The analog channels offer only NONE and the AI entries, using the same keys as
             // InputSource. A key change there has to be made here too.
-            Dictionary<int, string> ANAInputSource = new Dictionary<int, string> { { 0, rm.GetString("dnp_three_status_input_array_NONE") }, { 1, rm.GetString("dnp_three_status_input_array_AI1") },
-                 { 2, rm.GetString("dnp_three_status_input_array_AI2") }, { 3, rm.GetString("dnp_three_status_input_array_AI3") },
-                 { 4, rm.GetString("dnp_three_status_input_array_AI4") }, { 5, rm.GetString("dnp_three_status_input_array_AI5") },
-                 { 6, rm.GetString("dnp_three_status_input_array_AI6") }, { 7, rm.GetString("dnp_three_status_input_array_AI7") },
-                 { 8, rm.GetString("dnp_three_status_input_array_AI8") }, { 16, rm.GetString("dnp_three_status_input_array_AI9") },
-                 { 17, rm.GetString("dnp_three_status_input_array_AI10") }, { 18, rm.GetString("dnp_three_status_input_array_AI11") },
-                 { 19, rm.GetString("dnp_three_status_input_array_AI12") }
+            Dictionary<int, string> ANAInputSource = new Dictionary<int, string> { { RelayAPI.STATUS_NONE, rm.GetString("dnp_three_status_input_array_NONE") }, { RelayAPI.STATUS_ANA1, rm.GetString("dnp_three_status_input_array_AI1") },
+                 { RelayAPI.STATUS_ANA2, rm.GetString("dnp_three_status_input_array_AI2") }, { RelayAPI.STATUS_ANA3, rm.GetString("dnp_three_status_input_array_AI3") },
+                 { RelayAPI.STATUS_ANA4, rm.GetString("dnp_three_status_input_array_AI4") }, { RelayAPI.STATUS_ANA5, rm.GetString("dnp_three_status_input_array_AI5") },
+                 { RelayAPI.STATUS_ANA6, rm.GetString("dnp_three_status_input_array_AI6") }, { RelayAPI.STATUS_ANA7, rm.GetString("dnp_three_status_input_array_AI7") },
+                 { RelayAPI.STATUS_ANA8, rm.GetString("dnp_three_status_input_array_AI8") }, { RelayAPI.STATUS_ANA9, rm.GetString("dnp_three_status_input_array_AI9") },
+                 { RelayAPI.STATUS_ANA10, rm.GetString("dnp_three_status_input_array_AI10") }, { RelayAPI.STATUS_ANA11, rm.GetString("dnp_three_status_input_array_AI11") },
+                 { RelayAPI.STATUS_ANA12, rm.GetString("dnp_three_status_input_array_AI12") }
                  };
             // Source and polarity keys interleave per flag: A uses 87/88, B 89/90, and so on up to
             // H at 101/102. ANA1 and ANA2 continue at 105/106 and 107/108, and 103 and 104 are not
             // used on this screen.
-            FlagAInputSource = new DynamicDropDown(null, null, 87, InputSource);
-            FlagBInputSource = new DynamicDropDown(null, null, 89, InputSource);
-            FlagCInputSource = new DynamicDropDown(null, null, 91, InputSource);
-            FlagDInputSource = new DynamicDropDown(null, null, 93, InputSource);
-            FlagEInputSource = new DynamicDropDown(null, null, 95, InputSource);
-            FlagFInputSource = new DynamicDropDown(null, null, 97, InputSource);
-            FlagGInputSource = new DynamicDropDown(null, null, 99, InputSource);
-            FlagHInputSource = new DynamicDropDown(null, null, 101, InputSource);
-            ANA1InputSource = new DynamicDropDown(null, null, 105, ANAInputSource);
-            ANA2InputSource = new DynamicDropDown(null, null, 107, ANAInputSource);
+            FlagAInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGAMAP, InputSource);
+            FlagBInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGBMAP, InputSource);
+            FlagCInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGCMAP, InputSource);
+            FlagDInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGDMAP, InputSource);
+            FlagEInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGEMAP, InputSource);
+            FlagFInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGFMAP, InputSource);
+            FlagGInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGGMAP, InputSource);
+            FlagHInputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGHMAP, InputSource);
+            ANA1InputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANA1MAP, ANAInputSource);
+            ANA2InputSource = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANA2MAP, ANAInputSource);
             #endregion
             #region Input Polarity
             // Flag polarity stores 0 for normal and 1 for invert. The analog pair below stores 0
             // for unipolar and 1 for bipolar.
             Dictionary<int, string> PolaritySource = new Dictionary<int, string> { { 0, rm.GetString("rms_polarity_normal") }, { 1, rm.GetString("rms_polarity_invert") } };
-            FlagAPolarity = new DynamicDropDown(null, null, 88, PolaritySource);
-            FlagBPolarity = new DynamicDropDown(null, null, 90, PolaritySource);
-            FlagCPolarity = new DynamicDropDown(null, null, 92, PolaritySource);
-            FlagDPolarity = new DynamicDropDown(null, null, 94, PolaritySource);
-            FlagEPolarity = new DynamicDropDown(null, null, 96, PolaritySource);
-            FlagFPolarity = new DynamicDropDown(null, null, 98, PolaritySource);
-            FlagGPolarity = new DynamicDropDown(null, null, 100, PolaritySource);
-            FlagHPolarity = new DynamicDropDown(null, null, 102, PolaritySource);
+            FlagAPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGAPOL, PolaritySource);
+            FlagBPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGBPOL, PolaritySource);
+            FlagCPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGCPOL, PolaritySource);
+            FlagDPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGDPOL, PolaritySource);
+            FlagEPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGEPOL, PolaritySource);
+            FlagFPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGFPOL, PolaritySource);
+            FlagGPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGGPOL, PolaritySource);
+            FlagHPolarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_FLAGHPOL, PolaritySource);
             Dictionary<int, string> ANAPolaritySource = new Dictionary<int, string> { { 0, rm.GetString("rms_polarity_unipolar") }, { 1, rm.GetString("rms_polarity_bipolar") } };
-            ANA1Polarity = new DynamicDropDown(null, null, 106, ANAPolaritySource);
-            ANA2Polarity = new DynamicDropDown(null, null, 108, ANAPolaritySource);
+            ANA1Polarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANA1RANGE, ANAPolaritySource);
+            ANA2Polarity = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANA2RANGE, ANAPolaritySource);
             #endregion
             #region Flag Type
             // Flag type keys also start at 1, with no entry for 0. Only these eight dropdowns pass
             // the extra true argument.
-            Dictionary<int, string> RMSFlagDictionary = new Dictionary<int, string> { { 1, rm.GetString("rms_flagtype_over") }, { 2, rm.GetString("rms_flagtype_under") }, { 3, rm.GetString("rms_flagtype_window_in") }, { 4, rm.GetString("rms_flagtype_window_out") }, { 5, rm.GetString("rms_flagtype_digital") } };
+            Dictionary<int, string> RMSFlagDictionary = new Dictionary<int, string> { { RelayAPI.ANAFLAG_TYPE_OVER, rm.GetString("rms_flagtype_over") }, { RelayAPI.ANAFLAG_TYPE_UNDER, rm.GetString("rms_flagtype_under") }, { RelayAPI.ANAFLAG_TYPE_WINDOW_IN, rm.GetString("rms_flagtype_window_in") }, { RelayAPI.ANAFLAG_TYPE_WINDOW_OUT, rm.GetString("rms_flagtype_window_out") }, { RelayAPI.ANAFLAG_TYPE_DIGTHRESH, rm.GetString("rms_flagtype_digital") } };
             // Type keys run 110–117 for flags A–H in order.
-            FlagAType = new DynamicDropDown(null, null, 110, RMSFlagDictionary, true);
-            FlagBType = new DynamicDropDown(null, null, 111, RMSFlagDictionary, true);
-            FlagCType = new DynamicDropDown(null, null, 112, RMSFlagDictionary, true);
-            FlagDType = new DynamicDropDown(null, null, 113, RMSFlagDictionary, true);
-            FlagEType = new DynamicDropDown(null, null, 114, RMSFlagDictionary, true);
-            FlagFType = new DynamicDropDown(null, null, 115, RMSFlagDictionary, true);
-            FlagGType = new DynamicDropDown(null, null, 116, RMSFlagDictionary, true);
-            FlagHType = new DynamicDropDown(null, null, 117, RMSFlagDictionary, true);
+            FlagAType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_A, RMSFlagDictionary, true);
+            FlagBType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_B, RMSFlagDictionary, true);
+            FlagCType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_C, RMSFlagDictionary, true);
+            FlagDType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_D, RMSFlagDictionary, true);
+            FlagEType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_E, RMSFlagDictionary, true);
+            FlagFType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_F, RMSFlagDictionary, true);
+            FlagGType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_G, RMSFlagDictionary, true);
+            FlagHType = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_ANATYPE_H, RMSFlagDictionary, true);
             // Low thresholds use keys 118–125 and highs 126–133, so each flag's high key is its
             // low key plus 8, not the next number. All sixteen span −5 to 5 V in 0.01 steps.
-            FlagALow = new DynamicDropDown(null, null, 118, -5, 5, 0.01, "V", 100, 2);
-            FlagAHigh = new DynamicDropDown(null, null, 126, -5, 5, 0.01, "V", 100, 2);
-            FlagBLow = new DynamicDropDown(null, null, 119, -5, 5, 0.01, "V", 100, 2);
-            FlagBHigh = new DynamicDropDown(null, null, 127, -5, 5, 0.01, "V", 100, 2);
-            FlagCLow = new DynamicDropDown(null, null, 120, -5, 5, 0.01, "V", 100, 2);
-            FlagCHigh = new DynamicDropDown(null, null, 128, -5, 5, 0.01, "V", 100, 2);
-            FlagDLow = new DynamicDropDown(null, null, 121, -5, 5, 0.01, "V", 100, 2);
-            FlagDHigh = new DynamicDropDown(null, null, 129, -5, 5, 0.01, "V", 100, 2);
-            FlagELow = new DynamicDropDown(null, null, 122, -5, 5, 0.01, "V", 100, 2);
-            FlagEHigh = new DynamicDropDown(null, null, 130, -5, 5, 0.01, "V", 100, 2);
-            FlagFLow = new DynamicDropDown(null, null, 123, -5, 5, 0.01, "V", 100, 2);
-            FlagFHigh = new DynamicDropDown(null, null, 131, -5, 5, 0.01, "V", 100, 2);
-            FlagGLow = new DynamicDropDown(null, null, 124, -5, 5, 0.01, "V", 100, 2);
-            FlagGHigh = new DynamicDropDown(null, null, 132, -5, 5, 0.01, "V", 100, 2);
-            FlagHLow = new DynamicDropDown(null, null, 125, -5, 5, 0.01, "V", 100, 2);
-            FlagHHigh = new DynamicDropDown(null, null, 133, -5, 5, 0.01, "V", 100, 2);
+            FlagALow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_A, -5, 5, 0.01, "V", 100, 2);
+            FlagAHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_A, -5, 5, 0.01, "V", 100, 2);
+            FlagBLow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_B, -5, 5, 0.01, "V", 100, 2);
+            FlagBHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_B, -5, 5, 0.01, "V", 100, 2);
+            FlagCLow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_C, -5, 5, 0.01, "V", 100, 2);
+            FlagCHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_C, -5, 5, 0.01, "V", 100, 2);
+            FlagDLow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_D, -5, 5, 0.01, "V", 100, 2);
+            FlagDHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_D, -5, 5, 0.01, "V", 100, 2);
+            FlagELow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_E, -5, 5, 0.01, "V", 100, 2);
+            FlagEHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_E, -5, 5, 0.01, "V", 100, 2);
+            FlagFLow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_F, -5, 5, 0.01, "V", 100, 2);
+            FlagFHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_F, -5, 5, 0.01, "V", 100, 2);
+            FlagGLow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_G, -5, 5, 0.01, "V", 100, 2);
+            FlagGHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_G, -5, 5, 0.01, "V", 100, 2);
+            FlagHLow = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHL_H, -5, 5, 0.01, "V", 100, 2);
+            FlagHHigh = new DynamicDropDown(null, null, RelayAPI.PARM_RMSTX_THRESHH_H, -5, 5, 0.01, "V", 100, 2);
             #endregion
             #region Flag Status
             // Status keys run 0x4082 to 0x4089 for flags A–H in order. FlagM sits at 0x408b, so
             // 0x408a is skipped.
-            FlagAStatus = new DynamicStatusCheckBox(null, null, 0x4082, 1);
-            FlagBStatus = new DynamicStatusCheckBox(null, null, 0x4083, 1);
-            FlagCStatus = new DynamicStatusCheckBox(null, null, 0x4084, 1);
-            FlagDStatus = new DynamicStatusCheckBox(null, null, 0x4085, 1);
-            FlagEStatus = new DynamicStatusCheckBox(null, null, 0x4086, 1);
-            FlagFStatus = new DynamicStatusCheckBox(null, null, 0x4087, 1);
-            FlagGStatus = new DynamicStatusCheckBox(null, null, 0x4088, 1);
-            FlagHStatus = new DynamicStatusCheckBox(null, null, 0x4089, 1);
-            FlagMStatus = new DynamicStatusCheckBox(null, null, 0x408b, 1);
+            FlagAStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGA, 1);
+            FlagBStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGB, 1);
+            FlagCStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGC, 1);
+            FlagDStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGD, 1);
+            FlagEStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGE, 1);
+            FlagFStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGF, 1);
+            FlagGStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGG, 1);
+            FlagHStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGH, 1);
+            FlagMStatus = new DynamicStatusCheckBox(null, null, RelayAPI.VAL_RMS_FLAGM, 1);
             #endregion
             #region Analog status
             // All three Ana1 labels read the same key, 0x408c, and differ only in formatting. The
             // Ana2 labels do the same with 0x408d, so changing one key means changing all three.
-            Ana1Raw = new DynamicLabel(null, null, 0x408c, 0, "");
+            Ana1Raw = new DynamicLabel(null, null, RelayAPI.VAL_RMS_ANA1, 0, "");
             // At 0.03937 per count, 127 gives 4.99999, which rounds to 5. That matches the 5 V top
             // of the thresholds. ToString drops trailing zeros and uses the current culture, so
             // 1.50 shows as "1.5" with the local decimal separator.
-            Ana1Volts = new DynamicLabel(null, null, 0x408c, val => { return (Math.Round(val * 0.03937, 2).ToString()); });
+            Ana1Volts = new DynamicLabel(null, null, RelayAPI.VAL_RMS_ANA1, val => { return (Math.Round(val * 0.03937, 2).ToString()); });
             // 127 counts gives 127 × 200 / 127 = 200 °C, and 64 counts gives 100.79, shown as "101
             // °C". The double literals keep the product floating point even for an integral val.
-            Ana1Actual = new DynamicLabel(null, null, 0x408c, val => { return (Math.Round((val * 200.0 / 127.0) , 0).ToString()) + " °C"; });
-            Ana2Raw = new DynamicLabel(null, null, 0x408d, 0, "");
-            Ana2Volts = new DynamicLabel(null, null, 0x408d, val => { return (Math.Round(val * 0.03937, 2).ToString()); });
+            Ana1Actual = new DynamicLabel(null, null, RelayAPI.VAL_RMS_ANA1, val => { return (Math.Round((val * 200.0 / 127.0) , 0).ToString()) + " °C"; });
+            Ana2Raw = new DynamicLabel(null, null, RelayAPI.VAL_RMS_ANA2, 0, "");
+            Ana2Volts = new DynamicLabel(null, null, RelayAPI.VAL_RMS_ANA2, val => { return (Math.Round(val * 0.03937, 2).ToString()); });
             // The 2 is subtracted before rounding. 127 counts gives 22 − 2 = 20 PSIG, 64 gives
             // 11.09 − 2 = 9.09, shown as "9 PSIG", and 0 gives −2 PSIG.
-            Ana2Actual = new DynamicLabel(null, null, 0x408d, val => { return (Math.Round((val * 22.0 / 127.0) - 2, 0).ToString()) + " PSIG"; });
+            Ana2Actual = new DynamicLabel(null, null, RelayAPI.VAL_RMS_ANA2, val => { return (Math.Round((val * 22.0 / 127.0) - 2, 0).ToString()) + " PSIG"; });
             #endregion
             // keepTargetAlive is true because the delegate returned by EventLogger.LogAction is
             // referenced nowhere else. MVVM Light would otherwise hold it only weakly, and once it
@@ -1035,11 +1035,11 @@ namespace FieldPro.ViewModel
             // The update button and the four command buttons below carry validity key 109, the
             // same key as EnablePLCLink. Renumbering the checkbox means renumbering all five
             // buttons.
-            RMSUpdateStatusButton = new DynamicButton(rm.GetString("btnUpdateRMS"), null, RMSUpdateStatusCommand, null) { APIValidityKey = 109, ValidityKeyChecksValue = true };
-            RMSFastModeOnButton = new DynamicButton(rm.GetString("btnFastModeOn"), null, 0x001C, rm.GetString("rms_fastmode_on_msg"), rm.GetString("rms_fastmode_on_status"), rm.GetString("rms_fastmode_on_pass"), rm.GetString("rms_fastmode_on_fail"), dialogService) { APIValidityKey = 109, ValidityKeyChecksValue = true };
-            RMSFastModeOffButton = new DynamicButton(rm.GetString("btnFastModeOff"), null, 0x001C, rm.GetString("rms_fastmode_off_msg"), rm.GetString("rms_fastmode_off_status"), rm.GetString("rms_fastmode_off_pass"), rm.GetString("rms_fastmode_off_fail"), dialogService) { APIValidityKey = 109, ValidityKeyChecksValue = true };
-            RMSFastFireButton = new DynamicButton(rm.GetString("btnFastFire"), null, 0x001D, rm.GetString("rms_fastfire_msg"), rm.GetString("rms_fastfire_status"), rm.GetString("rms_fastfire_pass"), rm.GetString("rms_fastfire_fail"), dialogService) { APIValidityKey = 109, ValidityKeyChecksValue = true };
-            RMSFastFireConfigButton = new DynamicButton(rm.GetString("btnFastFireConfig"), null, 0x001E, rm.GetString("rms_fastfireconfig_msg"), rm.GetString("rms_fastfireconfig_status"), rm.GetString("rms_fastfireconfig_pass"), rm.GetString("rms_fastfireconfig_fail"), dialogService) { APIValidityKey = 109, ValidityKeyChecksValue = true };
+            RMSUpdateStatusButton = new DynamicButton(rm.GetString("btnUpdateRMS"), null, RMSUpdateStatusCommand, null) { APIValidityKey = RelayAPI.PARM_RMSTX_RMSLINKON, ValidityKeyChecksValue = true };
+            RMSFastModeOnButton = new DynamicButton(rm.GetString("btnFastModeOn"), null, RelayAPI.DO_RMSFASTMODE, rm.GetString("rms_fastmode_on_msg"), rm.GetString("rms_fastmode_on_status"), rm.GetString("rms_fastmode_on_pass"), rm.GetString("rms_fastmode_on_fail"), dialogService) { APIValidityKey = RelayAPI.PARM_RMSTX_RMSLINKON, ValidityKeyChecksValue = true };
+            RMSFastModeOffButton = new DynamicButton(rm.GetString("btnFastModeOff"), null, RelayAPI.DO_RMSFASTMODE, rm.GetString("rms_fastmode_off_msg"), rm.GetString("rms_fastmode_off_status"), rm.GetString("rms_fastmode_off_pass"), rm.GetString("rms_fastmode_off_fail"), dialogService) { APIValidityKey = RelayAPI.PARM_RMSTX_RMSLINKON, ValidityKeyChecksValue = true };
+            RMSFastFireButton = new DynamicButton(rm.GetString("btnFastFire"), null, RelayAPI.DO_RMSFASTFIRE, rm.GetString("rms_fastfire_msg"), rm.GetString("rms_fastfire_status"), rm.GetString("rms_fastfire_pass"), rm.GetString("rms_fastfire_fail"), dialogService) { APIValidityKey = RelayAPI.PARM_RMSTX_RMSLINKON, ValidityKeyChecksValue = true };
+            RMSFastFireConfigButton = new DynamicButton(rm.GetString("btnFastFireConfig"), null, RelayAPI.DO_RMSFASTFIRECFG, rm.GetString("rms_fastfireconfig_msg"), rm.GetString("rms_fastfireconfig_status"), rm.GetString("rms_fastfireconfig_pass"), rm.GetString("rms_fastfireconfig_fail"), dialogService) { APIValidityKey = RelayAPI.PARM_RMSTX_RMSLINKON, ValidityKeyChecksValue = true };
             // This must stay the last step. Messenger.Default.Send delivers synchronously, so its
             // receivers run now and must find every control property already assigned rather than
             // null.

@@ -133,7 +133,7 @@ namespace FieldPro.ViewModel
             // OldSerial is updated only when both reads succeed. Otherwise it keeps its previous
             // value.
             APIStatus statF = RelayAPI.GetValue((ushort)CurAPIKey.KEY_TEST_MASK, out int val);
-            APIStatus statS = RelayAPI.GetValue(16405, out int valS);
+            APIStatus statS = RelayAPI.GetValue(RelayAPI.VAL_SERIAL, out int valS);
             if (statF == 0 && statS == 0)
             {
                 OldSerial = valS.ToString();
